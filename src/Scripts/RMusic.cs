@@ -1,0 +1,14 @@
+public enum MusicClip
+{ 
+	BC_GAME_GEMRUSH = 0, 
+	BC_GAME_DAY, 
+	BC_GAME_NIGHT, 
+	BC_MENU_DAY, 
+	BC_MENU_NIGHT, 
+
+	CIN_INTRO, 
+	CIN_MIDDLE, 
+	CIN_END, 
+	
+	NUM_MUSIC_CLIPS 
+}
