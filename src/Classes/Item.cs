@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using FarseerPhysics.Factories;
 using FarseerPhysics.Dynamics;
-using XInputDotNetPure;
 
 namespace Ralvelia
 {

@@ -2,9 +2,6 @@ using System;
 using System.Xml.Serialization;
 
 using UnityEngine;
-using CSCore = SulfurCore.CSCore;
-using STween = SimpleTween.STween;
-using SLerpType = SimpleTween.SLerpType;
 
 namespace Ralvelia {
 public partial class RGame

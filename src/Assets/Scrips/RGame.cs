@@ -1,14 +1,6 @@
 namespace Ralvelia
 {
-using Pathfinding;
-using Pathfinding.Examples;
-using Pathfinding.Sample;
 using UnityEngine;
-using UnityEngine.Analytics;
-using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
-using UnityEngine.Video;
-using UnityEngine.UI;
 
 
 public partial class RGame

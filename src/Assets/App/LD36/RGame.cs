@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Ralvelia.Tools;
 using System;
 
 namespace Ralvelia
