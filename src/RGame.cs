@@ -981,7 +981,7 @@ namespace Ralvelia
 		
 		public void MaybeShowTutorialOverlay(TutorialOverlay to, float delay = 0, float death_timer = -1)
 		{
-			if(!map_cur_tile.tutorial_complete && map_cur_tile.level_type == LevelType.STANDARD)
+			if(!map_cur_tile.tutorial_complete && map_cur_tile.level_type == LevelType.DAY)
 			{
 				int ui = ui_manager[0].CreateUIElement(SCREEN_CENTER, MAX_TRACERS, UIElementType.TUTORIAL_OVERLAY, string.Empty, string.Empty, (int)to);
 				ui_manager[0].ui_element[ui].anim_state4 = delay;

@@ -63,7 +63,7 @@ namespace UnityEngine
 			y *= s.y;
 		}
 
-		public static float SqrMagnitude(Vector2 a) { return a.x * a.x + a.y * a.y; }
+		public float SqrMagnitude() { return x * x + y * y; }
 		public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
 		public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
 		public static Vector2 Lerp(Vector2 a, Vector2 b, float t)

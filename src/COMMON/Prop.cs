@@ -129,7 +129,7 @@ namespace Ralvelia
                         game.AddGems(MassToGems(body.Mass), position, false, rock_gems);
 
                         game.mission_manager.m_destroy_rocks++;
-                        game.achieve_manager.AchieveAdd(A_NUM.ROCK_CRUSH);
+                        game.achieve_manager.AchieveAdd(AID.ROCK_CRUSH);
 
                         if (game.audio.SoundFXCooldown(58, 0.4f))
                         {

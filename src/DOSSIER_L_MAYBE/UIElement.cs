@@ -360,7 +360,7 @@ namespace Ralvelia
                         case TileType.BONUS:
                             if (m.complete)
                             {
-                                SelectAndDrawInvisRing(tmppos, i);
+                                SelectAndDrawInvisRing(tmppos, i, 0.925f);
 
                                 DrawIconItemDone(95, tmppos - Vector2.up * 3, 0.925f);
                                 game.DrawSpriteUI(tmppos, 0.23f, 0.23f, game.C_white, 1.0f, 12);

@@ -473,7 +473,7 @@ public class UnityAudioLayer : MonoBehaviour
 	}
 
 	// used for menus, moving sounds from L to R with pan
-	public int PlayCueCatUI(int effect, float pitch, float ui_pan, float vol = 1f, bool no_var = false){
+	public int PlayCueCatUI(int effect, float pitch, float ui_pan = 0f, float vol = 1f, bool no_var = false){
 		if (!no_var && sound_effects_variants[effect] > 0 ){
 			return PlayCueCatUI( effect + Random.Range(0, sound_effects_variants[effect] ), pitch, ui_pan, vol, true );
 		}

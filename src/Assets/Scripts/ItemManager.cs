@@ -322,7 +322,7 @@ namespace Ralvelia {
         public bool BombMoving(){
 			for (int i = 0; i < MAX_ITEMS; i++) {
 				if ((item[i].alive)) {
-					if (item[i].type == ItemType.BOMB || item[i].type == ItemType.BOMB_LARGE || item[i].type == ItemType.PROX_BOMB) {
+					if (item[i].type == ItemType.BOMB_SMALL || item[i].type == ItemType.BOMB_LARGE || item[i].type == ItemType.PROX_BOMB) {
 						if (((item[i].body.LinearVelocity.LengthSquared() > 0.1f) || item[i].bomb_active)) {
 							return true;
 						}

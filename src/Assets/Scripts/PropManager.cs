@@ -97,7 +97,7 @@ namespace Ralvelia
             }
         }
 
-        public void ModifyGeneral(int i, Vector2 offset, float rot, float scl)
+        public void ModifyGeneral(int i, Vector2 offset, float rot, float scl = 1f)
         {
             if (i > -1 && prop[i].alive == true)
             {

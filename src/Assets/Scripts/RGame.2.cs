@@ -234,7 +234,7 @@ namespace Ralvelia
 
 		public void DrawScorePopup()
 		{
-			for (int i = 0; i < ScorePopupManager.MAX_SCORE_POPUP; i++)
+			for (int i = 0; i < ScorePopupManager.MAX_SP; i++)
 			{
 				if (pm_score.sp[i].alive)
 				{
@@ -277,12 +277,12 @@ namespace Ralvelia
 
 		private void DrawUIFront()
 		{
-			ui_manager[(int) GameState.GS_TITLE].Draw();
+			ui_manager[(int) UILayerTypes.FRONT].Draw();
 		}
 
 		private void DrawUIPause()
 		{
-			ui_manager[(int) GameState.GS_PAUSE].Draw();
+			ui_manager[(int) UILayerTypes.PAUSE].Draw();
 		}
 
 		// INITIALIZE ------------------------------------------------------------------------------
@@ -340,7 +340,7 @@ namespace Ralvelia
 			font[(int)FontIndex.KAI_FONT].InitTextUVs(atlas[0], (int)TA.KAI_1);
 			AdjustTextUVsRatatatat(font[(int)FontIndex.KAI_FONT]);
 
-			InitCharInfo1(font[(int)FontIndex.RAT_FONT]);
+			InitCharInfo0(font[(int)FontIndex.RAT_FONT]);
 			font[(int)FontIndex.RAT_FONT].InitTextUVs(atlas[1], (int)TA.SOLID);
 			AdjustTextUVsRatatatat(font[(int)FontIndex.RAT_FONT]);
 

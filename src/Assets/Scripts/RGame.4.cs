@@ -65,7 +65,7 @@ namespace Ralvelia {
 					now_button = false;
 					showed_challenge_info = false;
 				
-					if (map_cur_tile.level_type == LevelType.NORMAL) {
+					if (map_cur_tile.level_type == LevelType.DAY) {
 						if (world_num == 0 && level_num == 5 && !map_cur_tile.tutorial_complete) {
 							now_button = true;
 						} else if (world_num == 0 && level_num == 6 && !map_cur_tile.tutorial_complete) {
@@ -629,7 +629,7 @@ namespace Ralvelia {
 								force_level_restart = true;
 							}
 								
-						} else if (map_cur_tile.level_type == LevelType.NORMAL && world_num == 0 && level_num > 0 && level_num < 7 && !map_cur_tile.tutorial_complete) {
+						} else if (map_cur_tile.level_type == LevelType.DAY && world_num == 0 && level_num > 0 && level_num < 7 && !map_cur_tile.tutorial_complete) {
 							
 							if (stars_level > 0 && item_manager.NumItemType(ItemType.CAGE) < 1) {
 								MaybeShowTutorialOverlay(TutorialOverlay.T1_X_MISSED_SUNS);

@@ -171,7 +171,7 @@ namespace Ralvelia
 								obj_selected = -1;
 								break;	
 							case 32:	//add decorator
-								level_fg.AddDecorator( decorator_fg, mouse_position_level, Vector2.one*0.05f, 0.0f );
+								level_fg.AddDecorator( decorator_fg, mouse_position_level, Vector2.one*0.05f, 0.0f, string.Empty, obj_selected > -1 ? ( decorator_fg ? level_fg.fg_dec : level_fg.bg_dec )[ obj_selected ].tex_index : 0 );
 								break;		
 							case 33:	//duplicate decorator
 								level_fg.DuplicateDecorator( decorator_fg, obj_selected, GetSelectedObjectPos()+Vector2.one );
@@ -351,7 +351,7 @@ namespace Ralvelia
 			}
 					
 			
-			line_manager.highlighted = line_manager.ClosestLine( mouse_position_level );	//tapping closest line
+			line_manager.highlighted = line_manager.ClosestLine( mouse_position_level, 5 );	//tapping closest line
 			close_pt2 = line_manager.ClosePt2( mouse_position_level, line_manager.highlighted );
 			
 		

@@ -214,7 +214,7 @@ namespace Ralvelia
                     {
                         if (t.will_unlock == false)
                         {
-                            t.anim = (anim ? TileAnim.WILL_UNLOCK : TileAnim.NONE);
+                            t.anim = (anim ? TileAnim.BECOME_VISIBLE : TileAnim.NONE);
                         }
 
                         t.will_unlock = true;

@@ -91,7 +91,7 @@ namespace Ralvelia
 					if(Input.GetKey(KeyCode.Mouse0) && ! ignore_touch && ! jump_to_cat_show_button && ! zoom_by_player && should_scroll && jump_to_cat_timer <= 0 && menu_selection < 0)
 					{ 
 						if( ! show_pusher )
-						if(world_num == 0 && level_num == 0 && map_cur_tile.level_type == Level.LevelType.NORMAL)
+						if(world_num == 0 && level_num == 0 && map_cur_tile.level_type == LevelType.DAY)
 						{
 							KillTutorialOverlay();
 							MaybeShowTutorialOverlay(TutorialOverlay.T1_1_RELEASE_TO_JUMP, STAND_PUSH, -1);							
@@ -657,7 +657,7 @@ namespace Ralvelia
 						found_kitten = true;
 				}
 				else
-				if(item.type == ItemType.DYNAMITE || item.type == ItemType.BOMB_LARGE || item.type == ItemType.PROX_BOMB)
+				if(item.type == ItemType.BOMB_SMALL || item.type == ItemType.BOMB_LARGE || item.type == ItemType.PROX_BOMB)
 				{
 					if(item.bomb_active)
 					{

@@ -100,7 +100,7 @@ namespace Ralvelia {
 			}
 		}
 
-		public void SelectAndDrawNameItem(string s, Vector2 pos, float w, int selection, bool fade, float alpha = 1f, float scale = 1f, float text_sz = 1f, bool squeeze = true) {
+		public void SelectAndDrawNameItem(string s, Vector2 pos, float w, int selection, bool fade = false, float alpha = 1f, float scale = 1f, float text_sz = 1f, bool squeeze = true) {
 			if (!fade_die && !fade) {
 				float x = 45f * (1.1f * scale);
 				float y = x + game.cur_atlas.sprite_size[3].x * w * 0.5f;
@@ -208,7 +208,7 @@ namespace Ralvelia {
 			}
 		}
 		
-		public void DrawLivesCounter(Vector2 pos, MapTile mt, float scl, float alpha = 1f) {
+		public void DrawLivesCounter(Vector2 pos, MapTile mt, float scl = 0.23f, float alpha = 1f) {
 			DrawLivesCounter2(pos, mt, scl * 1.25f, alpha);
 		}
 
@@ -282,7 +282,7 @@ namespace Ralvelia {
 			game.DrawSpriteUI(pos + Vector2.up * 3f, s, s, game.C_white, 1f, tex_index);
 		}
 		
-		public void SelectAndDrawIconItemSmall(int tex_index, Vector2 pos, int selection, bool fade, float alpha = 1f, float scale = 1f) {
+		public void SelectAndDrawIconItemSmall(int tex_index, Vector2 pos, int selection, bool fade = false, float alpha = 1f, float scale = 1f) {
 			if (!fade_die && !fade) TestMouseInCircle(pos, 45f * (1.1f*scale), selection);
 
 			alpha *= fade ? 0.5f : 1f;
@@ -352,7 +352,7 @@ namespace Ralvelia {
 			SelectAndDrawIconItemSmall(tex_index, pos, selection, false, toggle ? alpha : alpha*0.75f, scale * 1f);
 		}
 		
-		public void SelectAndDrawIconItemLarge(int tex_index, Vector2 pos, int selection, bool fade, float alpha = 1f, float scale = 1f) {
+		public void SelectAndDrawIconItemLarge(int tex_index, Vector2 pos, int selection, bool fade = false, float alpha = 1f, float scale = 1f) {
 			float s = .27f * (scale * 1.5f);
 			
 			game.DrawSpriteUI(pos + Vector2.up * 3f, s, s, game.C_white, alpha * (fade ? 0.5f : 1f), 25);
@@ -557,7 +557,7 @@ namespace Ralvelia {
 			DrawStringSmallAlpha(s, pos, 1f, StringOffset.CENTER, c, alpha*(fade?0.5f:1f));
 		}
 		
-		public void SelectAndDrawEditorItem3(string s, Vector2 pos, int selection, bool fade) {
+		public void SelectAndDrawEditorItem3(string s, Vector2 pos, int selection, bool fade = false) {
 			if (!fade_die && !fade) TestMouseInRect(pos, 100f, 9f, selection);
 			
 			bool highlight = game.menu_selection == selection;
@@ -576,7 +576,7 @@ namespace Ralvelia {
 			DrawStringSmallAlpha(s, pos, 0.6f, StringOffset.CENTER, c, alpha*(fade?0.5f:1f));
 		}
 		
-		public void SelectAndDrawEditorItem4(string s, Vector2 pos, int selection, bool fade) {
+		public void SelectAndDrawEditorItem4(string s, Vector2 pos, int selection, bool fade = false) {
 			if (!fade_die && !fade) TestMouseInRect(pos, EDITOR_ITEM_W4, 9f, selection);
 			
 			bool highlight = game.menu_selection == selection;
@@ -595,7 +595,7 @@ namespace Ralvelia {
 			DrawStringSmallAlpha(s, pos, 0.6f, StringOffset.CENTER, c, alpha*(fade?0.5f:1f));
 		}
 		
-		public void SelectAndDrawEditorItem5(string s, Vector2 pos, int selection, bool fade) {
+		public void SelectAndDrawEditorItem5(string s, Vector2 pos, int selection, bool fade = false) {
 			if (!fade_die && !fade) TestMouseInRect(pos, EDITOR_ITEM_W4, 9f, selection);
 			
 			bool highlight = game.menu_selection == selection;

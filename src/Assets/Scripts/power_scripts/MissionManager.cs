@@ -55,13 +55,13 @@ namespace Ralvelia
 		public int m_use_power;
 		public int m_use_power_type;
 
-		public float[] mt_freq = new float[(int)MissionType.TOTAL_MISSION];
-		public float[] mt_score = new float[(int)MissionType.TOTAL_MISSION];
-		public int[] mt_times = new int[(int)MissionType.TOTAL_MISSION];
-		public int[] mt_star = new int[(int)MissionType.TOTAL_MISSION];
-		public string[] mt_name1 = new string[(int)MissionType.TOTAL_MISSION];
-		public string[] mt_name2 = new string[(int)MissionType.TOTAL_MISSION];
-		public int[] mt_cat = new int[(int)MissionType.TOTAL_MISSION];
+		public float[] mt_freq = new float[(int)MissionType.NUM_MISSION_TYPES];
+		public float[] mt_score = new float[(int)MissionType.NUM_MISSION_TYPES];
+		public int[] mt_times = new int[(int)MissionType.NUM_MISSION_TYPES];
+		public int[] mt_star = new int[(int)MissionType.NUM_MISSION_TYPES];
+		public string[] mt_name1 = new string[(int)MissionType.NUM_MISSION_TYPES];
+		public string[] mt_name2 = new string[(int)MissionType.NUM_MISSION_TYPES];
+		public int[] mt_cat = new int[(int)MissionType.NUM_MISSION_TYPES];
 
 		public int[] cg_goal = new int[5] { 200, 400, 600, 800, 1000 };
 		public int[] cg_gems = new int[5] { 50, 75, 100, 150, 200 };
@@ -140,7 +140,7 @@ namespace Ralvelia
 				sub_type[i] = 0;
 				flash[i] = 0;
 			}
-			for (int i = 0; i < (int)MissionType.TOTAL_MISSION; i++)
+			for (int i = 0; i < (int)MissionType.NUM_MISSION_TYPES; i++)
 			{
 				mt_times[i] = 0;
 				mt_star[i] = 0;
@@ -327,7 +327,7 @@ namespace Ralvelia
 			mt_name2[j] = " TIMES";
 			mt_cat[j] = 4;//star level
 
-      for (int i = 0; i < (int)MissionType.TOTAL_MISSION; i++)
+      for (int i = 0; i < (int)MissionType.NUM_MISSION_TYPES; i++)
 				mt_score[i] = mt_freq[i];
 
 			//set it to these 3
@@ -337,7 +337,7 @@ namespace Ralvelia
 		//mission category
 		public int Category(int t)
 		{
-			if (t > -1 && t < (int)MissionType.TOTAL_MISSION)
+			if (t > -1 && t < (int)MissionType.NUM_MISSION_TYPES)
 				return mt_cat[t];
 
 			return 0;
@@ -356,7 +356,7 @@ namespace Ralvelia
 					{
 						completed[i] = true;
 						mt_times[(int)type[i]]++;
-						game.achieve_manager.AchieveAdd((int)Ach.DONE_MISSION);
+						game.achieve_manager.AchieveAdd((int)AID.DONE_MISSION);
 					}
 				}
 			}
@@ -371,7 +371,7 @@ namespace Ralvelia
 		public void SelectNextMission(int slot)
 		{			
 			//get weights
-			for (int i = 0; i < (int)MissionType.TOTAL_MISSION; i++)
+			for (int i = 0; i < (int)MissionType.NUM_MISSION_TYPES; i++)
 			{
 				mt_score[i] = Mathf.Max(mt_score[i] + 0.1f, mt_freq[i]);
 
@@ -383,9 +383,9 @@ namespace Ralvelia
 			WeightMT();
 
 			//get sum of distributions
-			float[] dist = new float[(int)MissionType.TOTAL_MISSION];
+			float[] dist = new float[(int)MissionType.NUM_MISSION_TYPES];
 			float sum = 0;
-			for (int i = 0; i < (int)MissionType.TOTAL_MISSION; i++)
+			for (int i = 0; i < (int)MissionType.NUM_MISSION_TYPES; i++)
 			{
 				sum += mt_score[i];
 				dist[i] = sum;
@@ -394,7 +394,7 @@ namespace Ralvelia
 			//select mission
 			float r = UnityEngine.Random.Range(0.0f, sum);
 			int m = -1;
-			for (int i = 0; i < (int)MissionType.TOTAL_MISSION; i++)
+			for (int i = 0; i < (int)MissionType.NUM_MISSION_TYPES; i++)
 			{
 				if (r < dist[i])
 				{
@@ -498,7 +498,7 @@ namespace Ralvelia
 			completed[slot] = false;
 			amt[slot] = 0;
 
-			if ((int)mt < 0 || (int)mt > (int)MissionType.TOTAL_MISSION)
+			if ((int)mt < 0 || (int)mt > (int)MissionType.NUM_MISSION_TYPES)
 				mt = MissionType.COLLECT_GEM;
 			type[slot] = mt;
 
@@ -981,7 +981,7 @@ namespace Ralvelia
 		//update probability
 		public void WeightMT()
 		{			
-			for (int i = 0; i < (int)MissionType.TOTAL_MISSION; i++)
+			for (int i = 0; i < (int)MissionType.NUM_MISSION_TYPES; i++)
 			{
 				//remove duplicate mission
 				if ((int)type[0] == i || (int)type[1] == i || (int)type[2] == i)

@@ -7,14 +7,14 @@ namespace Ralvelia {
 			Vector2 bounce_dir = Vector2.zero;
 			PhysObj pobj = null;
 			switch (pud.obj_type) {
-			case PhysicsUserData.PHYS_OBJ_TYPE.PROP: // If Prop
+			case (int)PhysObjType.PROP: // If Prop
 				pobj = prop_manager.prop[pud.obj_num];
 				prop_manager.prop[pud.obj_num].ApplyDamage(FRAMETIME_ACTUAL * 3.0f, 0, Vector2.zero);
 				break;
-			case PhysicsUserData.PHYS_OBJ_TYPE.ITEM: // If item
+			case (int)PhysObjType.ITEM: // If item
 				pobj = item_manager.item[pud.obj_num];
 				break;
-			case PhysicsUserData.PHYS_OBJ_TYPE.CAT: // If cat
+			case (int)PhysObjType.CAT: // If cat
 				pobj = cat_manager.cat[pud.obj_num];
 				if (capped) {
 					if (cat_manager.cat[pud.obj_num].bump_timer > 0) { // Bumper capped
@@ -48,13 +48,13 @@ namespace Ralvelia {
 			Vector2 perp_bounce_dir = Vector2.zero;
 			PhysObj pobj = null;
 			switch (pud.obj_type) {
-			case PhysicsUserData.PHYS_OBJ_TYPE.PROP: // If Prop
+			case (int)PhysObjType.PROP: // If Prop
 				pobj = prop_manager.prop[pud.obj_num];
 				break;
-			case PhysicsUserData.PHYS_OBJ_TYPE.ITEM: // If item
+			case (int)PhysObjType.ITEM: // If item
 				pobj = item_manager.item[pud.obj_num];
 				break;
-			case PhysicsUserData.PHYS_OBJ_TYPE.CAT: // If cat
+			case (int)PhysObjType.CAT: // If cat
 				pobj = cat_manager.cat[pud.obj_num];
 				break;
 			}
@@ -67,16 +67,16 @@ namespace Ralvelia {
 			pobj.ApplyImpulse(bounce_dir * str_away + perp_bounce_dir * str_spin);
 			pobj.ApplySpin(str_spin * -5.0f);
 			switch (pud.obj_type) {
-			case PhysicsUserData.PHYS_OBJ_TYPE.PROP: // If Prop
+			case (int)PhysObjType.PROP: // If Prop
 				prop_manager.prop[pud.obj_num].ApplyDamage(100, 0, perp_bounce_dir * str_spin);
 				break;
-			case PhysicsUserData.PHYS_OBJ_TYPE.ITEM: // If item
+			case (int)PhysObjType.ITEM: // If item
 				item_manager.item[pud.obj_num].ApplyDamage(100, 0, false, false);
 				if (item_manager.item[pud.obj_num].type == ItemType.KITTEN) {
 					item_manager.item[pud.obj_num].Destroy(false);
 				}
 				break;
-			case PhysicsUserData.PHYS_OBJ_TYPE.CAT: // If cat
+			case (int)PhysObjType.CAT: // If cat
 				if (cat_manager.cat[pud.obj_num].inv_timer <= 0) {
 					cat_manager.cat[pud.obj_num].Destroy(false);
 					mission_manager.m_hit_buzzsaw++;
@@ -87,10 +87,10 @@ namespace Ralvelia {
 
 		public void CalmBlastPUD(PhysicsUserData pud) {
 			switch (pud.obj_type) {
-			case PhysicsUserData.PHYS_OBJ_TYPE.PROP: // If Prop
-			case PhysicsUserData.PHYS_OBJ_TYPE.ITEM: // If item
+			case (int)PhysObjType.PROP: // If Prop
+			case (int)PhysObjType.ITEM: // If item
 				break;
-			case PhysicsUserData.PHYS_OBJ_TYPE.CAT: // If cat
+			case (int)PhysObjType.CAT: // If cat
 				cat_manager.CalmActiveCatBlasts();
 				break;
 			}
@@ -568,7 +568,7 @@ namespace Ralvelia {
 		public void UpdateStarTotals() {
 			stars_total = 0;
 			for (int i = 0; i < GEM_RUSH_BONUS; i++) {
-				if (map_manager.tile[i].type == MapManager.MAP_TILE.LEVEL) {
+				if (map_manager.tile[i].type == TileType.LEVEL) {
 					stars_total += map_manager.tile[i].stars;
 				}
 			}

@@ -162,7 +162,7 @@ namespace Ralvelia
 			state_timer += FRAMETIME_ACTUAL;
 			switch (sub_state) {
 				case 0:
-					cat_anim_ui[8].StartTeleportIn(9f * 1f / 15f);
+					cat_anim_ui[8].StartTeleportIn(9f * 1f / 15f, 1.2f);
 					UpdateCatMakerData();
 					MouseSelectReset();
 					paused = false;
@@ -331,7 +331,7 @@ namespace Ralvelia
 						FlurryLogEvent("CATMAKER", "sub_event", "BACK", "edits", cm_edits_r.ToString());
 						cm_edits = 0;
 						DestroyAllUIParticles();
-						MaybeSaveToDevice();
+						MaybeSaveToDevice(10);
 						next_game_state = GameState.GS_MAIN_MENU;
 						sub_state = 0;
 					}

@@ -286,7 +286,7 @@ public class GameCamera
 		}
 	}
 	
-	public void PlayShake(CameraShakeType cst, float s, bool replace)
+	public void PlayShake(CameraShakeType cst, float s, bool replace = false)
 	{	
 		if (replace)
 		{

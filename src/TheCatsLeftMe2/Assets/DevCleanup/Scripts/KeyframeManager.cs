@@ -86,7 +86,7 @@ public class KeyframeManager
 	{
 		if (idx >= 0 && idx < MAX_KEYFRAMES)
 		{
-			fade[idx] = (KeyframeFade)(((int)fade[idx] + 1) % (int)KeyframeFade.TOTAL);
+			fade[idx] = (KeyframeFade)(((int)fade[idx] + 1) % (int)KeyframeFade.NUM_KEYFRAME_FADES);
 		}
 	}
 	

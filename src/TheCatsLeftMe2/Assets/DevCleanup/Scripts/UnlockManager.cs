@@ -10,19 +10,19 @@ public class UnlockManager
 	
 	public RGame game;
 
-	public bool[] unlock_complete = new bool[(int)UnlockTypes.TOTAL];
-	public int[]  unlock_gems     = new int[(int)UnlockTypes.TOTAL];
-	public string[] unlock_name   = new string[(int)UnlockTypes.TOTAL];
-	public string[] unlock_desc   = new string[(int)UnlockTypes.TOTAL];
-	public int[]  unlock_icon     = new int[(int)UnlockTypes.TOTAL];
-	public bool[]  unlock_available     = new bool[(int)UnlockTypes.TOTAL];
+	public bool[] unlock_complete = new bool[(int)UnlockTypes.NUM_UNLOCKS];
+	public int[]  unlock_gems     = new int[(int)UnlockTypes.NUM_UNLOCKS];
+	public string[] unlock_name   = new string[(int)UnlockTypes.NUM_UNLOCKS];
+	public string[] unlock_desc   = new string[(int)UnlockTypes.NUM_UNLOCKS];
+	public int[]  unlock_icon     = new int[(int)UnlockTypes.NUM_UNLOCKS];
+	public bool[]  unlock_available     = new bool[(int)UnlockTypes.NUM_UNLOCKS];
 	
 	public UnlockManager(RGame gm)
 	{
 		game = gm;
 		
-		UNLOCK_TYPES = (int)UnlockTypes.TOTAL;
-		for (int i = 0; i < (int)UnlockTypes.TOTAL; ++i)
+		UNLOCK_TYPES = (int)UnlockTypes.NUM_UNLOCKS;
+		for (int i = 0; i < (int)UnlockTypes.NUM_UNLOCKS; ++i)
 		{
 			unlock_complete[i] = false;
 			unlock_available[i] = false;
@@ -35,43 +35,43 @@ public class UnlockManager
 		int uniconidx;
 		string strdesc = "EXTRA JUMP, LONGER FUSE, AND|STRONGER EXPLOSION";
 		
-		uniconidx = (int)UnlockTypes.SHORTHAIR;
+		uniconidx = (int)UnlockTypes.CAT_SHORTHAIR;
 		unlock_gems[uniconidx] = 3000;
 		unlock_name[uniconidx] = game.GetCatName(CatType.SHORTHAIR);
 		unlock_desc[uniconidx] = strdesc;
 		unlock_icon[uniconidx] = game.GetCatIcon(CatType.SHORTHAIR);
 		
-		uniconidx = (int)UnlockTypes.BOBCAT;
+		uniconidx = (int)UnlockTypes.CAT_BOBCAT;
 		unlock_gems[uniconidx] = 3000;
 		unlock_name[uniconidx] = game.GetCatName(CatType.BOBCAT);
 		unlock_desc[uniconidx] = strdesc;
 		unlock_icon[uniconidx] = game.GetCatIcon(CatType.BOBCAT);
 		
-		uniconidx = (int)UnlockTypes.CHEETAH;
+		uniconidx = (int)UnlockTypes.CAT_CHEETAH;
 		unlock_gems[uniconidx] = 4000;
 		unlock_name[uniconidx] = game.GetCatName(CatType.CHEETAH);
 		unlock_desc[uniconidx] = strdesc;
 		unlock_icon[uniconidx] = game.GetCatIcon(CatType.CHEETAH);
 		
-		uniconidx = (int)UnlockTypes.TIGER;
+		uniconidx = (int)UnlockTypes.CAT_TIGER;
 		unlock_gems[uniconidx] = 4000;
 		unlock_name[uniconidx] = game.GetCatName(CatType.TIGER);
 		unlock_desc[uniconidx] = strdesc;
 		unlock_icon[uniconidx] = game.GetCatIcon(CatType.TIGER);
 		
-		uniconidx = (int)UnlockTypes.SNOW_LEOPARD;
+		uniconidx = (int)UnlockTypes.CAT_SNOW_LEOPARD;
 		unlock_gems[uniconidx] = 5000;
 		unlock_name[uniconidx] = game.GetCatName(CatType.SNOW_LEOPARD);
 		unlock_desc[uniconidx] = strdesc;
 		unlock_icon[uniconidx] = game.GetCatIcon(CatType.SNOW_LEOPARD);
 
-		uniconidx = (int)UnlockTypes.PANTHER;
+		uniconidx = (int)UnlockTypes.CAT_PANTHER;
 		unlock_gems[uniconidx] = 5000;
 		unlock_name[uniconidx] = game.GetCatName(CatType.PANTHER);
 		unlock_desc[uniconidx] = strdesc;
 		unlock_icon[uniconidx] = game.GetCatIcon(CatType.PANTHER);
 		
-		uniconidx = (int)UnlockTypes.LION;
+		uniconidx = (int)UnlockTypes.CAT_LION;
 		unlock_gems[uniconidx] = 8000;
 		unlock_name[uniconidx] = game.GetCatName(CatType.LION);
 		unlock_desc[uniconidx] = strdesc;
@@ -91,25 +91,25 @@ public class UnlockManager
 		switch (ct)
 		{
 			case CatType.BOBCAT:
-				return unlock_complete[(int)UnlockTypes.BOBCAT];
+				return unlock_complete[(int)UnlockTypes.CAT_BOBCAT];
 				
 			case CatType.CHEETAH:
-				return unlock_complete[(int)UnlockTypes.CHEETAH];
+				return unlock_complete[(int)UnlockTypes.CAT_CHEETAH];
 				
 			case CatType.LION:
-				return unlock_complete[(int)UnlockTypes.LION];
+				return unlock_complete[(int)UnlockTypes.CAT_LION];
 				
 			case CatType.PANTHER:
-				return unlock_complete[(int)UnlockTypes.PANTHER];
+				return unlock_complete[(int)UnlockTypes.CAT_PANTHER];
 				
 			case CatType.SHORTHAIR:
-				return unlock_complete[(int)UnlockTypes.SHORTHAIR];
+				return unlock_complete[(int)UnlockTypes.CAT_SHORTHAIR];
 				
 			case CatType.SNOW_LEOPARD:
-				return unlock_complete[(int)UnlockTypes.SNOW_LEOPARD];
+				return unlock_complete[(int)UnlockTypes.CAT_SNOW_LEOPARD];
 				
 			case CatType.TIGER:
-				return unlock_complete[(int)UnlockTypes.TIGER];
+				return unlock_complete[(int)UnlockTypes.CAT_TIGER];
 		}
 		return false;
 	}
@@ -118,34 +118,34 @@ public class UnlockManager
 		switch (ct)
 		{
 		case CatType.BOBCAT:
-			unlock_available[(int)UnlockTypes.BOBCAT] = true;
+			unlock_available[(int)UnlockTypes.CAT_BOBCAT] = true;
 			break;
 			
 		case CatType.CHEETAH:
-			unlock_available[(int)UnlockTypes.CHEETAH] = true;
+			unlock_available[(int)UnlockTypes.CAT_CHEETAH] = true;
 			break;
 			
 		case CatType.FIRECAT:
 			break;
 			
 		case CatType.LION:
-			unlock_available[(int)UnlockTypes.LION] = true;
+			unlock_available[(int)UnlockTypes.CAT_LION] = true;
 			break;
 			
 		case CatType.PANTHER:
-			unlock_available[(int)UnlockTypes.PANTHER] = true;
+			unlock_available[(int)UnlockTypes.CAT_PANTHER] = true;
 			break;
 			
 		case CatType.SHORTHAIR:
-			unlock_available[(int)UnlockTypes.SHORTHAIR] = true;
+			unlock_available[(int)UnlockTypes.CAT_SHORTHAIR] = true;
 			break;
 			
 		case CatType.SNOW_LEOPARD:
-			unlock_available[(int)UnlockTypes.SNOW_LEOPARD] = true;
+			unlock_available[(int)UnlockTypes.CAT_SNOW_LEOPARD] = true;
 			break;
 			
 		case CatType.TIGER:
-			unlock_available[(int)UnlockTypes.TIGER] = true;
+			unlock_available[(int)UnlockTypes.CAT_TIGER] = true;
 			break;
 		}
 		
@@ -154,7 +154,7 @@ public class UnlockManager
 	public int CatsAvailable() 
 	{
 		int count = 0;
-		for (int i = 0; i < (int)UnlockTypes.TOTAL; ++i)
+		for (int i = 0; i < (int)UnlockTypes.NUM_UNLOCKS; ++i)
 		{
 			count += unlock_available[i] ? 1 : 0;
 		}
@@ -189,35 +189,35 @@ public class UnlockManager
 		switch (ct)
 		{
 		case CatType.BOBCAT:
-			return unlock_available[(int)UnlockTypes.BOBCAT];
+			return unlock_available[(int)UnlockTypes.CAT_BOBCAT];
 			
 		case CatType.CHEETAH:
-			return unlock_available[(int)UnlockTypes.CHEETAH];
+			return unlock_available[(int)UnlockTypes.CAT_CHEETAH];
 			
 		case CatType.FIRECAT:
 			return false;
 			
 		case CatType.LION:
-			return unlock_available[(int)UnlockTypes.LION];
+			return unlock_available[(int)UnlockTypes.CAT_LION];
 			
 		case CatType.PANTHER:
-			return unlock_available[(int)UnlockTypes.PANTHER];
+			return unlock_available[(int)UnlockTypes.CAT_PANTHER];
 			
 		case CatType.SHORTHAIR:
-			return unlock_available[(int)UnlockTypes.SHORTHAIR];
+			return unlock_available[(int)UnlockTypes.CAT_SHORTHAIR];
 		
 		case CatType.SNOW_LEOPARD:
-			return unlock_available[(int)UnlockTypes.SNOW_LEOPARD];
+			return unlock_available[(int)UnlockTypes.CAT_SNOW_LEOPARD];
 			
 		case CatType.TIGER:
-			return unlock_available[(int)UnlockTypes.TIGER];
+			return unlock_available[(int)UnlockTypes.CAT_TIGER];
 		}
 		return true;
 	}
 	public long GetRemainingVPUnlocks()
 	{
 		long total = 0;
-		for (int i = 0; i < (int)UnlockTypes.TOTAL; ++i)
+		for (int i = 0; i < (int)UnlockTypes.NUM_UNLOCKS; ++i)
 		{
 			if (!unlock_complete[i])
 			{

@@ -333,7 +333,7 @@ namespace Ralvelia
 					game.achieve_manager.AchieveAdd(3);
 					game.mission_manager.m_do_blast++;
 					c.JumpMotion();
-					if (c.type == CatType.BANCHO) {
+					if (c.type == CatType.LION) {
 						c.MinorExplosion(0.8f);
 					}
 				}

@@ -1,0 +1,28 @@
+namespace Ralvelia
+{
+	//achievement ids (the index into AchievementManager's arrays)
+	public enum AID
+	{
+		TOTAL_GEMS_COLLECTED = 2,
+		ROCK_CRUSH = 7,
+		LEVEL_COMPLETED = 9,
+		FIRST_3_STARS = 10,
+		LEVELS_DONE = 11,
+		NIGHT_COMPLETED = 12,
+		FIRST_5_STARS = 13,
+		NIGHTS_DONE = 15,
+		ALL_GEM_NIGHTS = 17,
+		DONE_MISSION = 19,
+		SOME_STARS = 23,
+		DASH_DONE = 27,
+		CHAL_DONE = 28,
+		CHALX_DONE = 29,
+		CAT_CHALLENGE_DONE = 30,
+		RELAY_DONE = 31,
+		DISTANCE_TIMES = 32,
+		RUSH_DONE = 33,
+		FIRST_4_STARS = 42,
+		FOUR_STAR_DASH_DONE = 43,
+		FOUR_STAR_RELAY_DONE = 44,
+	}
+}
