@@ -9,7 +9,7 @@ public class UnityRenderLayer : MonoBehaviour
 	public const int SKY_LAYER = 2;
 	public const int STORY_LAYER = 3;
 
-	// quads at the start, quads added at each growth, and the room a frame must leave (the largest strip drawn here)
+	// the layer holds X_QUADS_MIN quads and X_STEPS more steps of X_QUADS_STEP quads
 	public int X_QUADS_MIN;
 	public int X_QUADS_STEP;
 	public int X_STEPS;
@@ -35,7 +35,7 @@ public class UnityRenderLayer : MonoBehaviour
 		material = new Material(material);
 		material.name = "Layer" + index;
 		mesh_renderer = AddComponent<MeshRenderer>();
-		SetSize(X_QUADS_MIN);
+		SetSize(X_QUADS_MIN + X_QUADS_STEP * X_STEPS);
 	}
 
 	public void SetGameLayer()
@@ -71,11 +71,6 @@ public class UnityRenderLayer : MonoBehaviour
 		mesh.colors = MXcolors;
 		mesh.RecalculateBounds();
 		mesh_renderer.material = material;
-
-		if (MXnumQuads - num_quads < X_STEPS)
-		{
-			SetSize(MXnumQuads + X_QUADS_STEP);
-		}
 	}
 
 	void SetSize(int num_quads)
