@@ -715,11 +715,23 @@ namespace UnityEngine
 		public float dopplerLevel = 1f;
 		public int priority = 128;
 		public float time;
-		public bool isPlaying;
+		bool playing;
+		float start_time;
 
-		public void Play() { isPlaying = clip != null; }
-		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
+		// a clip that doesn't loop ends after its length (at its pitch)
+		public bool isPlaying
+		{
+			get { return playing && (loop || pitch == 0f || Time.timeSinceLevelLoad - start_time < clip.length / Math.Abs(pitch)); }
+		}
+
+		public void Play()
+		{
+			playing = clip != null;
+			start_time = Time.timeSinceLevelLoad;
+		}
+
+		public void Stop() { playing = false; }
+		public void Pause() { playing = false; }
 	}
 
 	public class AudioLowPassFilter : Behaviour

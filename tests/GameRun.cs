@@ -14,7 +14,8 @@ namespace Ralvelia.Tests
 		public UnityManager manager;
 		public string save_path;
 
-		public RGame game { get { return manager.game; } }
+		// the scene's game, a new one after Application.LoadLevel reloads the scene
+		public RGame game { get { return Player.Scene.manager.game; } }
 
 		// A fresh start with an empty save, or a restart on the save of an earlier run.
 		public GameRun(string existing_save = null)
@@ -46,13 +47,43 @@ namespace Ralvelia.Tests
 			return new Vector2((ui.x / (overlay.orthographicSize * aspect) + 1f) * 0.5f * Screen.width, (-ui.y / overlay.orthographicSize + 1f) * 0.5f * Screen.height);
 		}
 
-		// A mouse press held for a few frames and released, as a tap on a UI point.
+		// A touch held for a few frames and released, as a tap on a UI point (the game reads touches: use_touch);
+		// the game sees the release the frame after the touch ends, so that frame is run too.
 		public void TapUI(Vector2 ui, int hold = 4)
 		{
 			Vector2 p = ScreenOfUI(ui);
-			Player.Scene.RunFrames(hold + 1, new string[] {
-				Player.Scene.frame + " mousedown " + p.x + " " + p.y,
-				(Player.Scene.frame + hold) + " mouseup " + p.x + " " + p.y });
+			Player.Scene.RunFrames(hold + 2, new string[] {
+				Player.Scene.frame + " touchdown " + p.x + " " + p.y,
+				(Player.Scene.frame + hold) + " touchup " + p.x + " " + p.y });
+		}
+
+		// Opens a main menu entry the menu handles but draws no button for (10-12 the editors, 13 the cat maker):
+		// a tap on a point no button covers while the field a tap on the button sets (mouse_menu_selection) holds it.
+		public void MainMenuEntry(int selection, GameState state)
+		{
+			RunUntil(GameState.GS_MAIN_MENU);
+			for (int i = 0; i < 300 && game.sub_state != 1; i++)
+			{
+				Frames(1);
+			}
+			Vector2 p = ScreenOfUI(new Vector2(-400f, 0f));
+			string[] script = {
+				Player.Scene.frame + " touchdown " + p.x + " " + p.y,
+				(Player.Scene.frame + 4) + " touchup " + p.x + " " + p.y };
+			for (int i = 0; i < 6; i++)
+			{
+				game.mouse_menu_selection = selection;
+				Player.Scene.RunFrames(1, script);
+			}
+			RunUntil(state);
+		}
+
+		// On the map: a tap where DrawMap puts the level tile's button, then until its level plays.
+		public void PlayTile(int index)
+		{
+			MapTile m = game.map_manager.GetLevelTileByIndex(index);
+			TapUI(new Vector2(m.pos_x * UIElement.MAP_SZ - UIElement.MAP_DEFAULT_X_OFFSET - game.scroll_map_view, m.pos_y * UIElement.MAP_SZ - 194f));
+			RunUntil(GameState.GS_GAMEPLAY, 200);
 		}
 	}
 }

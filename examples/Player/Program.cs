@@ -15,25 +15,36 @@ namespace Player
 		public static UnityManager manager;
 		public static int frame;
 
-		// The objects the game's scene holds, then Unity's Start.
+		// A start of the program: the paths, the saved values, then the scene.
 		public static UnityManager Build(string save_path)
 		{
-			GameObject.ClearScene();
 			Input.Reset();
 			Time.deltaTime = Time.fixedDeltaTime = RGame.FRAMETIME_IDEAL;
-			Time.timeSinceLevelLoad = 0f;
 			Application.dataPath = AssetsPath();
 			Application.persistentDataPath = save_path;
 			Directory.CreateDirectory(save_path);
 			PreviewLabs.PlayerPrefs.Load();
 			UnityEngine.Random.InitState(1);
 			frame = 0;
+			return LoadScene();
+		}
 
+		// The scene's objects and Unity's Start; again on Application.LoadLevel, statics and saved values kept.
+		public static UnityManager LoadScene()
+		{
+			GameObject.ClearScene();
+			Time.timeSinceLevelLoad = 0f;
 			GameObject main = new GameObject("Main Camera");
 			main.transform.position = new Vector3(0f, 0f, -50f);
 			main.AddComponent<Camera>();
 			main.AddComponent<UnityCamera>();
-			main.AddComponent<UnityAudioLayer>();
+			UnityAudioLayer audio = main.AddComponent<UnityAudioLayer>();
+			// the music clips the scene assigns to the audio layer
+			for (int i = 0; i < audio.music_clips.Length; i++)
+			{
+				audio.music_clips[i] = new AudioClip();
+				audio.music_clips[i].name = "music" + i;
+			}
 			manager = main.AddComponent<UnityManager>();
 			foreach (string name in new string[] { "Overlay Camera", "Sky Camera", "Story Camera" })
 			{
@@ -79,6 +90,11 @@ namespace Player
 				Input.EndFrame();
 				Time.timeSinceLevelLoad += Time.deltaTime;
 				UnityEngine.Object.UpdateDestroyed();
+				if (Application.loaded_level >= 0)
+				{
+					Application.loaded_level = -1;
+					LoadScene();
+				}
 			}
 		}
 
@@ -109,6 +125,9 @@ namespace Player
 					touch.position = p;
 					touch.phase = w[1] == "touchdown" ? TouchPhase.Began : (w[1] == "touchmove" ? TouchPhase.Moved : TouchPhase.Ended);
 					Input.touches = new Touch[] { touch };
+					// as on a phone, the touch also moves and presses the mouse
+					Input.mousePosition = p;
+					Input.SetKey(KeyCode.Mouse0, w[1] != "touchup");
 					break;
 				default:
 					throw new ArgumentException("unknown input event: " + string.Join(" ", w));

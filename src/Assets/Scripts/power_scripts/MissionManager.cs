@@ -357,6 +357,9 @@ namespace Ralvelia
 						completed[i] = true;
 						mt_times[(int)type[i]]++;
 						game.achieve_manager.AchieveAdd((int)AID.DONE_MISSION);
+						game.MissionComplete(name[i], gems[i]);
+						game.AddGemsSimple(gems[i]);
+						SelectNextMission(i);
 					}
 				}
 			}

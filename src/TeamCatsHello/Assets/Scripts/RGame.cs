@@ -561,6 +561,7 @@ namespace Ralvelia
 				GameplayUpdate();
 			break;
 			}
+			UpdateSaving();
 			mouse_menu_selection = -1;
 
 			//INPUT!
