@@ -148,6 +148,9 @@ namespace Ralvelia.Tests
 			TapLevel(run, c.position - new Vector2(0f, 8f));
 			TapLevel(run, c.position - new Vector2(0f, 8f));
 			RunWhileAlive(run, c, 60);
+			// the burst's smoke and ring
+			Assert.Contains(g.pm_main.particle, p => p.alive);
+			Assert.Contains(g.pm_ring.ring, r => r.alive);
 			Assert.Equal(1, g.kittens_level);
 			Assert.Equal(1, g.item_manager.NumItemType(ItemType.CAGE));
 			Assert.Equal(1, g.item_manager.NumItemType(ItemType.KITTEN));
@@ -165,8 +168,11 @@ namespace Ralvelia.Tests
 			run.TapUI(BoomButton, 2);
 			Assert.False(c.alive);
 			RunUntilEndMenu(run);
+			// the bursts' rings have lived their time
+			Assert.DoesNotContain(g.pm_ring.ring, r => r.alive);
 
 			Assert.True(g.won_level);
+			Assert.Equal(1L, g.achieve_manager.achieve_value[(int)AID.LEVEL_COMPLETED]);
 			Assert.True(g.ui_manager[1].TypeAlive(UIElementType.WON_MENU));
 			Assert.Equal(3, g.finish_stars);
 			Assert.True(g.map_cur_tile.complete);
@@ -193,6 +199,7 @@ namespace Ralvelia.Tests
 			Assert.True(first.complete);
 			Assert.Equal(3, first.stars);
 			Assert.Equal(g.gems_total, again.game.gems_total);
+			Assert.Equal(1L, again.game.achieve_manager.achieve_value[(int)AID.LEVEL_COMPLETED]);
 		}
 
 		// Jumps the cat away from its cage (a finger right of and under it) and lets the fuse burst it.
