@@ -138,6 +138,14 @@ namespace Ralvelia.Tests
 			Assert.True(pm.mods_active[0]);
 			Assert.True(pm.mods_active[1]);
 			Assert.Equal(20000 - pm.mods_cost[0] - pm.mods_cost[1] - 10000, g.gems_total);
+			// the equipped boosts set the values play reads: the longer arc and the tracer
+			Assert.Equal(PowerManager.ARC_EXTEND, pm.arc_extend);
+			Assert.True(pm.tracer);
+
+			// and they are kept by the save
+			g.SaveToDevice();
+			PowerManager again = new GameRun(run.save_path).game.power_manager;
+			Assert.True(again.mods_active[0] && again.mods_active[1] && again.slot2_bought);
 		}
 
 		// Powers: "5 MORE" adds uses for their gem price; the PLUS upgrade marks the power upgraded.
@@ -162,6 +170,12 @@ namespace Ralvelia.Tests
 			TapItemThenButton(run, FIRST_ITEM + 3 * UIElement.UPGRADE_SPACING + 41f);
 			Assert.True(pm.pows_upgraded[0]);
 			Assert.Equal(6000 - pm.buy_power_cost[0] - pm.pows_cost[0], g.gems_total);
+
+			// kept by the save
+			g.SaveToDevice();
+			PowerManager again = new GameRun(run.save_path).game.power_manager;
+			Assert.Equal(amt + pm.buy_power_amt[0], again.pows_amt[0]);
+			Assert.True(again.pows_upgraded[0]);
 		}
 
 		// The store: with the billing stand-in (no product info, not the editor) tapping a gem pack gives no gems.
