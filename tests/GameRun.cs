@@ -85,5 +85,17 @@ namespace Ralvelia.Tests
 			TapUI(new Vector2(m.pos_x * UIElement.MAP_SZ - UIElement.MAP_DEFAULT_X_OFFSET - game.scroll_map_view, m.pos_y * UIElement.MAP_SZ - 194f));
 			RunUntil(GameState.GS_GAMEPLAY, 200);
 		}
+
+		// From the map: its back button to the main menu, then the back key and EXIT, which saves.
+		public void QuitFromMap()
+		{
+			RunUntil(GameState.GS_MAP, 300);
+			Frames(30);
+			TapUI(new Vector2(RGame.UI_LEFT + UIElement.TITLE_GAP_TOP, RGame.UI_BOTTOM - UIElement.TITLE_GAP_TOP));
+			RunUntil(GameState.GS_MAIN_MENU, 200);
+			Frames(30);
+			Player.Scene.RunFrames(3, new string[] { Player.Scene.frame + " keydown Escape", (Player.Scene.frame + 1) + " keyup Escape" });
+			TapUI(new Vector2(0f, 155f));
+		}
 	}
 }

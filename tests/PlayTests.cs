@@ -186,13 +186,7 @@ namespace Ralvelia.Tests
 
 			// to the map, back to the main menu and out (the back key, then EXIT), which saves
 			run.TapUI(WonMap);
-			run.RunUntil(GameState.GS_MAP, 300);
-			run.Frames(30);
-			run.TapUI(new Vector2(RGame.UI_LEFT + UIElement.TITLE_GAP_TOP, RGame.UI_BOTTOM - UIElement.TITLE_GAP_TOP));
-			run.RunUntil(GameState.GS_MAIN_MENU, 200);
-			run.Frames(30);
-			Player.Scene.RunFrames(3, new string[] { Player.Scene.frame + " keydown Escape", (Player.Scene.frame + 1) + " keyup Escape" });
-			run.TapUI(new Vector2(0f, 155f));
+			run.QuitFromMap();
 
 			GameRun again = new GameRun(run.save_path);
 			MapTile first = again.game.map_manager.GetLevelTileByIndex(1);
