@@ -67,12 +67,16 @@ namespace Ralvelia.Tests
 			Assert.Equal(PowerManager.ARC_EXTEND, pm.arc_extend);
 			PowerShown(run);
 
+			pm.pows_upgraded[2] = true;
 			TapPower(run, 2);
 			Assert.Equal(4, pm.pows_amt[2]);
 			PowerShown(run);
 			run.Frames(20);
 			Assert.True(cat.size > size + 1f, "size " + cat.size);
 			Assert.Equal(new int[] { 4, 4, 4 }, pm.pows_amt);
+			// the power achievements: every power used (18), uses (34), upgraded uses (35)
+			long[] av = g.achieve_manager.achieve_value;
+			Assert.Equal(new long[] { 3, 3, 1 }, new long[] { av[18], av[34], av[35] });
 		}
 
 		// A power is used once per cat and lasts until that cat tele-splodes; the next cat may use it again.

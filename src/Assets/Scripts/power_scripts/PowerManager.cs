@@ -74,9 +74,12 @@ namespace Ralvelia
 
 			MissionManager mm = game.mission_manager;
 			mm.m_use_any_power++;
+			game.achieve_manager.AchieveVariety(18, idx);
+			game.achieve_manager.AchieveAdd(34);
 			if (pows_upgraded[idx])
 			{
 				mm.m_use_any_upgraded_power++;
+				game.achieve_manager.AchieveAdd(35);
 			}
 			if (idx == mm.m_use_power_type)
 			{
