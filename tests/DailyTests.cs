@@ -62,7 +62,8 @@ namespace Ralvelia.Tests
 			Assert.Equal(2, run.game.map_manager.tile[rush].lives);
 
 			run.Frames(60);
-			long prizes = run.game.gems_total + run.game.power_manager.pows_amt.Sum();
+			RGame g = run.game;
+			long gems = g.gems_total, prizes = g.gems_total + g.power_manager.pows_amt.Sum();
 			for (int i = 0; i < 3; i++)
 			{
 				Assert.Equal(string.Empty, run.game.spinner_award_string);
@@ -72,6 +73,11 @@ namespace Ralvelia.Tests
 			Assert.All(run.game.spinners_done, Assert.True);
 			Assert.NotEqual(string.Empty, run.game.spinner_award_string);
 			Assert.True(run.game.gems_total + run.game.power_manager.pows_amt.Sum() > prizes);
+			// the gems: the gem spinners', the category bonus and the streak bonus (day 2: 50)
+			long spun = Enumerable.Range(0, 3).Where(i => g.spinners[i] < 4).Sum(i => g.prize_gems[g.spinners[i]] * g.spinners_mult[i]);
+			spun += g.spinner_category_string.StartsWith("ALL GEMS") ? 100 : g.spinner_category_string.StartsWith("ALL POWERS") ? 200 : 0;
+			Assert.Equal(50, g.daily_gems);
+			Assert.Equal(gems + spun + g.daily_gems, g.gems_total);
 
 			run.TapUI(WELCOME_CONTINUE);
 			run.Frames(70);

@@ -539,6 +539,11 @@ namespace Ralvelia
             {
                 AwardPrize(spinners[i], spinners_mult[i]);
             }
+
+            if (welcome_back)
+            {
+                AddGemsSimple(daily_gems);//streak bonus
+            }
         }//end SpinnerPrize
 
         public void AwardPrize(int category, int multiplier)
