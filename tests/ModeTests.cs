@@ -164,6 +164,20 @@ namespace Ralvelia.Tests
 			}
 			Play(run, 14);
 			Assert.Equal(4, m.lives);
+			// the last try lost: the lost menu's restart is refused, the tries stay at 0
+			m.lives = 0;
+			while (G.sub_state != 8)
+			{
+				Jump(run, false);
+				run.Frames(200);
+			}
+			UntilEndMenu(run);
+			run.TapUI(BIG_LEFT);
+			run.Frames(90);
+			Assert.Equal(0, m.lives);
+			Assert.Equal(1, G.pause_state);
+			Assert.True(G.ui_manager[1].TypeAlive(UIElementType.LOST_MENU));
+			Assert.True(G.ui_manager[1].TypeAlive(UIElementType.BASIC_MESSAGE));
 
 			run = MapTests.ReturningToMap(RushOpen(0));
 			TapTile(run, 122);

@@ -133,6 +133,12 @@ namespace Ralvelia
 						ui_manager[0].DestroyAll();
 						ui_manager[1].CreateUIElement(SCREEN_CENTER, 4000, won_level ? UIElementType.WON_MENU : UIElementType.LOST_MENU);
 						ui_manager[1].CreateUIElement(SCREEN_CENTER, 4500, won_level ? UIElementType.WON_MENU_BUTTONS : UIElementType.LOST_MENU_BUTTONS);
+						if (show_wlm_missions)
+						{
+							// below the menu's backdrop, between its corner buttons
+							mission_manager.UpdateMissionAmounts();
+							ui_manager[1].CreateUIElement(new UnityEngine.Vector2(0f, UI_BOTTOM - 150f), 4200, UIElementType.MISSIONS);
+						}
 						pause_state = 1;
 					}
 				} break;
