@@ -95,6 +95,9 @@ namespace Ralvelia.Tests
 			Assert.False(mm.completed[0]);
 			Assert.True(g.ui_manager[1].TypeAlive(UIElementType.MISSION_COMPLETED));
 			Assert.True(g.ui_manager[1].TypeAlive(UIElementType.MISSION_ADD_NEW));
+			// the won menu lists the missions, the new one's amount up to date
+			Assert.True(g.ui_manager[1].TypeAlive(UIElementType.MISSIONS));
+			Assert.Equal(mm.GetMissionAmount(0), mm.amt[0]);
 
 			// the others, short of their goals, go on
 			Assert.Equal(MissionType.DO_BLAST, mm.type[1]);

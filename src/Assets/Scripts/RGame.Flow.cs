@@ -156,6 +156,11 @@ namespace Ralvelia
 							audio.PlayCue(138, 1.0f, 0, false);
 							ShowSimpleMessageBottom("NOT ENOUGH GEMS", 450, 3.0f);
 						}
+						else if (menu_selection == 101 && !LevelTilePlayable())
+						{
+							audio.PlayCue(138, 1.0f, 0, false);
+							ShowSimpleMessageBottom("NO ATTEMPTS LEFT", 450, 3.0f);
+						}
 						else if (menu_selection >= 100 && menu_selection <= 105)
 						{
 							// 104 skips to the next level, 105 restarts the dash sub-level
