@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Ralvelia;
 using UnityEngine;
@@ -5,10 +6,9 @@ using Xunit;
 
 namespace Ralvelia.Tests
 {
-	// Job 17: the editors, opened from the main menu. Their SAVE/LOAD buttons call file dialogs that are empty
-	// (Unity editor panels), so the tests call the save and load code the dialogs hand the file to. Files go
-	// to a temp assets folder: the editors' folders and Application.dataPath (where Resources loads from)
-	// point there while saving and loading, and are put back after.
+	// Job 17: the editors, opened from the main menu. Their SAVE/LOAD buttons ask the Unity editor's file panels,
+	// answered here on standard input. Files go to a temp assets folder: the editors' folders and
+	// Application.dataPath (where Resources loads from) point there while saving and loading, and are put back after.
 	public class EditorTests
 	{
 		static string TempAssets()
@@ -34,6 +34,13 @@ namespace Ralvelia.Tests
 			{
 				Application.dataPath = data_path;
 			}
+		}
+
+		// A tap on an editor button whose file panel reads `answer` (a file name, or "" to cancel).
+		static void TapAnswering(GameRun run, Vector2 ui, string answer)
+		{
+			Console.SetIn(new StringReader(answer + "\n"));
+			run.TapUI(ui);
 		}
 
 		// A tap at a UI point with keys held around it.
@@ -65,8 +72,8 @@ namespace Ralvelia.Tests
 				(f + 7) + " touchup " + b.x + " " + b.y });
 		}
 
-		// Level editor: places an item, a cat, a prop, a line, the camera limits and a keyframe, saves the level,
-		// and a fresh start's editor loads it back whole.
+		// Level editor: places an item, a cat, a prop, a line, the camera limits and a keyframe, saves the level
+		// (a cancelled panel saves nothing), and a fresh start's editor loads it back whole.
 		[Fact]
 		public void LevelEditorSavesWhatIsPlaced()
 		{
@@ -88,8 +95,11 @@ namespace Ralvelia.Tests
 				TapWithKeys(new Vector2(0f, 0f), "LeftAlt");
 				run.TapUI(new Vector2(405f, -75f + 21f * (int)CatType.TIGER));
 				TapWithKeys(new Vector2(100f, 50f), "LeftAlt");
-				// LOAD NEW PROP's dialog is empty: add the prop as it would
-				g.prop_manager.AddPropFromFile("quad_rock1", new Vector2(-5f, 3f), 1f, 0f, 0f, 0f, 0);
+				// LOAD NEW PROP: the chosen prop at the view's centre
+				TapAnswering(run, new Vector2(350f, -110f), "quad_rock1");
+				Vector2 prop_pos = g.camera.screen_center;
+				Assert.Equal(0, g.obj_type_selected);
+				Assert.Equal("quad_rock1", g.prop_manager.prop[g.obj_selected].prop_name);
 
 				// GEOM mode, layer > twice to the line layer: L at two taps draws a line
 				run.TapUI(new Vector2(-405f, -300f));
@@ -112,20 +122,25 @@ namespace Ralvelia.Tests
 
 				float[] limits = { g.camera.limit_top, g.camera.limit_left, g.camera.limit_bottom, g.camera.limit_right };
 				Assert.True(limits[0] < 0f && limits[1] < 0f && limits[2] > 0f && limits[3] > 0f);
-				g.level_fg.SaveFG(LevelFG.FG_DIR + "test_level.bytes");
+				// SAVE LEVEL and LOAD LEVEL are at the bottom left
+				TapAnswering(run, new Vector2(-350f, 300f), "");
+				Assert.Empty(Directory.GetFiles(LevelFG.FG_DIR));
+				TapAnswering(run, new Vector2(-350f, 300f), "test_level");
+				Assert.Equal("test_level", g.level_fg.fg_editor_name);
 				File.Copy(Path.Combine(Application.dataPath, "Resources", "Props", "quad_rock1.bytes"), Path.Combine(assets, "Resources", "Props", "quad_rock1.bytes"));
 
 				GameRun fresh = new GameRun();
 				RGame h = fresh.game;
 				fresh.MainMenuEntry(10, GameState.GS_EDITOR_LEVEL);
-				LoadFrom(assets, () => h.level_fg.LoadFG("test_level"));
+				LoadFrom(assets, () => TapAnswering(fresh, new Vector2(-350f, 265f), "test_level"));
+				Assert.Equal("test_level", h.level_fg.fg_editor_name);
 				h.prop_manager.UpdateCount();
 				h.item_manager.UpdateCount();
 				h.cat_manager.UpdateCount();
 				h.line_manager.UpdateCount();
 				Assert.Equal(1, h.prop_manager.num_props);
 				Assert.Equal("quad_rock1", h.prop_manager.prop[0].prop_name);
-				Assert.Equal(new Vector2(-5f, 3f), h.prop_manager.prop[0].position);
+				Assert.Equal(prop_pos, h.prop_manager.prop[0].position);
 				Assert.Equal(1, h.item_manager.num_items);
 				Assert.Equal(ItemType.CAGE, h.item_manager.item[0].type);
 				Assert.Equal(g.item_manager.item[0].position, h.item_manager.item[0].position);
@@ -146,7 +161,7 @@ namespace Ralvelia.Tests
 			}
 		}
 
-		// Background editor: layer speed, floater and hue (Q + drag) edited, saved, and loaded back by a fresh start.
+		// Background editor: layer speed, floater, hue (Q + drag) and texture edited, saved, and loaded back by a fresh start.
 		[Fact]
 		public void BackgroundEditorSavesBackground()
 		{
@@ -164,16 +179,20 @@ namespace Ralvelia.Tests
 				run.TapUI(new Vector2(-295f, -90f));	// SPD UP
 				run.TapUI(new Vector2(-295f, 195f));	// floater NEXT
 				DragWithKey(new Vector2(0f, 0f), new Vector2(100f, 0f), "Q");
+				TapAnswering(run, new Vector2(-350f, -160f), "W1SCROLL1");	// SELECT TEXTURE
 				Assert.Equal(0.05f, bg.layer_speed[0], 4);
 				Assert.Equal(FloaterType.GLOW_DN, bg.floater);
 				Assert.True(HSBColor.FromColor(bg.color).h > hue);
-				bg.SaveBG(LevelBG.BG_DIR + "test_bg.bytes");
+				Assert.Equal("W1SCROLL1", bg.layer_geometry[0].tex_name);
+				TapAnswering(run, new Vector2(-350f, 300f), "test_bg");		// SAVE
 
 				GameRun fresh = new GameRun();
 				LevelBG loaded = fresh.game.level_bg;
 				fresh.MainMenuEntry(11, GameState.GS_EDITOR_BG);
 				Assert.Equal(FloaterType.GLOW_UP, loaded.floater);
-				LoadFrom(assets, () => loaded.LoadBG("test_bg"));
+				LoadFrom(assets, () => TapAnswering(fresh, new Vector2(-350f, 265f), "test_bg"));	// LOAD
+				Assert.Equal("test_bg", loaded.bg_editor_name);
+				Assert.Equal("W1SCROLL1", loaded.layer_geometry[0].tex_name);
 				Assert.Equal(bg.layer_speed, loaded.layer_speed);
 				Assert.Equal(FloaterType.GLOW_DN, loaded.floater);
 				Assert.Equal(bg.color, loaded.color);
@@ -201,19 +220,22 @@ namespace Ralvelia.Tests
 				GeometryEditor ge = run.game.g_editor;
 				run.MainMenuEntry(12, GameState.GS_EDITOR_PROP);
 				run.Frames(2);
-				ge.LoadProp("quad_rock1");		// LOAD's dialog is empty: load as it would
+				// LOAD and SAVE are at the bottom left; the rock is chosen in the game's own props
+				TapAnswering(run, new Vector2(-350f, 265f), Path.Combine(Application.dataPath, "Resources", "Props", "quad_rock1.bytes"));
+				Assert.Equal("quad_rock1", ge.g_editor_name);
 				Vector2[] verts = (Vector2[])ge.coll_verts.Clone();
 				run.TapUI(new Vector2(350f, 300f));		// type NEXT
 				DragWithKey(new Vector2(0f, 0f), new Vector2(100f, 40f), "Mouse1");
 				Assert.Equal(PropType.ROCK_HARD, ge.prop_type);
 				Assert.True((ge.ge_quad.pos - new Vector2(10f, 4f)).magnitude < 0.1f);
 				Assert.True((ge.coll_verts[0] - verts[0] - ge.ge_quad.pos).magnitude < 0.001f);
-				ge.SaveProp(GeometryEditor.PROP_DIR + "test_prop.bytes");
+				TapAnswering(run, new Vector2(-350f, 300f), "test_prop");
 
 				GameRun fresh = new GameRun();
 				GeometryEditor loaded = fresh.game.g_editor;
 				fresh.MainMenuEntry(12, GameState.GS_EDITOR_PROP);
-				LoadFrom(assets, () => loaded.LoadProp("test_prop"));
+				LoadFrom(assets, () => TapAnswering(fresh, new Vector2(-350f, 265f), "test_prop"));
+				Assert.Equal("test_prop", loaded.g_editor_name);
 				Assert.True(loaded.use_quad);
 				Assert.Equal(PropType.ROCK_HARD, loaded.prop_type);
 				Assert.Equal(ge.ge_quad.pos, loaded.ge_quad.pos);

@@ -61,6 +61,12 @@ namespace Ralvelia
 		
 		public void LoadBGDialog()
 		{
+			string file_name = UnityEditor.EditorUtility.OpenFilePanel("Load background", BG_DIR, "bytes");
+			if (file_name.Length > 0)
+			{
+				bg_editor_name = Path.GetFileNameWithoutExtension(file_name);
+				LoadBG(bg_editor_name);
+			}
 		}
 		
 		public void LoadBG(string short_file_name)
@@ -102,6 +108,12 @@ namespace Ralvelia
 		
 		public void SaveBGDialog()
 		{
+			string file_name = UnityEditor.EditorUtility.SaveFilePanel("Save background", BG_DIR, bg_editor_name, "bytes");
+			if (file_name.Length > 0)
+			{
+				bg_editor_name = Path.GetFileNameWithoutExtension(file_name);
+				SaveBG(file_name);
+			}
 		}
 		public void SaveBG(string file_name)
 		{

@@ -280,6 +280,11 @@ public class LevelFG
 	
 	public void ExportFGDialog(bool fg)
 	{
+		string file_name = UnityEditor.EditorUtility.SaveFilePanel("Export level geometry", PROP_DIR, fg_editor_name, "bytes");
+		if (file_name.Length > 0)
+		{
+			ExportFG(file_name, fg);
+		}
 	}
 	
 	public void ExportFG(string file_name, bool fg)
@@ -297,6 +302,12 @@ public class LevelFG
 	
 	public void SaveFGDialog()
 	{
+		string file_name = UnityEditor.EditorUtility.SaveFilePanel("Save level", FG_DIR, fg_editor_name, "bytes");
+		if (file_name.Length > 0)
+		{
+			fg_editor_name = Path.GetFileNameWithoutExtension(file_name);
+			SaveFG(file_name);
+		}
 	}
 	
 	
@@ -455,6 +466,14 @@ public class LevelFG
 	
 	public void LoadFGDialog()
 	{
+		string file_name = UnityEditor.EditorUtility.OpenFilePanel("Load level", FG_DIR, "bytes");
+		if (file_name.Length > 0)
+		{
+			fg_editor_name = Path.GetFileNameWithoutExtension(file_name);
+			game.ClearLevel();
+			LoadFG(fg_editor_name);
+			PostLoadFG();
+		}
 	}
 	
 	public void PostLoadFG()

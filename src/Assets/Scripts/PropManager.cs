@@ -254,6 +254,11 @@ namespace Ralvelia
         //Load
         public void LoadPropDialog()
         {
+            string file_name = UnityEditor.EditorUtility.OpenFilePanel("Load prop", LevelFG.PROP_DIR, "bytes");
+            if (file_name.Length > 0)
+            {
+                game.obj_selected = AddPropFromFile(Path.GetFileNameWithoutExtension(file_name), game.camera.screen_center, 1f, 0f, 0f, 0f, 0);
+            }
         }
 
         public bool LoadProp(string short_file_name, RenderGeometry tmp_geom, Quad tmp_quad)

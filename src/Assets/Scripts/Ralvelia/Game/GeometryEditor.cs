@@ -87,6 +87,11 @@ namespace Ralvelia
 		}
 
 		public void LoadPropDialog() {
+			string file_name = UnityEditor.EditorUtility.OpenFilePanel ("Load prop", PROP_DIR, "bytes");
+			if (file_name.Length > 0) {
+				g_editor_name = Path.GetFileNameWithoutExtension (file_name);
+				LoadProp (g_editor_name);
+			}
 		}
 		public void LoadProp(string short_file_name)
 		{
@@ -123,6 +128,11 @@ namespace Ralvelia
 			}
 		}
 		public void SavePropDialog() {
+			string file_name = UnityEditor.EditorUtility.SaveFilePanel ("Save prop", PROP_DIR, g_editor_name, "bytes");
+			if (file_name.Length > 0) {
+				g_editor_name = Path.GetFileNameWithoutExtension (file_name);
+				SaveProp (file_name);
+			}
 		}
 		public void SaveProp(string file_name) {
 			BinaryWriter w = new BinaryWriter (File.Open (file_name, FileMode.OpenOrCreate));
@@ -318,12 +328,18 @@ namespace Ralvelia
 			w.Write (false);
 		}
 		public void ImportPropFromMSHDialog() {
-			
+			string file_name = ImportGeometryFromMSHDialog (geometry);
+			if (file_name.Length > 0) {
+				g_editor_name = Path.GetFileNameWithoutExtension (file_name);
+			}
 		}
 		public string ImportGeometryFromMSHDialog(RenderGeometry g)
 		{
-			
-			return string.Empty;
+			string file_name = UnityEditor.EditorUtility.OpenFilePanel ("Import MSH", MESH_DIR, "msh");
+			if (file_name.Length > 0) {
+				ImportPropFromMSH (file_name, g, ge_quad);
+			}
+			return file_name;
 		}
 		public void ImportPropFromMSH(string file_name,RenderGeometry rg,Quad q) {
 			if (!File.Exists (file_name)) {
