@@ -131,7 +131,7 @@ public partial class RGame
 				{
 						burst_pulse = (burst_pulse + FRAMETIME_DRAW * 3.0f) % DEGREES_360;
 						burst_pulse_out = 0.5f - 0.5f * Mathf.Cos(burst_pulse);
-						cat_draw_size = cat_draw_size - 0.5f + 0.5f * burst_pulse;
+						cat_draw_size = cat_draw_size - 0.5f + 0.5f * burst_pulse_out;
 
 
 
