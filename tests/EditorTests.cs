@@ -161,6 +161,26 @@ namespace Ralvelia.Tests
 			}
 		}
 
+		// Level editor, DEC mode (its tab at x -300): ADD NEW refills a deleted decorator's slot and selects the one it adds.
+		[Fact]
+		public void DecoratorAddedAfterADeleteIsSelected()
+		{
+			GameRun run = new GameRun();
+			LevelFG fg = run.game.level_fg;
+			run.MainMenuEntry(10, GameState.GS_EDITOR_LEVEL);
+			run.Frames(2);
+			run.TapUI(new Vector2(-300f, -300f));
+			// the right column: ADD NEW at y -215, DELETE at y -110
+			run.TapUI(new Vector2(350f, -215f));
+			run.TapUI(new Vector2(350f, -215f));
+			run.TapUI(new Vector2(350f, -110f));
+			run.TapUI(new Vector2(350f, -215f));
+			run.TapUI(new Vector2(350f, -215f));
+			Decorator[] decs = run.game.decorator_fg ? fg.fg_dec : fg.bg_dec;
+			Assert.Equal(new bool[] { true, true, true, false }, new bool[] { decs[0].alive, decs[1].alive, decs[2].alive, decs[3].alive });
+			Assert.Equal(1, run.game.obj_selected);
+		}
+
 		// Background editor: layer speed, floater, hue (Q + drag) and texture edited, saved, and loaded back by a fresh start.
 		[Fact]
 		public void BackgroundEditorSavesBackground()

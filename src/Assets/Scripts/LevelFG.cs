@@ -87,7 +87,7 @@ public class LevelFG
 
 		if (game.game_state == GameState.GS_EDITOR_LEVEL)
 		{
-			game.obj_selected = fg ? fg_num_decs : bg_num_decs;
+			game.obj_selected = fg ? fg_next_dec : bg_next_dec;
 		}
 		
 		if (fg)
@@ -224,8 +224,9 @@ public class LevelFG
 		int bg_closest = -1;
 		float dist;
 		
-		for (int i = 0; i < bg_num_decs; ++i)
+		for (int i = 0; i < MAX_DECORATORS; ++i)
 		{
+			if (!bg_dec[i].alive) continue;
 			dist = (bg_dec[i].pos - position).sqrMagnitude;
 			
 			if (dist < closest1)
@@ -239,8 +240,9 @@ public class LevelFG
 		float closest2 = 999999.0f;
 		int fg_closest = -1;
 		
-		for (int i = 0; i < fg_num_decs; ++i)
+		for (int i = 0; i < MAX_DECORATORS; ++i)
 		{
+			if (!fg_dec[i].alive) continue;
 			dist = (fg_dec[i].pos - position).sqrMagnitude;
 			
 			if (dist < closest2)
