@@ -159,6 +159,8 @@ namespace Ralvelia
             {
                 Prop old = prop[num];
                 int new_num = CreateProp(pos,old.type,old.geometry,old.quad,old.coll_hull,old.prop_name,old.scale);
+                if (new_num < 0)
+                    return new_num;
                 prop[new_num].SetRotation(old.rotation);
                 prop[new_num].stuck_points = old.stuck_points;
                 prop[new_num].anim_rotation = old.anim_rotation;
@@ -338,6 +340,8 @@ namespace Ralvelia
             if (LoadProp(name, temp_geom, temp_quad))
             {
                 int i = CreateProp(pos, temp_type, temp_geom, temp_quad, temp_coll, name, scl);
+                if (i < 0)
+                    return -1;
                 prop[i].SetRotation(rot);
                 prop[i].DecodeSaveProperty(save_props);
                 prop[i].stuck_points = stk_pts;
