@@ -34,11 +34,14 @@ namespace Ralvelia.Tests
 			run.TapUI(NextButton);
 		}
 
-		// The first story: its pages follow one another, NEXT skips the rest and the first level starts.
+		// The first story: its pages follow one another, NEXT skips the rest and the first level starts,
+		// with the device's sleep timeout (its system setting) as it was before the story.
 		[Fact]
 		public void FirstStoryPlaysThenStartsTheFirstLevel()
 		{
+			Screen.sleepTimeout = -2;
 			GameRun run = FirstStory();
+			Assert.Equal(-1, Screen.sleepTimeout);
 			Assert.Equal(0, run.game.story_index);
 			Assert.Equal(0, run.game.story_page);
 			for (int i = 0; i < 1200 && run.game.story_page == 0; i++)
@@ -51,6 +54,7 @@ namespace Ralvelia.Tests
 			run.RunUntil(GameState.GS_GAMEPLAY, 300);
 			Assert.False(run.game.first_story);
 			Assert.True(run.game.map_manager.GetTypeTileByIndex(TileType.STORY, 0).complete);
+			Assert.Equal(-2, Screen.sleepTimeout);
 		}
 
 		// The story tile on the map plays the story again, to its last page, and returns to the map.

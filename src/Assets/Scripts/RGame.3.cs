@@ -86,7 +86,7 @@ namespace Ralvelia
             //-------------------
             else if (sub_state == 2)
             {
-                UnityEngine.Screen.sleepTimeout = sleep_timer * 2;
+                UnityEngine.Screen.sleepTimeout = sleep_timer;
                 LoadBGTextures(true);
                 next_game_state = GameState.GS_MAP;
                 sub_state = 0;
@@ -94,7 +94,7 @@ namespace Ralvelia
             }
             else if (sub_state == 3) //first story
             {
-                UnityEngine.Screen.sleepTimeout = sleep_timer * 2;
+                UnityEngine.Screen.sleepTimeout = sleep_timer;
                 LoadBGTextures(true);
                 map_manager.GetTypeTileByIndex(TileType.STORY, 0).complete = true;
                 map_manager.GetTypeTileByIndex(TileType.STORY, 0).passed = true;
