@@ -151,7 +151,7 @@ namespace Ralvelia
 						{
 							PokeKitten();
 						}
-						else if (menu_selection == 104 && !TotalGemsEnough(SKIP_COST))
+						else if ((menu_selection == 104 && !TotalGemsEnough(SKIP_COST)) || (menu_selection == 105 && !TotalGemsEnough(RESTART1_COST)))
 						{
 							audio.PlayCue(138, 1.0f, 0, false);
 							ShowSimpleMessageBottom("NOT ENOUGH GEMS", 450, 3.0f);
