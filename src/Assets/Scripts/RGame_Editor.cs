@@ -962,11 +962,13 @@ namespace Ralvelia
 		
 		public void TexturePickDialog()
 		{
+#if UNITY_EDITOR
 			string file_name = UnityEditor.EditorUtility.OpenFilePanel( "Select texture", TEXTURE_DIR, "png" );
 			if ( file_name.Length > 0 )
 			{
 				editor_geometry.tex_name = Path.GetFileNameWithoutExtension( file_name );
 			}
+#endif
 		}
 		
 		
