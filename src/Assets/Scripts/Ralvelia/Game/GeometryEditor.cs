@@ -257,6 +257,7 @@ namespace Ralvelia
 						num_verts++;
 					}
 				}
+			}
 				// Copy edge verts into verts
 				for (int i = 0; i < rg.num_edges; i++) {
 					edge_lookup [i] = new int[rg.edges [i].num_verts];
@@ -273,7 +274,6 @@ namespace Ralvelia
 						num_verts++;
 					}
 				}
-			}
 			// Write vertices
 			w.Write (false);
 			int tmp;
@@ -384,6 +384,7 @@ namespace Ralvelia
 						sy = reader.ReadSingle ();
 					}
 				} else {
+					use_quad = false;
 					int num_verts;
 
 					num_verts = reader.ReadInt32 ();
