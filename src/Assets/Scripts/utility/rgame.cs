@@ -567,7 +567,7 @@ namespace Ralvelia {
 
 		public void UpdateStarTotals() {
 			stars_total = 0;
-			for (int i = 0; i < GEM_RUSH_BONUS; i++) {
+			for (int i = 0; i < map_manager.tile.Length; i++) {
 				if (map_manager.tile[i].type == TileType.LEVEL) {
 					stars_total += map_manager.tile[i].stars;
 				}
