@@ -58,6 +58,7 @@ namespace Ralvelia
                 }
                 sort_used[k] = false;
             }
+            FindNextElement();
 
             int best;
             int ct;
