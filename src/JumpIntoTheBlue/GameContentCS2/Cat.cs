@@ -1016,7 +1016,7 @@ namespace Ralvelia
 				
 				if(impact_exp_last_str >= str && (pos_dist < 2f || impact_exp_timer < 0.4f))
 				{
-					out_str = str*(impact_exp_timer*2f);
+					out_str = str*Mathf.Min(impact_exp_timer*2f,1f);
 				}
 				else if(pos_dist < 1f && impact_exp_timer < 0.2f)
 				{
