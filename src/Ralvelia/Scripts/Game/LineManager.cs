@@ -543,7 +543,7 @@ namespace Ralvelia {
 			border_fixture[idx] = FixtureFactory.AttachEdge(
 				MathHelper.ToFVec(mid-v1), MathHelper.ToFVec(mid-v2), border_body[idx]);
 			border_fixture[idx].CollisionCategories = Category.Cat8;
-			border_fixture[idx].CollidesWith = Category.None;
+			border_fixture[idx].CollidesWith = Category.All;
 			border_fixture[idx].OnCollision += CollisionPreReaction;
 			border_fixture[idx].IgnoreCCDWith = Category.All;
 
@@ -626,7 +626,7 @@ namespace Ralvelia {
 
 			for (int i=0; i < MAX_LINES; i++) {
 				if (line[i].alive){
-					for (int j=0; j < num_connected+1; j++) {
+					for (int j=0; j < p_orig_num; j++) {
 						if ((line[i].p1 - p_orig[j]).sqrMagnitude < CLOSE_TOLERANCE_SQ) {
 							AddToPOrigLines(j, i, line[i].p2);
 							break;
@@ -653,11 +653,13 @@ namespace Ralvelia {
 			Vector2 mid = (line[idx].p1 + line[idx].p2) * 0.5f;
 			Vector2 old_pt2 = line[idx].p2;
 
-			// first half
-			line[idx].p2 = mid;
-
 			//  second half becomes new line
-			CreateLine(mid, old_pt2);
+			int second = CreateLine(mid, old_pt2);
+
+			// first half
+			if (second > -1) {
+				line[idx].p2 = mid;
+			}
 		}
 
 		// average given line
