@@ -87,11 +87,14 @@ namespace Ralvelia
 			for (int e=0; e < rg.num_edges; e++)
 			{
 				edges[e].InitEdge(rg.edges[e].num_verts, game);
+				edges[e].tex_name = rg.edges[e].tex_name;
+				edges[e].tex_index = rg.edges[e].tex_index;
 				for (int ev= 0; ev < rg.edges[e].num_verts; ev++)
 				{
 					edges[e].position[ev] = rg.edges[e].position[ev];
 					edges[e].corner[ev] = rg.edges[e].corner[ev];
 					edges[e].color[ev] = rg.edges[e].color[ev];
+					edges[e].uv_tiles[ev] = rg.edges[e].uv_tiles[ev];
 				}
 				edges[e].CalculateOuterEdge();
 			}
