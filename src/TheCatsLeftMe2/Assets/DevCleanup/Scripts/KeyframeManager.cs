@@ -10,6 +10,7 @@ public class KeyframeManager
 	public bool[] enabled = new bool[MAX_KEYFRAMES];
 	public float[] time  = new float[MAX_KEYFRAMES];
 	public float[] total_time  = new float[MAX_KEYFRAMES];
+	private float[] play_scale = new float[MAX_KEYFRAMES];
 
 	public float cur_time; // seconds
 	
@@ -120,13 +121,13 @@ public class KeyframeManager
 		{
 			total_time[i] = total_time_c;
 			total_time_c += time[i];
-			scale[i] *= PlatformScale();
+			play_scale[i] = scale[i] * PlatformScale();
 		}
 		
 		if (enabled[0])
 		{
 			cur_pos = pos[0];
-			cur_scale = scale[0];
+			cur_scale = play_scale[0];
 		}
 	}
 	
@@ -156,10 +157,10 @@ public class KeyframeManager
 		
 		float rel = (cur_time - total_time[prev_frame]) / time[prev_frame];
 		Vector2 p2 = (next_frame < MAX_KEYFRAMES) ? pos[next_frame] : start_pos;
-		float s2 = (next_frame < MAX_KEYFRAMES) ? scale[next_frame] : start_scale;
+		float s2 = (next_frame < MAX_KEYFRAMES) ? play_scale[next_frame] : start_scale;
 		cur_pos.x = Interp(fade[prev_frame], pos[prev_frame].x, p2.x, rel);
 		cur_pos.y = Interp(fade[prev_frame], pos[prev_frame].y, p2.y, rel);
-		cur_scale  = Interp(fade[prev_frame], scale[prev_frame], s2, rel);
+		cur_scale  = Interp(fade[prev_frame], play_scale[prev_frame], s2, rel);
 	}
 	
 	public void EndAnim()
