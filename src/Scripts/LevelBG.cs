@@ -61,12 +61,14 @@ namespace Ralvelia
 		
 		public void LoadBGDialog()
 		{
+#if UNITY_EDITOR
 			string file_name = UnityEditor.EditorUtility.OpenFilePanel("Load background", BG_DIR, "bytes");
 			if (file_name.Length > 0)
 			{
 				bg_editor_name = Path.GetFileNameWithoutExtension(file_name);
 				LoadBG(bg_editor_name);
 			}
+#endif
 		}
 		
 		public void LoadBG(string short_file_name)
@@ -108,12 +110,14 @@ namespace Ralvelia
 		
 		public void SaveBGDialog()
 		{
+#if UNITY_EDITOR
 			string file_name = UnityEditor.EditorUtility.SaveFilePanel("Save background", BG_DIR, bg_editor_name, "bytes");
 			if (file_name.Length > 0)
 			{
 				bg_editor_name = Path.GetFileNameWithoutExtension(file_name);
 				SaveBG(file_name);
 			}
+#endif
 		}
 		public void SaveBG(string file_name)
 		{

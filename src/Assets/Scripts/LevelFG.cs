@@ -282,11 +282,13 @@ public class LevelFG
 	
 	public void ExportFGDialog(bool fg)
 	{
+#if UNITY_EDITOR
 		string file_name = UnityEditor.EditorUtility.SaveFilePanel("Export level geometry", PROP_DIR, fg_editor_name, "bytes");
 		if (file_name.Length > 0)
 		{
 			ExportFG(file_name, fg);
 		}
+#endif
 	}
 	
 	public void ExportFG(string file_name, bool fg)
@@ -304,12 +306,14 @@ public class LevelFG
 	
 	public void SaveFGDialog()
 	{
+#if UNITY_EDITOR
 		string file_name = UnityEditor.EditorUtility.SaveFilePanel("Save level", FG_DIR, fg_editor_name, "bytes");
 		if (file_name.Length > 0)
 		{
 			fg_editor_name = Path.GetFileNameWithoutExtension(file_name);
 			SaveFG(file_name);
 		}
+#endif
 	}
 	
 	
@@ -468,6 +472,7 @@ public class LevelFG
 	
 	public void LoadFGDialog()
 	{
+#if UNITY_EDITOR
 		string file_name = UnityEditor.EditorUtility.OpenFilePanel("Load level", FG_DIR, "bytes");
 		if (file_name.Length > 0)
 		{
@@ -476,6 +481,7 @@ public class LevelFG
 			LoadFG(fg_editor_name);
 			PostLoadFG();
 		}
+#endif
 	}
 	
 	public void PostLoadFG()

@@ -256,11 +256,13 @@ namespace Ralvelia
         //Load
         public void LoadPropDialog()
         {
+#if UNITY_EDITOR
             string file_name = UnityEditor.EditorUtility.OpenFilePanel("Load prop", LevelFG.PROP_DIR, "bytes");
             if (file_name.Length > 0)
             {
                 game.obj_selected = AddPropFromFile(Path.GetFileNameWithoutExtension(file_name), game.camera.screen_center, 1f, 0f, 0f, 0f, 0);
             }
+#endif
         }
 
         public bool LoadProp(string short_file_name, RenderGeometry tmp_geom, Quad tmp_quad)

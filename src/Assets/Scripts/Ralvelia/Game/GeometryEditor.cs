@@ -87,11 +87,13 @@ namespace Ralvelia
 		}
 
 		public void LoadPropDialog() {
+#if UNITY_EDITOR
 			string file_name = UnityEditor.EditorUtility.OpenFilePanel ("Load prop", PROP_DIR, "bytes");
 			if (file_name.Length > 0) {
 				g_editor_name = Path.GetFileNameWithoutExtension (file_name);
 				LoadProp (g_editor_name);
 			}
+#endif
 		}
 		public void LoadProp(string short_file_name)
 		{
@@ -128,11 +130,13 @@ namespace Ralvelia
 			}
 		}
 		public void SavePropDialog() {
+#if UNITY_EDITOR
 			string file_name = UnityEditor.EditorUtility.SaveFilePanel ("Save prop", PROP_DIR, g_editor_name, "bytes");
 			if (file_name.Length > 0) {
 				g_editor_name = Path.GetFileNameWithoutExtension (file_name);
 				SaveProp (file_name);
 			}
+#endif
 		}
 		public void SaveProp(string file_name) {
 			BinaryWriter w = new BinaryWriter (File.Open (file_name, FileMode.OpenOrCreate));
@@ -335,11 +339,15 @@ namespace Ralvelia
 		}
 		public string ImportGeometryFromMSHDialog(RenderGeometry g)
 		{
+#if UNITY_EDITOR
 			string file_name = UnityEditor.EditorUtility.OpenFilePanel ("Import MSH", MESH_DIR, "msh");
 			if (file_name.Length > 0) {
 				ImportPropFromMSH (file_name, g, ge_quad);
 			}
 			return file_name;
+#else
+			return string.Empty;
+#endif
 		}
 		public void ImportPropFromMSH(string file_name,RenderGeometry rg,Quad q) {
 			if (!File.Exists (file_name)) {
