@@ -637,7 +637,7 @@ public class LevelFG
 				{
 					filter = reader.ReadInt32();
 					
-					if (prop_name != string.Empty)
+					if (prop_name != string.Empty && index > -1)
 					{
 						p.prop[index].filter = (LevelFilter)filter;
 					}

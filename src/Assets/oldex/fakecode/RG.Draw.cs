@@ -917,7 +917,7 @@ namespace Ralvelia
 		public void DrawFGDecorators() {
 			Decorator dec;
 			Color deco_color = mode_dark ? C_night2[world_num] : C_white;
-			for (int i = 0; i < level_fg.fg_num_decs; i++) {
+			for (int i = 0; i < LevelFG.MAX_DECORATORS; i++) {
 				if (level_fg.fg_dec[i].alive) {
 					dec = level_fg.fg_dec[i];
 					DrawSpriteRotated(dec.pos, dec.scl, dec.rot, deco_color, dec.tex_index, dec.flip);
