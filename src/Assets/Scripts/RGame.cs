@@ -1,204 +1,667 @@
 using UnityEngine;
+using System;
 
-namespace Ralvelia
-{
-	public partial class RGame
-	{
-		public void InitAtlas10 (GameAtlas atlas)
-		{
-			atlas.width = 4096;
-			atlas.height = 4096;
-			atlas.coordinates = new AtlasCoord[46];
-			atlas.coordinates[0].left	=    1;	atlas.coordinates[0].top 	= 2599;	atlas.coordinates[0].width	= 1866;	atlas.coordinates[0].height	=  579;		
-			atlas.coordinates[1].left	= 1106;	atlas.coordinates[1].top 	=    1;	atlas.coordinates[1].width	=  727;	atlas.coordinates[1].height	=  732;		
-			atlas.coordinates[2].left	=    1;	atlas.coordinates[2].top 	=    1;	atlas.coordinates[2].width	=  508;	atlas.coordinates[2].height	=  737;		
-			atlas.coordinates[3].left	=  511;	atlas.coordinates[3].top 	=    1;	atlas.coordinates[3].width	=  593;	atlas.coordinates[3].height	=  736;		
-			atlas.coordinates[4].left	= 1412;	atlas.coordinates[4].top 	= 1401;	atlas.coordinates[4].width	=  923;	atlas.coordinates[4].height	=  597;		
-			atlas.coordinates[5].left	= 2345;	atlas.coordinates[5].top 	=  714;	atlas.coordinates[5].width	=  643;	atlas.coordinates[5].height	=  668;		
-			atlas.coordinates[6].left	= 3592;	atlas.coordinates[6].top 	=  714;	atlas.coordinates[6].width	=  404;	atlas.coordinates[6].height	=  595;		
-			atlas.coordinates[7].left	= 2345;	atlas.coordinates[7].top 	= 1384;	atlas.coordinates[7].width	=  608;	atlas.coordinates[7].height	=  606;		
-			atlas.coordinates[8].left	=    1;	atlas.coordinates[8].top 	= 1393;	atlas.coordinates[8].width	=  596;	atlas.coordinates[8].height	=  598;		
-			atlas.coordinates[9].left	= 3611;	atlas.coordinates[9].top 	= 1939;	atlas.coordinates[9].width	=  324;	atlas.coordinates[9].height	=  294;		
-			atlas.coordinates[10].left	=    1;	atlas.coordinates[10].top 	= 1993;	atlas.coordinates[10].width	=  365;	atlas.coordinates[10].height	=  293;		
-			atlas.coordinates[11].left	= 1070;	atlas.coordinates[11].top 	= 2004;	atlas.coordinates[11].width	=  323;	atlas.coordinates[11].height	=  264;		
-			atlas.coordinates[12].left	=  697;	atlas.coordinates[12].top 	= 2004;	atlas.coordinates[12].width	=  371;	atlas.coordinates[12].height	=  291;		
-			atlas.coordinates[13].left	= 1106;	atlas.coordinates[13].top 	=  735;	atlas.coordinates[13].width	=  601;	atlas.coordinates[13].height	=  654;		
-			atlas.coordinates[14].left	= 2990;	atlas.coordinates[14].top 	= 1376;	atlas.coordinates[14].width	=  619;	atlas.coordinates[14].height	=  648;		
-			atlas.coordinates[15].left	=    1;	atlas.coordinates[15].top 	=  740;	atlas.coordinates[15].width	=  617;	atlas.coordinates[15].height	=  651;		
-			atlas.coordinates[16].left	= 1869;	atlas.coordinates[16].top 	= 2599;	atlas.coordinates[16].width	= 1856;	atlas.coordinates[16].height	=  551;		
-			atlas.coordinates[17].left	= 1412;	atlas.coordinates[17].top 	= 2000;	atlas.coordinates[17].width	=  923;	atlas.coordinates[17].height	=  597;		
-			atlas.coordinates[18].left	= 3713;	atlas.coordinates[18].top 	= 1311;	atlas.coordinates[18].width	=  292;	atlas.coordinates[18].height	=  324;		
-			atlas.coordinates[19].left	=  368;	atlas.coordinates[19].top 	= 2004;	atlas.coordinates[19].width	=  327;	atlas.coordinates[19].height	=  293;		
-			atlas.coordinates[20].left	= 2946;	atlas.coordinates[20].top 	= 2026;	atlas.coordinates[20].width	=  226;	atlas.coordinates[20].height	=  260;		
-			atlas.coordinates[21].left	= 3174;	atlas.coordinates[21].top 	= 2026;	atlas.coordinates[21].width	=  325;	atlas.coordinates[21].height	=  255;		
-			atlas.coordinates[22].left	= 3693;	atlas.coordinates[22].top 	=    1;	atlas.coordinates[22].width	=  370;	atlas.coordinates[22].height	=  584;		
-			atlas.coordinates[23].left	= 1869;	atlas.coordinates[23].top 	= 3152;	atlas.coordinates[23].width	= 1856;	atlas.coordinates[23].height	=  551;		
-			atlas.coordinates[24].left	=  620;	atlas.coordinates[24].top 	= 1391;	atlas.coordinates[24].width	=  790;	atlas.coordinates[24].height	=  611;		
-			atlas.coordinates[25].left	= 2990;	atlas.coordinates[25].top 	=  714;	atlas.coordinates[25].width	=  600;	atlas.coordinates[25].height	=  660;		
-			atlas.coordinates[26].left	= 1835;	atlas.coordinates[26].top 	=  714;	atlas.coordinates[26].width	=  508;	atlas.coordinates[26].height	=  685;		
-			atlas.coordinates[27].left	= 1835;	atlas.coordinates[27].top 	=    1;	atlas.coordinates[27].width	= 1856;	atlas.coordinates[27].height	=  711;		
-			atlas.coordinates[28].left	= 3998;	atlas.coordinates[28].top 	=  587;	atlas.coordinates[28].width	=   32;	atlas.coordinates[28].height	=  128;		
-			atlas.coordinates[29].left	= 3501;	atlas.coordinates[29].top 	= 2235;	atlas.coordinates[29].width	=  128;	atlas.coordinates[29].height	=  128;		
-			atlas.coordinates[30].left	= 3937;	atlas.coordinates[30].top 	= 2138;	atlas.coordinates[30].width	=  128;	atlas.coordinates[30].height	=  128;		
-			atlas.coordinates[31].left	= 3631;	atlas.coordinates[31].top 	= 2235;	atlas.coordinates[31].width	=  128;	atlas.coordinates[31].height	=  128;		
-			atlas.coordinates[32].left	= 3966;	atlas.coordinates[32].top 	= 1767;	atlas.coordinates[32].width	=  128;	atlas.coordinates[32].height	=  128;		
-			atlas.coordinates[33].left	=  620;	atlas.coordinates[33].top 	= 1196;	atlas.coordinates[33].width	=  192;	atlas.coordinates[33].height	=  192;		
-			atlas.coordinates[34].left	= 4032;	atlas.coordinates[34].top 	=  692;	atlas.coordinates[34].width	=   32;	atlas.coordinates[34].height	=   32;		
-			atlas.coordinates[35].left	= 3611;	atlas.coordinates[35].top 	= 1311;	atlas.coordinates[35].width	=  100;	atlas.coordinates[35].height	=  400;		
-			atlas.coordinates[36].left	= 1709;	atlas.coordinates[36].top 	=  735;	atlas.coordinates[36].width	=  100;	atlas.coordinates[36].height	=  400;		
-			atlas.coordinates[37].left	= 4032;	atlas.coordinates[37].top 	=  587;	atlas.coordinates[37].width	=   32;	atlas.coordinates[37].height	=  103;		
-			atlas.coordinates[38].left	=  814;	atlas.coordinates[38].top 	= 1196;	atlas.coordinates[38].width	=  128;	atlas.coordinates[38].height	=  128;		
-			atlas.coordinates[39].left	= 3966;	atlas.coordinates[39].top 	= 1637;	atlas.coordinates[39].width	=  128;	atlas.coordinates[39].height	=  128;		
-			atlas.coordinates[40].left	=  944;	atlas.coordinates[40].top 	= 1196;	atlas.coordinates[40].width	=  128;	atlas.coordinates[40].height	=  128;		
-			atlas.coordinates[41].left	= 2337;	atlas.coordinates[41].top 	= 1992;	atlas.coordinates[41].width	=  607;	atlas.coordinates[41].height	=  536;		
-			atlas.coordinates[42].left	= 3937;	atlas.coordinates[42].top 	= 1939;	atlas.coordinates[42].width	=  147;	atlas.coordinates[42].height	=  197;		
-			atlas.coordinates[43].left	= 3693;	atlas.coordinates[43].top 	=  587;	atlas.coordinates[43].width	=  303;	atlas.coordinates[43].height	=  125;		
-			atlas.coordinates[44].left	=  620;	atlas.coordinates[44].top 	=  739;	atlas.coordinates[44].width	=  469;	atlas.coordinates[44].height	=  455;		
-			atlas.coordinates[45].left	= 3713;	atlas.coordinates[45].top 	= 1637;	atlas.coordinates[45].width	=  251;	atlas.coordinates[45].height	=  300;		
-		}
+namespace Ralvelia {
+	public partial class RGame {
+					
+		//Constants
+		public const int MAX_DRAW_CATS = 9;
+		public static int ARROW_DOTS = 20;
+		public const int ARROW_DOTS_MAX = 40;
+		public const int CM_SLOTS = 6;
+		public const int CM_CAT = 8;
+		
+		public const float NOSE_Y = 0.03f;
+		public const float MOUTH_Y = 0.30f;
+		public const float MOUTH2_Y = 0.25f;
+		public const float EYE1_Y = -0.34f;
+		public const float EYE1_X = 0.27f;
+		public const float EYE2_X = 0.29f;
+		public const float EYE2_Y = -0.31f;
+		public const float GLASSES_Y = -0.50f;
+		public const float HAT_Y = -1.175f;
+		public const float NECK_Y = 0.36f;
+		public const float EAR_DIST = 1.08f;
+		public const float EAR_ROT = -0.55f;
+		public const float ARM_DIST = 0.91f;
+		public const float ARM_ROT = -1.75f;
+		public const float LEG_DIST = 1.02f;
+		public const float LEG_ROT = -2.68f;
+		
+		//Global debug
+		public float pusher_width;
+		public bool bomb_button;
+		public float burst_width;
+		public float burst_pulse;
+		public float burst_pulse_out;
+		public Vector2 burst_pos;
+		
+		public int ks_sub_type;
+		public float ks_blink_timer;
+		
+		public float kp_anim_amt;
+		public float kp_anim_timer;
+		public int kp_anim_state;
+		
+		public int cm_active_editor;	//0 = nothing, 1 = body, in cm.active_slot tells which part we are editing
+		public bool cm_hide_ui;
+		
+		public bool cm_costume;	//Hacked so we can clear a temporary costume?
+		
+		//Costume
+		public int cm_tex_body;	//ctypes index
+		public int cm_tex_pattern;
+		public int cm_tex_whiskers;
+		public int cm_tex_ears;
+		public int cm_tex_paws;
+		
+		public int cm_show_colors;	//none, body, eyes
+		public int cm_cidx_body;	//[0 .. 8]
+		public int cm_cidx_eyes;	//[0 .. 2]
+		public int cm_edits;		//this costume
+		
+		public int cm_slot_active;
+		
+		public UnityRenderLayer[] url = new UnityRenderLayer[3];
+		
+		public bool prev_bg_night;
+		public bool draw_debug;
+		public bool hide_all_ui;
+		public int cat_ui_layer = 1;
+		public bool cat_tail_processed = false;
+		
+		public bool store_connecting = false;
+		
+		public float bg_rel_pos_x;
+		public float bg_rel_pos_y;
+		
+		public float scrolling_hack1;
+		public float scrolling_hack2;
+		
+		public float d_pulse;
+		public float d_pulse_out;
+		public float d_pulse2;
+		public float d_pulse_out2;
 
-		public void InitAtlas11 (GameAtlas atlas)
-		{
-			atlas.width = 4096;
-			atlas.height = 2048;
-			atlas.coordinates = new AtlasCoord[19];
-			atlas.coordinates[0].left	= 4057;	atlas.coordinates[0].top 	=  521;	atlas.coordinates[0].width	=   32;	atlas.coordinates[0].height	=  128;		
-			atlas.coordinates[1].left	= 3937;	atlas.coordinates[1].top 	=  261;	atlas.coordinates[1].width	=  128;	atlas.coordinates[1].height	=  128;		
-			atlas.coordinates[2].left	= 3937;	atlas.coordinates[2].top 	=  391;	atlas.coordinates[2].width	=  128;	atlas.coordinates[2].height	=  128;		
-			atlas.coordinates[3].left	= 3927;	atlas.coordinates[3].top 	=  521;	atlas.coordinates[3].width	=  128;	atlas.coordinates[3].height	=  128;		
-			atlas.coordinates[4].left	= 3937;	atlas.coordinates[4].top 	=  131;	atlas.coordinates[4].width	=  128;	atlas.coordinates[4].height	=  128;		
-			atlas.coordinates[5].left	= 3733;	atlas.coordinates[5].top 	=  403;	atlas.coordinates[5].width	=  192;	atlas.coordinates[5].height	=  192;		
-			atlas.coordinates[6].left	= 3867;	atlas.coordinates[6].top 	=  597;	atlas.coordinates[6].width	=   32;	atlas.coordinates[6].height	=   32;		
-			atlas.coordinates[7].left	= 3835;	atlas.coordinates[7].top 	=    1;	atlas.coordinates[7].width	=  100;	atlas.coordinates[7].height	=  400;		
-			atlas.coordinates[8].left	= 3733;	atlas.coordinates[8].top 	=    1;	atlas.coordinates[8].width	=  100;	atlas.coordinates[8].height	=  400;		
-			atlas.coordinates[9].left	= 3997;	atlas.coordinates[9].top 	=  651;	atlas.coordinates[9].width	=   32;	atlas.coordinates[9].height	=  103;		
-			atlas.coordinates[10].left	= 3867;	atlas.coordinates[10].top 	=  651;	atlas.coordinates[10].width	=  128;	atlas.coordinates[10].height	=  128;		
-			atlas.coordinates[11].left	= 3737;	atlas.coordinates[11].top 	=  597;	atlas.coordinates[11].width	=  128;	atlas.coordinates[11].height	=  128;		
-			atlas.coordinates[12].left	= 3937;	atlas.coordinates[12].top 	=    1;	atlas.coordinates[12].width	=  128;	atlas.coordinates[12].height	=  128;		
-			atlas.coordinates[13].left	= 1796;	atlas.coordinates[13].top 	= 1322;	atlas.coordinates[13].width	= 1856;	atlas.coordinates[13].height	=  558;		
-			atlas.coordinates[14].left	= 1852;	atlas.coordinates[14].top 	=    1;	atlas.coordinates[14].width	= 1879;	atlas.coordinates[14].height	=  664;		
-			atlas.coordinates[15].left	= 2664;	atlas.coordinates[15].top 	=  667;	atlas.coordinates[15].width	= 1071;	atlas.coordinates[15].height	=  622;		
-			atlas.coordinates[16].left	= 1852;	atlas.coordinates[16].top 	=  667;	atlas.coordinates[16].width	=  810;	atlas.coordinates[16].height	=  653;		
-			atlas.coordinates[17].left	=    1;	atlas.coordinates[17].top 	= 1143;	atlas.coordinates[17].width	= 1793;	atlas.coordinates[17].height	=  598;		
-			atlas.coordinates[18].left	=    1;	atlas.coordinates[18].top 	=    1;	atlas.coordinates[18].width	= 1849;	atlas.coordinates[18].height	= 1140;		
-		}
+		public float rot_offset;
+		public float scl_y;
+		
+		public Color[] C_gem = new Color[4];
+		public Color[] C_gem2 = new Color[3];
+		public Color[] C_gem3 = new Color[4];
+		
+		public bool ui_particles_drawn = false;
+		
+		public const int GRID_X = 200;
+		public const int GRID_Y = 100;
+		public const float PROX_SZ1 = 0.63f;
+		public const float PROX_SZ2 = 0.585f;
+		public const float PROX_SZ3 = 0.52f;
+		
+		public const int TA_NUM = 48;
+		public int ta_offset = 0;
+		public bool ta_shrink_on = false;
+		
+		public const int MAX_TRACERS = 1000;
+		public int num_tracers = 0;
+		public int num_old_tracers = 0;
+		public int num_tracers2 = 0;
+		public int num_old_tracers2 = 0;
+		
+		//Fonts & Atlases
+		
+		private const int NUM_ATLASES = 6;
+		private const int NUM_STORY_ATLASES = 3;
+		private const int NUM_FONTS = 3;
+		private const float STRING_OFFSET = 0.41f;
+		
+		public GameAtlas[] atlas = new GameAtlas[NUM_ATLASES];		
+		public GameAtlas cur_atlas;
+		
+		public GameAtlas[] story_atlas = new GameAtlas[NUM_STORY_ATLASES];		
+		public FontInfo[] font = new FontInfo[NUM_FONTS];
+		public FontInfo cur_font;
+		
+		public const int ARC360_SEGMENTS = 32;
+		public const float DEGREES_ARC360 = (Mathf.PI*2.0f) / (float)ARC360_SEGMENTS;
+		
+		public const int ARC360_SEGMENTS2 = 64;
+		public const float DEGREES_ARC3602 = (Mathf.PI*2.0f) / (float)ARC360_SEGMENTS2;
+		
+		public const int ARC90_SEGMENTS = 8;
+		public const float DEGREES_ARC90 = (Mathf.PI*0.5f) / (float)ARC90_SEGMENTS;
+		
+		public const float TAIL_CORNER_MIN_SQ = 0.8f;
 
-		public void InitAtlas12 (GameAtlas atlas)
-		{
-			atlas.width = 4096;
-			atlas.height = 2048;
-			atlas.coordinates = new AtlasCoord[26];
-			atlas.coordinates[0].left	= 4045;	atlas.coordinates[0].top 	=    1;	atlas.coordinates[0].width	=   32;	atlas.coordinates[0].height	=  128;		
-			atlas.coordinates[1].left	= 3877;	atlas.coordinates[1].top 	=  999;	atlas.coordinates[1].width	=  128;	atlas.coordinates[1].height	=  128;		
-			atlas.coordinates[2].left	= 1997;	atlas.coordinates[2].top 	=  711;	atlas.coordinates[2].width	=  128;	atlas.coordinates[2].height	=  128;		
-			atlas.coordinates[3].left	= 1997;	atlas.coordinates[3].top 	=  971;	atlas.coordinates[3].width	=  128;	atlas.coordinates[3].height	=  128;		
-			atlas.coordinates[4].left	= 1997;	atlas.coordinates[4].top 	=  841;	atlas.coordinates[4].width	=  128;	atlas.coordinates[4].height	=  128;		
-			atlas.coordinates[5].left	= 3877;	atlas.coordinates[5].top 	=  805;	atlas.coordinates[5].width	=  192;	atlas.coordinates[5].height	=  192;		
-			atlas.coordinates[6].left	= 4045;	atlas.coordinates[6].top 	=  236;	atlas.coordinates[6].width	=   32;	atlas.coordinates[6].height	=   32;		
-			atlas.coordinates[7].left	= 3943;	atlas.coordinates[7].top 	=    1;	atlas.coordinates[7].width	=  100;	atlas.coordinates[7].height	=  400;		
-			atlas.coordinates[8].left	= 3943;	atlas.coordinates[8].top 	=  403;	atlas.coordinates[8].width	=  100;	atlas.coordinates[8].height	=  400;		
-			atlas.coordinates[9].left	= 4045;	atlas.coordinates[9].top 	=  131;	atlas.coordinates[9].width	=   32;	atlas.coordinates[9].height	=  103;		
-			atlas.coordinates[10].left	= 3877;	atlas.coordinates[10].top 	= 1259;	atlas.coordinates[10].width	=  128;	atlas.coordinates[10].height	=  128;		
-			atlas.coordinates[11].left	= 3877;	atlas.coordinates[11].top 	= 1129;	atlas.coordinates[11].width	=  128;	atlas.coordinates[11].height	=  128;		
-			atlas.coordinates[12].left	= 1997;	atlas.coordinates[12].top 	= 1101;	atlas.coordinates[12].width	=  128;	atlas.coordinates[12].height	=  128;		
-			atlas.coordinates[13].left	=    1;	atlas.coordinates[13].top 	= 1091;	atlas.coordinates[13].width	=  935;	atlas.coordinates[13].height	=  619;		
-			atlas.coordinates[14].left	= 3409;	atlas.coordinates[14].top 	=  667;	atlas.coordinates[14].width	=  466;	atlas.coordinates[14].height	=  651;		
-			atlas.coordinates[15].left	= 2879;	atlas.coordinates[15].top 	=    1;	atlas.coordinates[15].width	=  528;	atlas.coordinates[15].height	=  689;		
-			atlas.coordinates[16].left	= 2139;	atlas.coordinates[16].top 	=  703;	atlas.coordinates[16].width	=  575;	atlas.coordinates[16].height	=  636;		
-			atlas.coordinates[17].left	= 2716;	atlas.coordinates[17].top 	=  703;	atlas.coordinates[17].width	=  632;	atlas.coordinates[17].height	=  628;		
-			atlas.coordinates[18].left	=  938;	atlas.coordinates[18].top 	= 1091;	atlas.coordinates[18].width	=  605;	atlas.coordinates[18].height	=  590;		
-			atlas.coordinates[19].left	= 2716;	atlas.coordinates[19].top 	= 1333;	atlas.coordinates[19].width	=  786;	atlas.coordinates[19].height	=  571;		
-			atlas.coordinates[20].left	= 1545;	atlas.coordinates[20].top 	= 1341;	atlas.coordinates[20].width	=  796;	atlas.coordinates[20].height	=  526;		
-			atlas.coordinates[21].left	= 1653;	atlas.coordinates[21].top 	=  711;	atlas.coordinates[21].width	=  342;	atlas.coordinates[21].height	=  526;		
-			atlas.coordinates[22].left	= 2139;	atlas.coordinates[22].top 	=    1;	atlas.coordinates[22].width	=  738;	atlas.coordinates[22].height	=  700;		
-			atlas.coordinates[23].left	= 1653;	atlas.coordinates[23].top 	=    1;	atlas.coordinates[23].width	=  484;	atlas.coordinates[23].height	=  708;		
-			atlas.coordinates[24].left	= 3409;	atlas.coordinates[24].top 	=    1;	atlas.coordinates[24].width	=  532;	atlas.coordinates[24].height	=  664;		
-			atlas.coordinates[25].left	=    1;	atlas.coordinates[25].top 	=    1;	atlas.coordinates[25].width	= 1650;	atlas.coordinates[25].height	= 1088;		
-		}
+		public const int VIEWPORT_WIDTH = 960;
+		public const int VIEWPORT_HEIGHT = 640;
+		
+		public const float FRAMETIME_IDEAL = 0.016666668f;	// (1.0f/60.0f) //The game is designed for a Unity fixed timestep of 60 fps
+		public const float FRAMETIME_MINIMUM = 0.033333335f;	// (1.0f/30.0f) //The slowest a frame can take and still play properly
+		public const float FRAMETIME_TOO_SLOW = 0.025f;	//We want even faster than min because we lose a little perf when we're close to it
+		  
+		public const float FRAMETIME_RATIO_MAXIMUM = 20.0f; //the shortest a frame should ever take : IDEAL / SHORTEST
+		
+		public static int DEC_TEXTURES = 0;
+		
+		public Vector3[] vertices;
+		public Vector2[] UVs;
+		public Color[] colors;
+		public int numTotalQuads;
+		public int quadIndex;
+		public float z_offset;
+		private UnityRenderLayer url_drawing;
+		
+		public const float ARENA_MAX_WIDTH = 2160f;
+		public const float ARENA_MAX_HEIGHT = 2160f;
+		public const float DEGREES_360 = 6.2831855f;
+		public const float DEGREES_270 = 4.712389f;
+		public const float DEGREES_180 = 3.1415927f;
+		public const float DEGREES_135 = 2.3561945f;
+		public const float DEGREES_120 = 2.0943952f;
+		public const float DEGREES_90 = 1.5707964f;
+		public const float DEGREES_60 = 1.0471976f;
+		public const float DEGREES_45 = 0.7853982f;
+		public const float DEGREES_30 = 0.5235988f;
+		public const float DEGREES_15 = 0.2617994f;
+		public const float DEGREES_5 = 0.08726647f;
+		public const float DEGREES_1 = 0.017453292f;
+		public const float DEGREES_0 = 0f;
 
-		public void InitAtlas2 (GameAtlas atlas)
-		{
-			atlas.width = 2048;
-			atlas.height = 2048;
-			atlas.coordinates = new AtlasCoord[43];
-			atlas.coordinates[0].left	=  413;	atlas.coordinates[0].top 	=  641;	atlas.coordinates[0].width	=  217;	atlas.coordinates[0].height	=  193;		
-			atlas.coordinates[1].left	= 1416;	atlas.coordinates[1].top 	= 1176;	atlas.coordinates[1].width	=  227;	atlas.coordinates[1].height	=  113;		
-			atlas.coordinates[2].left	= 1874;	atlas.coordinates[2].top 	=  948;	atlas.coordinates[2].width	=  170;	atlas.coordinates[2].height	=  139;		
-			atlas.coordinates[3].left	= 1683;	atlas.coordinates[3].top 	=  948;	atlas.coordinates[3].width	=  189;	atlas.coordinates[3].height	=  178;		
-			atlas.coordinates[4].left	= 1416;	atlas.coordinates[4].top 	= 1004;	atlas.coordinates[4].width	=  249;	atlas.coordinates[4].height	=  170;		
-			atlas.coordinates[5].left	=  284;	atlas.coordinates[5].top 	= 1298;	atlas.coordinates[5].width	=  101;	atlas.coordinates[5].height	=   63;		
-			atlas.coordinates[6].left	= 1747;	atlas.coordinates[6].top 	=  559;	atlas.coordinates[6].width	=  239;	atlas.coordinates[6].height	=  196;		
-			atlas.coordinates[7].left	= 1774;	atlas.coordinates[7].top 	= 1233;	atlas.coordinates[7].width	=   95;	atlas.coordinates[7].height	=   86;		
-			atlas.coordinates[8].left	= 1108;	atlas.coordinates[8].top 	=  622;	atlas.coordinates[8].width	=  138;	atlas.coordinates[8].height	=  142;		
-			atlas.coordinates[9].left	= 1108;	atlas.coordinates[9].top 	=  766;	atlas.coordinates[9].width	=  105;	atlas.coordinates[9].height	=  135;		
-			atlas.coordinates[10].left	= 1874;	atlas.coordinates[10].top 	= 1089;	atlas.coordinates[10].width	=  105;	atlas.coordinates[10].height	=  135;		
-			atlas.coordinates[11].left	= 1667;	atlas.coordinates[11].top 	= 1128;	atlas.coordinates[11].width	=  105;	atlas.coordinates[11].height	=  135;		
-			atlas.coordinates[12].left	=  153;	atlas.coordinates[12].top 	= 1175;	atlas.coordinates[12].width	=  190;	atlas.coordinates[12].height	=  121;		
-			atlas.coordinates[13].left	= 1988;	atlas.coordinates[13].top 	=  559;	atlas.coordinates[13].width	=   44;	atlas.coordinates[13].height	=   97;		
-			atlas.coordinates[14].left	= 1868;	atlas.coordinates[14].top 	=    1;	atlas.coordinates[14].width	=   52;	atlas.coordinates[14].height	=  222;		
-			atlas.coordinates[15].left	= 1645;	atlas.coordinates[15].top 	= 1265;	atlas.coordinates[15].width	=   85;	atlas.coordinates[15].height	=   77;		
-			atlas.coordinates[16].left	= 1874;	atlas.coordinates[16].top 	= 1226;	atlas.coordinates[16].width	=  136;	atlas.coordinates[16].height	=  102;		
-			atlas.coordinates[17].left	= 1108;	atlas.coordinates[17].top 	=  903;	atlas.coordinates[17].width	=  102;	atlas.coordinates[17].height	=   99;		
-			atlas.coordinates[18].left	=  938;	atlas.coordinates[18].top 	= 1240;	atlas.coordinates[18].width	=  120;	atlas.coordinates[18].height	=   97;		
-			atlas.coordinates[19].left	= 1060;	atlas.coordinates[19].top 	= 1240;	atlas.coordinates[19].width	=  152;	atlas.coordinates[19].height	=   92;		
-			atlas.coordinates[20].left	= 1214;	atlas.coordinates[20].top 	= 1240;	atlas.coordinates[20].width	=  177;	atlas.coordinates[20].height	=   82;		
-			atlas.coordinates[21].left	=  413;	atlas.coordinates[21].top 	=  836;	atlas.coordinates[21].width	=  223;	atlas.coordinates[21].height	=  153;		
-			atlas.coordinates[22].left	=  413;	atlas.coordinates[22].top 	=  992;	atlas.coordinates[22].width	=  523;	atlas.coordinates[22].height	=  351;		
-			atlas.coordinates[23].left	= 1747;	atlas.coordinates[23].top 	=  323;	atlas.coordinates[23].width	=  266;	atlas.coordinates[23].height	=  234;		
-			atlas.coordinates[24].left	=  938;	atlas.coordinates[24].top 	= 1004;	atlas.coordinates[24].width	=  476;	atlas.coordinates[24].height	=  234;		
-			atlas.coordinates[25].left	= 1747;	atlas.coordinates[25].top 	=    1;	atlas.coordinates[25].width	=  119;	atlas.coordinates[25].height	=  320;		
-			atlas.coordinates[26].left	= 1250;	atlas.coordinates[26].top 	=  620;	atlas.coordinates[26].width	=  431;	atlas.coordinates[26].height	=  382;		
-			atlas.coordinates[27].left	= 1250;	atlas.coordinates[27].top 	=    1;	atlas.coordinates[27].width	=  495;	atlas.coordinates[27].height	=  617;		
-			atlas.coordinates[28].left	= 1887;	atlas.coordinates[28].top 	=  757;	atlas.coordinates[28].width	=  134;	atlas.coordinates[28].height	=  138;		
-			atlas.coordinates[29].left	=    1;	atlas.coordinates[29].top 	= 1175;	atlas.coordinates[29].width	=  150;	atlas.coordinates[29].height	=  125;		
-			atlas.coordinates[30].left	= 1526;	atlas.coordinates[30].top 	= 1291;	atlas.coordinates[30].width	=   70;	atlas.coordinates[30].height	=   69;		
-			atlas.coordinates[31].left	= 1393;	atlas.coordinates[31].top 	= 1291;	atlas.coordinates[31].width	=  131;	atlas.coordinates[31].height	=   81;		
-			atlas.coordinates[32].left	= 1922;	atlas.coordinates[32].top 	=  193;	atlas.coordinates[32].width	=  117;	atlas.coordinates[32].height	=  103;		
-			atlas.coordinates[33].left	= 1683;	atlas.coordinates[33].top 	=  620;	atlas.coordinates[33].width	=   58;	atlas.coordinates[33].height	=   56;		
-			atlas.coordinates[34].left	= 1774;	atlas.coordinates[34].top 	= 1128;	atlas.coordinates[34].width	=   98;	atlas.coordinates[34].height	=  103;		
-			atlas.coordinates[35].left	= 1683;	atlas.coordinates[35].top 	=  757;	atlas.coordinates[35].width	=  202;	atlas.coordinates[35].height	=  189;		
-			atlas.coordinates[36].left	=  153;	atlas.coordinates[36].top 	= 1298;	atlas.coordinates[36].width	=  129;	atlas.coordinates[36].height	=   70;		
-			atlas.coordinates[37].left	=    1;	atlas.coordinates[37].top 	= 1011;	atlas.coordinates[37].width	=  357;	atlas.coordinates[37].height	=  162;		
-			atlas.coordinates[38].left	=  681;	atlas.coordinates[38].top 	=    1;	atlas.coordinates[38].width	=  567;	atlas.coordinates[38].height	=  619;		
-			atlas.coordinates[39].left	=    1;	atlas.coordinates[39].top 	=  641;	atlas.coordinates[39].width	=  410;	atlas.coordinates[39].height	=  368;		
-			atlas.coordinates[40].left	=    1;	atlas.coordinates[40].top 	=    1;	atlas.coordinates[40].width	=  678;	atlas.coordinates[40].height	=  638;		
-			atlas.coordinates[41].left	=  681;	atlas.coordinates[41].top 	=  622;	atlas.coordinates[41].width	=  425;	atlas.coordinates[41].height	=  368;		
-			atlas.coordinates[42].left	= 1922;	atlas.coordinates[42].top 	=    1;	atlas.coordinates[42].width	=  121;	atlas.coordinates[42].height	=  190;		
-		}
+		//Editor
+		public LevelFilter level_filter;
+		public RenderGeometry editor_geometry;
+		public EditorLevelMode editor_level_mode;
+		public bool editor_show_grid;
+		public int obj_type_selected;
+		public bool close_pt2;
+		
+		public bool slow_frametime;
+		
+		//Geometry
+		public Color[] C_arrow = new Color[ARROW_DOTS_MAX];
+		
+		public float pulse;
+		public float pulse2;
+		public float pulse_out;
+		public float pulse_out2;
+		
+		//Game
+		public const int NUM_WORLDS = 4;
+		public bool paused;
+		public bool option_cloud_sync;
+		public bool option_blast_left;
+		
+		public const int SKIP_COST = 500;
+		public const int RESTART1_BASE_COST = 50;
+		public const int RESTART1_INC_COST = 5;
+		
+		
+		public bool show_wlm_buttons;
+		public bool show_wlm_can_skip;
+		public bool show_wlm_missions;
+		public bool show_wlm_replay;
+		
+		public Vector2 mouse_position_ui;	//Mouse pos in game screen coords (550x380)
+		public Vector2 mouse_position_level;	//Mouse in GameBG world coords
+		public RaycastHit raycast_hit;
+		
+		public int menu_selection;
+		public int world_num;
+		public int level_num;
+		
+		public bool wait_for_complete;
+		public MapTile map_cur_tile;
+		public int map_cur_idx;
+		
+		public int force_upgrade_type;
+		public bool gave_slowmo;
+		public bool gave_extend;
+		
+		public bool gave_megacat;
+		
+		public bool mode_speed_run;
+		public bool mode_relay;
+		public bool mode_dark;
+		public bool mode_challenge;
+		public bool mode_rush;
+		
+		public DateTime skips_next_time;
+		
+		public const string STAR_NAME = "SUN";
+		public const string STARS_NAME = "SUNS";
+		public const string STARLOCK_NAME = "SUNLOCK";
+		
+		public const int CHAL_NEW_TRIES = 5;
+		public const int CHAL_PRIZES = 4;
+		public const int CHAL_NEW_TRY_COST_CHEAP = 100;
+		public const int CHAL_NEW_TRY_COST_BASE = 500;
+		
+		public bool two_cats;
+		
+		public bool show_4_stars;
+		
+		public bool old_school_mode;
+		public bool old_school_allowed;
+		
+		public float sr_timer;
+		public bool sr_timer_active;
+		public float sr_time_total;
+		public int sr_sub_level;
+		public int sr_levels_previous;
+		public int sr_sub_level_start;
+		public int sr_restarts;
+		public bool first_speed_run;
+		
+		public float relay_start;
+		public float relay_dist;
+		
+		public int chal_gems;
+		public bool chal_complete;
+		public int chal_retries;
+		public bool challenge_all_done;
+		
+		public int move_current_level;
+	
+		public int day_today;
+		public int day_yesterday;
+		public bool gem_rush_played;
+		public int gems_level;				//gems this level
+		public long gems_counting;			//gems counting up to gems
+		public int stars_total;				//total stars you've gotten
+		public int stars_level;				//stars this level
+		public int stars_counting;			//stars counting up to stars
+		public int kittens_level;			//cats now
+		public int kittens_level_start;		//cats at the beginning of the level
+		public int kittens_level_last;		//cats when we last got a cat, used for combo
+		public float stars_flash;			//flash/highlight the star display in the level finish screen?
+		public float gems_flash;			//flash/highlight the gem display in the level finish screen?
+		public float kittens_flash;			//flash/highlight the cat display in the level finish screen?
+		public float timer_flash;			//flash/highlight the time display in the level finish screen?
+		public float dist_flash;			//flash/highlight the distance display in the level finish screen?
 
-		public void InitAtlas3 (GameAtlas atlas)
-		{
-			atlas.width = 1024;
-			atlas.height = 1024;
-			atlas.coordinates = new AtlasCoord[28];
-			atlas.coordinates[0].left	=  721;	atlas.coordinates[0].top 	=  220;	atlas.coordinates[0].width	=  261;	atlas.coordinates[0].height	=  208;		
-			atlas.coordinates[1].left	=    1;	atlas.coordinates[1].top 	=  250;	atlas.coordinates[1].width	=  108;	atlas.coordinates[1].height	=  207;		
-			atlas.coordinates[2].left	=  111;	atlas.coordinates[2].top 	=  446;	atlas.coordinates[2].width	=  184;	atlas.coordinates[2].height	=  185;		
-			atlas.coordinates[3].left	=  836;	atlas.coordinates[3].top 	=    1;	atlas.coordinates[3].width	=  147;	atlas.coordinates[3].height	=  214;		
-			atlas.coordinates[4].left	=  721;	atlas.coordinates[4].top 	=    1;	atlas.coordinates[4].width	=  113;	atlas.coordinates[4].height	=  217;		
-			atlas.coordinates[5].left	=  961;	atlas.coordinates[5].top 	=  430;	atlas.coordinates[5].width	=   61;	atlas.coordinates[5].height	=  116;		
-			atlas.coordinates[6].left	=  437;	atlas.coordinates[6].top 	=  734;	atlas.coordinates[6].width	=  124;	atlas.coordinates[6].height	=   73;		
-			atlas.coordinates[7].left	=  883;	atlas.coordinates[7].top 	=  621;	atlas.coordinates[7].width	=  124;	atlas.coordinates[7].height	=  121;		
-			atlas.coordinates[8].left	=  757;	atlas.coordinates[8].top 	=  621;	atlas.coordinates[8].width	=  124;	atlas.coordinates[8].height	=  121;		
-			atlas.coordinates[9].left	=  437;	atlas.coordinates[9].top 	=  611;	atlas.coordinates[9].width	=  124;	atlas.coordinates[9].height	=  121;		
-			atlas.coordinates[10].left	=  634;	atlas.coordinates[10].top 	=  236;	atlas.coordinates[10].width	=   64;	atlas.coordinates[10].height	=  124;		
-			atlas.coordinates[11].left	=    1;	atlas.coordinates[11].top 	=  738;	atlas.coordinates[11].width	=  127;	atlas.coordinates[11].height	=   73;		
-			atlas.coordinates[12].left	=    1;	atlas.coordinates[12].top 	=  459;	atlas.coordinates[12].width	=   93;	atlas.coordinates[12].height	=  131;		
-			atlas.coordinates[13].left	=  198;	atlas.coordinates[13].top 	=  633;	atlas.coordinates[13].width	=   81;	atlas.coordinates[13].height	=   71;		
-			atlas.coordinates[14].left	=  101;	atlas.coordinates[14].top 	=  633;	atlas.coordinates[14].width	=   95;	atlas.coordinates[14].height	=  103;		
-			atlas.coordinates[15].left	=  489;	atlas.coordinates[15].top 	=    1;	atlas.coordinates[15].width	=  230;	atlas.coordinates[15].height	=  233;		
-			atlas.coordinates[16].left	=  489;	atlas.coordinates[16].top 	=  236;	atlas.coordinates[16].width	=  143;	atlas.coordinates[16].height	=  208;		
-			atlas.coordinates[17].left	=  458;	atlas.coordinates[17].top 	=  446;	atlas.coordinates[17].width	=  159;	atlas.coordinates[17].height	=  163;		
-			atlas.coordinates[18].left	=    1;	atlas.coordinates[18].top 	=    1;	atlas.coordinates[18].width	=  242;	atlas.coordinates[18].height	=  247;		
-			atlas.coordinates[19].left	=  563;	atlas.coordinates[19].top 	=  622;	atlas.coordinates[19].width	=  117;	atlas.coordinates[19].height	=  114;		
-			atlas.coordinates[20].left	=  111;	atlas.coordinates[20].top 	=  250;	atlas.coordinates[20].width	=  334;	atlas.coordinates[20].height	=  194;		
-			atlas.coordinates[21].left	=  297;	atlas.coordinates[21].top 	=  446;	atlas.coordinates[21].width	=  159;	atlas.coordinates[21].height	=  163;		
-			atlas.coordinates[22].left	=  245;	atlas.coordinates[22].top 	=    1;	atlas.coordinates[22].width	=  242;	atlas.coordinates[22].height	=  247;		
-			atlas.coordinates[23].left	=  297;	atlas.coordinates[23].top 	=  611;	atlas.coordinates[23].width	=  138;	atlas.coordinates[23].height	=  142;		
-			atlas.coordinates[24].left	=  634;	atlas.coordinates[24].top 	=  362;	atlas.coordinates[24].width	=   58;	atlas.coordinates[24].height	=   56;		
-			atlas.coordinates[25].left	=    1;	atlas.coordinates[25].top 	=  592;	atlas.coordinates[25].width	=   98;	atlas.coordinates[25].height	=  103;		
-			atlas.coordinates[26].left	=  757;	atlas.coordinates[26].top 	=  430;	atlas.coordinates[26].width	=  202;	atlas.coordinates[26].height	=  189;		
-			atlas.coordinates[27].left	=  634;	atlas.coordinates[27].top 	=  430;	atlas.coordinates[27].width	=  121;	atlas.coordinates[27].height	=  190;		
-		}
+		public int lvl_top_speed;			//show how fast you are flying now? make sure we don't go too fast to show this
+		public bool rate_the_game_done;		//if you've either reviewed or set blocked
+		public int rtg_level_min;			//the level where you will start to see this popup, 8
+		public bool rtg_final;				//did you choose the "take me to the store" button?
+		
+		public int sound_spawn;				//index of sound played when a cat spawns
+		
+		public float music_fade_amt;
+		public bool music_fade_out;
+		public bool music_fade_in;
+		public bool music_fade_wait;
+		public bool music_out_with_screen;
+		
+		//Achievements/Missions
+		public const float MISSION_POPUP_TIME = 5;
+		public float mission_timer;		
+		public float achieve_timer;
+		
+		//Lifetime stats
+		public long gems_gotten;			
+		public long gems_spent;
+		
+		//Game play values
+		public int finish_stars;			//how many stars you got
+		public bool finish_all_stars;		//all stars?
+		public int finish_gems_collected;	//how many gems you got
+		public bool finish_complete_first;	//complete first?
+		public int finish_extra_cats;		//how many cats you gave away
+		public int finish_cat_bonus_gems;	//how many gems given as a bonus for cats kept
+		public bool all_gems_perfect;		//all gems got perfect time, no restarts
+		public bool best_dash;				//best dash time
+		public int dash_index;
+		public int dist_gems;
+		public bool best_relay;				//best relay time
+		
+		public const float STAND_PUSH = 0.15f;			//how hard we push other cats when standing on them
+		
+		public const int EXTRA_CAT_GEMS = 50;
+		
+		//Gems and popups
+		public const int ALL_STARS_GEMS = 15;
+		public const int GEMS_PER_STAR = 15;
+		public const int ALL_STARS_GEMS_DARK = 25;
+		public const int ALL_GEMS_DARK = 25;
+		public const int ALL_GEMS_DARK_PERFECT = 50;
+		public const int FIRST_COMPLETE_BONUS = 25;
+		
+		//Speed Runs
+		public const int DASH_PER_LEVEL = 25;
+		public const int DASH_PER_STAR = 15;
+		public const int DASH_ALL_STAR_BONUS = 25;
+		public const int DASH_4_STAR_BONUS = 50;
+		public const int DASH_BEST_BONUS = 10;
+		public const int DASH_NO_RESTART_BONUS = 25;
+		public const float ITEM_PICKUP_SQ = 5;
+
+		public const int CHALLENGE_LOST_BONUS = 25;
+		public const int CHALLENGE_WON_BONUS = 50;
+		public const int CHALLENGE_PER_STAR = 15;
+		public const int CHALLENGE_ALL_STARS = 25;
+		
+		public const int RELAY_PER_STAR = 15;
+		public const int RELAY_BEST_BONUS = 10;
+		public const int RELAY_ALL_STAR_BONUS = 25;
+		public const int RELAY_4_STAR_BONUS = 50;
+
+		public const int GEM_RUSH_ALL = 500;
+		public const int GEM_RUSH_BONUS = 250;
+		
+		//Achievements lifetime gems
+		
+		public const int GEMIFIED_AMT = 50;
+		
+		public const int MAX_GEM_BONUSES = 15;
+		public int num_gem_bonuses;
+		public float gb_total_delay;
+		
+		//Ui data
+		public bool force_debug_log;
+		
+		public static float UI_TOUCH_BUFFER = 23.0f;
+				
+		public Vector2 mouse_pos;
+		public int mouse_frames;
+		public bool mouse_up;
+		public Vector2 touch_pos;
+		public int touch_frames;
+		public int touch_frames_old;
+		public bool touch_up;
+		public bool scrolling;
+		public Vector2 mouse_down_ui;
+		public Vector2 mouse_down_level;
+		public Vector2 mouse_blast_level;	//Mouse in GameBG world coords
+		public Vector2 mouse_level_old1;
+		public Vector2 mouse_level_old2;
+		public Vector2 mouse_ui_old1;
+		public Vector2 mouse_ui_old2;
+		public Vector2 mouse_ui_old3;
+		public Vector2 mouse_ui_old4;
+		public Vector2 mouse_lvl_old1;
+		public Vector2 mouse_lvl_old2;
+		public Vector2 mouse_lvl_old3;
+		public Vector2 mouse_lvl_old4;
+						
+		public ParticleManager pm_back;
+		public ParticleManager pm_main;
+		public ParticleManager pm_spark;
+		public RingManager pm_ring;
+		public ScorePopupManager pm_score;
+		public FloaterManager pm_floater;
+		
+		public bool sound_plus_slowmo;
+		
+		//Managers
+		public GameCamera camera;
+		public KeyframeManager	keyframe_manager;	//Timed Action system
+		public StoryManager story_manager;
+		
+		//Logic Managers for the UI
+		public ParticleManager upm_back;
+		public ParticleManager upm_main;
+		public ParticleManager upm_spark;
+		public RingManager upm_ring;
+		
+		//Managers
+		public PowerManager power_manager;
+		public IAPManager iap_manager;
+		public CostumeManager costume_manager;
+		public UnlockManager unlock_manager;
+		public AchievementManager achieve_manager;
+		public MissionManager mission_manager;
+		public MapManager map_manager;
+		public CatManager cat_manager;
+		public ItemManager item_manager;
+		public PropManager prop_manager;
+		public LineManager line_manager;
+		public GeometryEditor g_editor;
+		public LevelBG level_bg;
+		public LevelFG level_fg;
+		public UIManager[] ui_manager;
+		public Editor editor;			//Level editor	
+		
+		public bool check_for_next_day = false;
+		public bool second_frame = false;
+		
+		//Game State
+		public int back_level_num;			//for change state back
+		public GameState back_game_state;
+		public GameState next_game_state;
+		public GameState game_state;
+	
+		public int sub_state;
+		public int back_sub_state;
+		public int micro_state;
+		
+		public float state_timer;
+		
+		//Return from paused
+		public float won_filter;
+		public bool won_filter_on;
+		public bool was_paused;
+		
+		public bool alpha_mode;
+		
+		public UnityAudioLayer audio;
+		
+		public UnityManager game_manager;
+		
+		public bool game_circle;	//tapped once, waiting for tap 2, used for bombs/multi-tap zoom
+		public float skip_timer;
+		
+
+		//Map ui
+		public bool screen_can_scroll = true;
+		public float scroll_map_goal;
+		public float scroll_map_view;
+		public float scroll_map_offset;
+		
+		public bool starlock_instant_break;
+		public MapTile starlock_mt;
+		public bool arc_extend_force;
+		public bool store_back_to_popup;
+		public int level_visible_num;
+		public bool show_next_day_popup;
+		public int daily_gems;
+		public float load_fade_zalrizo;
+		public float load_fade_ralvelia;
+		
+		public const float SCROLL_UI_DIST = 30.0f;
+		public const float MAP_SCROLL_MIN = 0f;
+		
+		public const int PRIZE_AMT = 3;
+		public const int PRIZE_AMT_DARK = 5;
+		public const int SPINNER_TYPES = 7;
+		
+		public const int CATEGORY_BONUS_GEM = 100;
+		public const int CATEGORY_BONUS_POWER = 200;
+		
+		public const int NUM_COLUMNS = 6;
+
+		public const float WORLD_SCROLL_MIN = 0f;
+		
+		public const float SCROLL_FADE = 0.92f;
+		public const float FADE_TIME = 1f;
+		
+		public const float SCROLL_FRAME_DEFAULT = 150.0f;
+		public const int DASH_STARS = 4;
+		public const int RELAY_STARS = 4;
+		public const int MORE_GAMES = 2;
+		public const int NUM_FEATURED_GAMES = 3;
+		
+		public static int p_explode;
+		public static int p_tail1;
+		public static int p_tail2;
+		
+		public const float SCROLL_BUFFER = 10;	//on iPhone this is small, on Android this is bigger because the atlas is twice the size & resolution
+		public const float V_CAM_OFFSET = 5.0f;
+
+		public const int MAX_TRACKS = 10;
+		public const float TRACK_SPEED = 0.985f;		//0-20 should be 0.985
+		
+		//Level save variables
+		public bool first_story = false;			//show this story on next level start?
+		public int story_index = -1;				//index of story
+		
+		public int story_page = 0;
+		public float story_timer = 0.0f;
+
+		public int sleep_timer = 0;	//if not zero, turn on the "Skip Intro" button
+	
+		public const int SAVE_TOLERANCE = 10;
+
+		public bool spinner_all_done;
+		public int spinner_next;
+		
+		public const long LONG_MULTIPLIER = 2000000000;
+		
+		//Check here for the Menu state
+		public int store_state;
+		public float store_timer;
+		public bool store_active;
+		public bool old_scroll;
+		public bool store_purchase_succeeded;
+		public bool store_product_info_got;
+		public int store_transaction_idx;
+		
+		public bool store_transaction_failed;
+		public bool store_transaction_cancelled;
+		public bool store_transaction_succeeded;
+		
+		public bool scroll_vertical;
+		public int active_column;
+		
+		public  float WORLD_SCROLL_MAX;
+		
+		public float last_diff;
+		public float last_diff2;
+		public float last_diff3;
+		public float last_diff4;
+		public float last_diff5;
+		
+		//Challenge vars
+		public bool[] challenge_shorthair_done = new bool[7];
+		public bool[] challenge_lynx_done = new bool[7];
+		public bool[] challenge_cheetah_done = new bool[7];
+		public bool[] challenge_tiger_done = new bool[7];
+		public bool[] challenge_snow_done = new bool[7];
+		public bool[] challenge_panther_done = new bool[7];
+		public bool[] challenge_lion_done = new bool[7];
+		public bool[] challenge_firecat_done = new bool[7];
+		public int chal_num_levels;
+		
+		//Pause
+		public int pause_state;
+		public float pause_timer;
+		public float pause_overlay;
+		public bool missions_updated;
+		public float pause_total_timer;
+		public bool returning_from_upgrades;
+		public MapTile next_mt;
+
+		public bool help_on;
+		public int help_show_times;
+		public int help_fails;
+		public int help_last_type;
+		public int help_type;
+		
+		public int map_unlocked_count;
+		public bool must_return_to_map;
+		
+		public bool cat_bg;
+		public int cat_pos_idx;
+		public int num_cat_pos;
+		
+		public bool crush_ready;
+		
+		public bool more_games_new;
+		public int more_games_version;
+		
+		public float progress_hold_timer = 0.0f;
+		
+		public int featured_game;
+
+		public FarseerPhysics.Dynamics.World world;
+		
+		public int substate_previous;
+		
+		//First Level Tutorial, handle popup positions
+		public bool sorta_pause = false;
+
+		//Cat config draw flags
+		public bool cat_is_flying = false;
+		public bool won_level = false;
+		public bool got_all_gems = false;
+		public bool show_level_star4 = false;
+		public bool pause_tutorial;
+		public int tutorial_type;
+
+		public bool hide_game_ui;
+		
+		//Booster-help flashing
+		public float boom_help_alpha;
+		public float power_help_alpha;
+		public float arc_help_alpha;
+		public float restart1_help_alpha;
+		public float restart2_help_alpha;
+		
+		public bool now_button = false;
+		
+		public bool showed_challenge_info = false;
+		public bool showed_marathon_info = false;
+		
+		public bool cannot_ff_intro = false;
+		public float sr_round_time;
+		public float sr_display_timer;
+		
+		public float stop_waiting_timer;
+		
+		int dist_hundreds;
+		
+		public bool skip_intro;
+		public int cats_jumped;
+		public bool restart_all;
+		public int cats_used;
+		
+		public Vector2 last_scroll;
+		public bool ignore_touch;
+		public bool ignore_touch_short;	//Triple taps from restart, last item skipping, crushing
+		public bool scroll_by_player;
+		public bool zoom_by_player;
+		public bool never_scroll_too_close;
+		public float player_scroll_timer;
+		public float cat_scroll_border_fade;
+		public float jump_to_cat_timer;
+		public bool jump_to_cat_show_button;
+		public bool boom_button_highlight;
+		public bool show_pusher = false;
+		public bool show_pusher_delay = false;
+		public bool ff_intro;
+		public bool force_level_restart = false;
+
+		//Touch stuff
+		public int last_touch_count;
+		public bool touch_zoom;
+		public float touch_zoom_dist;
+		
+		public Vector2 track_total_position;
+		public int track_num;
+
+		public float overbrighten;
+		public int frame_counter_2 = 0;
+		public int frame_counter_3 = 0;
+		public int frame_counter_4 = 0;
+		public int frame_counter_10 = 0;
+		public int frame_counter_20 = 0;
+		
+		public float pulse_wiggle;
+		
+		public bool jump_to_cat_button_active = false;
+		
+		public int save_priority_total = 0;
+		public float save_fade = 0;
+		public bool ready_to_save = false;
 	}
 }
