@@ -1,770 +1,627 @@
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
-using System;
 
-namespace Ralvelia {
-    public partial class UIElement {
+namespace Ralvelia
+{
+	public partial class UIElement {
+		//UI MAIN
+		public const int NUM_BUTTONS = 20;
+		public const float MISSION_WIDTH = 220;
+		public const float UPGRADE_WIDTH = 250;
+		public const float UPGRADE_WIDTH2 = 500;
+		public const float UPGRADE_HEIGHT = 33;
+		public const float UPGRADE_SPACING = 72;
+		public const float UPGRADE_OPEN_HEIGHT = 35;
+		public const float COLUMN_GAP = 900;
+		public const float COUNTER_WIDTH = 310;
+		const float COUNTER_SIZE = 32; 
+		const float COUNTER_SIZE2 = 18; 
+		const float COUNTER_SCL1 = 0.15f; 
+		const float COUNTER_SCL2 = 0.15f; 
+		const float COUNTER_SCL3 = 0.2f; 
+		const float COUNTER_SPC = 70; 
+		public const int MAX_POINTERS = 20;
+		public const float TITLE_GAP_TOP = 40;
+		public const float BTN_CORNER_SMALL = 55;
+		public const float BTN_BOTTOM_SMALL = 60;
+		public const float BTN_CORNER_LARGE = 105;
+		public const float BTN_BOTTOM_LARGE = 110;
+		public const float BTN_SPACE_SMALL = 105;
+		public const float BTN_SPACE_LARGE = 150;
+		public const float LEVEL_GAP_X = 155;
+		public const float LEVEL_GAP_Y = 155;
+		public const string DIST_LETTER = "P";
+		public const string DIST_NAME = "PAWS";
+		public const string STAR_NAME = "SUN";
+		public const string STARS_NAME = "SUNS";
+		public const string STARLOCK_NAME = "SUNLOCK";
+		public const float MAP_SZ = 108;
+		public const float MAP_DEFAULT_X_OFFSET = 324;
+		public const float STORE_SPD = 0.6f;
+		public const float STORE_SPACING = 100;
+		public const float STORE_WIDTH = 220;
+		public const float STORE_WIDTH2 = 440;
+		public const float CREDIT_WRAP = 48;
+		public const float CREDIT_SPEED = 45; //pixels per second
+		public const float CREDIT_MAX = 45*48;
+		public const float CREDIT_FADE1 = 230;
+		public const float CREDIT_FADE2 = 245;
+		public const float CREDIT_FADE3 = 310;
+		public const float CREDIT_FADE4 = 325;
+		public const float CREDIT_FADE_RANGE = 15;
+		public const float LEVEL_ITEM_W = 62;
+		public const float ICON_ITEM_W = 45;
+		public const float EDITOR_ITEM_W1 = 250;
+		public const float EDITOR_ITEM_H1 = 15;
+		public const float EDITOR_ITEM_W2 = 150;
+		public const float EDITOR_ITEM_H2 = 15;
+		public const float EDITOR_ITEM_W3 = 100;
+		public const float EDITOR_ITEM_H3 = 9;
+		public const float EDITOR_ITEM_W4 = 50;
+		public const float EDITOR_ITEM_H4 = 9;
+		public const float STAR_SPACING5 = 23;
+		public const float STAR_SPACING3 = 31;
+		public const float COLOR_BOX_W = 35;
+		public const float COLOR_BOX_H = 29;
+		public const float FAT_ITEM_W = 45;
+		public const float FAT_ITEM_H = 45;
 
-		#region commonUI
-		
-		public void SelectAndDrawNameItem1or2(string s, Vector2 pos, float w, int selection, bool fade, float alpha = 1f, float scale = 1f) {
-			string[] spl = s.Split (new char[]{'|'}, 2);
-			if (spl.Length == 1) {
-				SelectAndDrawNameItem(s, pos, w, selection, fade, alpha, scale);
-			}
-			else
-				SelectAndDrawNameItem2(spl[0], spl[1], pos, w, selection, fade, alpha, scale);
-		}
+		public const float LARGE_STRING = 25; 
+		public const float SMALL_STRING = 15;
+		public const float LARGE_OFFSET = 8.7f;
+		public const float SMALL_OFFSET = 5f;
 
-		public void DrawSplitTitle(string s, Vector2 pos, float scl) {
-			string[] spl = s.Split (new char[]{'|'}, 2);
-			if (spl.Length == 1) {
-				game.DrawTitle(s, pos, scl, game.C_white, true, true);
-			}
-			else {
-				game.DrawTitle(spl[0], pos - Vector2.up * 22f * scl, scl, game.C_white, true, true);
-				game.DrawTitle(spl[1], pos + Vector2.up * 22f * scl, scl, game.C_white, true, true);
-			}
-		}
+	    #region Members
+	    private RGame game;
+		public int element_num;
+		public UIElementType type;
+		public int sort;
+		public bool alive;
+		public bool menu;
+		public Vector2 position;
+		public float rotation;
+		public float alpha;
+		public int owner;
+		public bool fade_in;
+		public bool fade_die;
+		public float fade_speed;
+		public float anim_state,anim_state2,anim_state3,anim_state4,anim_state5,anim_state6; //anim_state4 = hide_delay/MissionAddNew, anim_state5=time alive|powerup timer|old_selection
+		public string display_string;
+		public string display_string2;
+		public string display_string3;
+		public string display_string4;
+		public bool unlocked;
+		public float death_timer;
+		public bool flash;
+		public int open_panel = -1;
+		public bool special1;
+		public bool special2;
+		public int counter1,counter2;
+		public bool no_pause_highlight;
+		public float[] button_anim = new float[MAX_POINTERS];
+		public float VY = -8.5f; //mission item velocity
+		public float VX = -45.5f; //mission item velocity
+		public float VS = 0.55f; //mission item velocity
+		public float VR = 92.5f; //mission item velocity
 
-		public bool SelectAndDrawBombItem(string s, Vector2 pos, int selection, bool fade, float alpha = 1f, float scale = 1f) {
-			if (!fade_die && !fade) {
-				float x = 45f * (1.1f * scale);
-				TestMouseInCircle(pos, x, selection);
-			}
-			
-			alpha *= fade ? 0.5f : 1f;
-			
-			Color c = game.C_white;
-			c.a = alpha * (fade ? 0.5f : 1f);
-			
-			bool highlight = game.menu_selection == selection;
-			
-			if (highlight) {
-				game.bomb_button = true;
-				
-				float s_ = 0.255f * scale;
-				
-				game.DrawSpriteUI(new Vector2(pos.x,
-				                              pos.y + 3f), s_, s_, game.C_white, alpha, 70);
-				
-				game.DrawTitle(s, pos, scale*2f, c);
-			}
-			else {
-				game.bomb_button = false;
+		public int num_dp;
+		public int[] dp_idx = new int[MAX_POINTERS]; //object pointers
+		public float[] dp_rot = new float[MAX_POINTERS]; //object rotation values
+		public Vector2[] dp_dir = new Vector2[MAX_POINTERS]; //object direction values
+		public float NEXT_CAT_DIST = 200; //pixels
 
-				float s_ = 0.27f * scale;
-				
-				game.DrawSpriteUI(new Vector2(pos.x,
-				                              pos.y + 3f), s_, s_, game.C_white, alpha, 71);
-				
-				game.DrawTitle(s, pos, scale*2.12f, c);
-			}
-			
-			return highlight;
-		}
-		
-		public void SelectAndDrawNameItemMap(string s, int tex, Vector2 pos, float w, int selection, bool fade, float alpha = 1f, float scale = 1f, float text_sz = 1f, bool squeeze = true, bool incomp = false) {
-			if (!fade_die && !fade) {
-				float x = 45f * (1.1f * scale);
-				float y = x + game.cur_atlas.sprite_size[3].x * w * 0.5f;
-				TestMouseInRect(pos, y, x, selection);
-			}
+		public int[] spin_tex = new int[]{23,23,24,24,64,63,62,143}; //spinning sun backgroud texture
+		public float[] spin_tex_sz = new float[]{1f,.8f,.8f,.7f,1f,1f,1f,.75f}; //spinning sun backgroud texture
 
-			Color tc = incomp ? game.C_white : game.C_ui_text3;
-			
-			tc.a = alpha * (fade ? 0.5f : 1f);
-			
-			Color c = game.C_white;
-			c.a = tc.a;
-			
-			bool highlight = game.menu_selection == selection;
-			
-			if (highlight) {
-				float s_ = 0.255f * scale;
-				float s2_ = s_ * 0.9f;
-				
-				game.DrawSpriteBarHorizontal(pos + Vector2.up * 3f, s_, s_, squeeze ? w*0.9444444f :w, c, 26);
-				game.DrawSpriteUI(pos + Vector2.up * 3f, s2_, s2_, c, c.a, tex);
-				
-				game.DrawTitle(s, pos, scale * 1.275f * text_sz, tc);
-			}
-			else {
-				float s_ = 0.27f * scale;
-				float s2_ = s_ * 0.9f;
-				
-				game.DrawSpriteBarHorizontal(pos + Vector2.up * 3f, s_, s_, w, c, fade ? 4 : 3);
-				game.DrawSpriteUI(pos + Vector2.up * 3f, s2_, s2_, c, c.a, tex);
-				
-				game.DrawTitle(s, pos, scale * 1.35f * text_sz, tc);
-			}
-		}
 
-		public void SelectAndDrawNameItem(string s, Vector2 pos, float w, int selection, bool fade = false, float alpha = 1f, float scale = 1f, float text_sz = 1f, bool squeeze = true) {
-			if (!fade_die && !fade) {
-				float x = 45f * (1.1f * scale);
-				float y = x + game.cur_atlas.sprite_size[3].x * w * 0.5f;
-				TestMouseInRect(pos, y, x, selection);
-			}
+		public int slide_index_start;
+		public float slide_amount;
+		public int micro_start;
+		#endregion
 
-			Color c = game.C_white;
-			c.a = alpha * (fade ? 0.5f : 1f);
-			
-			bool highlight = game.menu_selection == selection;
-			
-			if (highlight) {
-				float s_ = 0.255f * scale;
-				
-				game.DrawSpriteBarHorizontal(pos + Vector2.up * 3f, s_, s_, squeeze ? w*0.9444444f :w, c, 26);
-				
-				game.DrawTitle(s, pos, scale * 1.275f * text_sz, c);
-			}
-			else {
-				float s_ = 0.27f * scale;
-				
-				game.DrawSpriteBarHorizontal(pos + Vector2.up * 3f, s_, s_, w, c, fade ? 4 : 3);
-				
-				game.DrawTitle(s, pos, scale * 1.35f * text_sz, c);
-			}
-		}
-
-		public void SelectAndDrawNameItemLetter(string s, Vector2 pos, float w, int selection, bool fade, float alpha = 1f, float scale = 1f, float txt_scl = 1f) {
-			if (!fade_die && !fade) {
-				float x = 45f * (1.1f * scale);
-				TestMouseInCircle(pos, x, selection);
-			}
-			
-			Color c = game.C_white;
-			c.a = alpha * (fade ? 0.5f : 1f);
-			
-			bool highlight = game.menu_selection == selection;
-			
-			if (highlight) {
-				float s_ = 0.255f * scale;
-				
-				game.DrawSpriteUI(pos + Vector2.up * 3f, s_, s_, game.C_white, alpha, 26);
-				game.DrawTitle(s, pos, scale * 2f * txt_scl, c, true, false);
-			}
-			else {
-				float s_ = 0.27f * scale;
-				
-				game.DrawSpriteUI(pos + Vector2.up * 3f, s_, s_, game.C_white, alpha, fade ? 4 : 3);
-				game.DrawTitle(s, pos, scale * 2.12f * txt_scl, c, true, false);
-			}
-		}
-
-		public void SelectAndDrawNameItem2(string s1, string s2, Vector2 pos, float w, int selection, bool fade, float alpha = 1f, float scale = 1f) {
-			if (!fade_die && !fade) {
-				float x = 45f * (1.1f * scale);
-				float y = x + game.cur_atlas.sprite_size[3].x * w * 0.5f;
-				TestMouseInRect(pos, y, x, selection);
-			}
-			
-			Color c = game.C_white;
-			c.a = alpha * (fade ? 0.5f : 1f);
-			
-			bool highlight = game.menu_selection == selection;
-			
-			if (highlight) {
-				float s_ = 0.255f * scale;
-				
-				game.DrawSpriteBarHorizontal(pos + Vector2.up * 3f, s_, s_, w * 0.9444444f, c, 26);
-				
-				game.DrawTitle(s1, pos - Vector2.up * (s_ * 80f), scale * 1.205f, c, true, true);
-				game.DrawTitle(s2, pos + Vector2.up * (s_ * 80f), scale * 1.205f, c, true, true);
-			}
-			else {
-				float s_ = 0.27f * scale;
-				
-				game.DrawSpriteBarHorizontal(pos + Vector2.up * 3f, s_, s_, w, c, fade ? 4 : 3);
-				
-				game.DrawTitle(s1, pos - Vector2.up * (s_ * 80f), scale * 1.27f, c, true, true);
-				game.DrawTitle(s2, pos + Vector2.up * (s_ * 80f), scale * 1.27f, c, true, true);
-			}
+		public UIElement(RGame g){
+			game=g;
+			alive=false;
 		}
 		
-		public void DrawMapCounter(Vector2 pos, float offset, float scl) {
-			pos.x += offset;
-			pos.y -= offset;
+		public static float WORLD_GAP = 675;
+		
+		public void Create(Vector2 pos,int e_num,int s,UIElementType ut,int o,string s1) {
+			Create(pos,e_num,s,ut,o);
+			display_string=s1;
+		}
+		public void Create(Vector2 pos,int e_num,int s,UIElementType ut,int o,string s1,string s2) {
+			Create(pos,e_num,s,ut,o);
+			display_string=s1;
+			display_string2=s2;
+		}
+		public void Create(Vector2 pos,int e_num,int s,UIElementType ut,int o,string s1,string s2,string s3) {
+			Create(pos,e_num,s,ut,o);
+			display_string=s1;
+			display_string2=s2;
+			display_string3=s3;
+		}
+		public void Create(Vector2 pos,int e_num,int s,UIElementType ut,int o,string s1,string s2,int c) {
+			Create(pos,e_num,s,ut,o);
+			display_string=s1;
+			display_string2=s2;
+			counter1=c;
+		}
+		public void Create(Vector2 pos,int e_num,int s,UIElementType ut,int o) {
+			position=pos;
+			type=ut;
+			element_num=e_num;
+			sort=s;
+			display_string = string.Empty;
+			display_string2 = string.Empty;
+			display_string3 = string.Empty;
+			display_string4 = string.Empty;
+			owner=o;
+			Initialize();
+		}
 
-			int cnt = game.map_unlocked_count;
+		public void Initialize(){
+			alive=true;
+			menu = false;
+			unlocked = true;
+			alpha = 0; fade_in = true; fade_die = false; flash = false;
+			special1 = false; special2 = false; counter1=0;counter2=0;
+			fade_speed = 1;
+			anim_state=0; anim_state2=0; anim_state3=0; anim_state4=0; anim_state5=0; anim_state6=0;
+			rotation=0;
+			death_timer = -1;
+			open_panel = -1;
+			for(int a=0; a<MAX_POINTERS; a++) {
+				button_anim[a] = 0;
+			}
+			no_pause_highlight = false;
 
-			if (cnt > 0) {
-				if (cnt == 1) {
-					game.DrawSpriteUI(pos, scl, scl, game.C_white, 1f, 36);
-					
-					DrawStringSmallShadow("1", pos-Vector2.up*(scl*4f),
-					                      scl*3f, StringOffset.CENTER, game.C_ui_text2);
+			switch(type){
+			case UIElementType.TUTORIAL_OVERLAY:
+				fade_speed *= 2;
+				break;
+			case UIElementType.GAME_UI:
+				no_pause_highlight=true;
+				anim_state5=0;
+				break;
+			case UIElementType.GAME_NEXT_CAT:
+				no_pause_highlight=true;
+				break;
+			case UIElementType.GAME_COUNTERS:
+				anim_state5=1;
+				break;
+			case UIElementType.CAT_MINI:
+				death_timer = game.cat_manager.TwoCats() ? 6 : 5;
+				break;
+			default:
+				break;
+			}
+		}
+
+		public void Update(){
+			if(fade_in) {
+				if(alpha<1) {
+					alpha=Mathf.Min(1,alpha+fade_speed*RGame.FRAMETIME_UI);
 				}
-				else {
-					float s = scl * (1f + anim_state2 * 0.1f);
-					game.DrawSpriteUI(pos, s*0.45f, s*0.45f, game.C_ui_text2, UnityEngine.Random.Range(0.4f, 0.45f), 57);
-					
-					game.DrawSpriteUI(pos, s, s, game.C_white, 1f, 36);
-					
-					DrawStringSmallShadow(cnt.ToString(), pos-Vector2.up*(s*4f),
-					                      s*3f, StringOffset.CENTER, game.C_ui_text2);
+			} else {
+				if(alpha>0) {
+					alpha=Mathf.Max(0,alpha-fade_speed*RGame.FRAMETIME_UI);
+				} else if(fade_die&&alive) {
+					alive=false;
 				}
 			}
-		}
-		
-		public void DrawLivesCounter(Vector2 pos, MapTile mt, float scl = 0.23f, float alpha = 1f) {
-			DrawLivesCounter2(pos, mt, scl * 1.25f, alpha);
-		}
-
-		public void DrawLivesCounter2(Vector2 pos, MapTile mt, float scl, float alpha = 1f) {
-			if (mt.complete) {
-				game.DrawSpriteUI(pos, scl, scl, game.C_white, alpha, 86);
-				game.DrawSpriteUI(pos, scl * 0.5f, scl * 0.5f, game.C_ui_text_hi, alpha, 75);
-			} else {
-				game.DrawSpriteUI(pos, scl, scl, game.C_white, alpha, 86);
-
-				int l = Mathf.Max(0, mt.lives);
-
-				Color c = game.C_ui_text_hi;
-				c.a = alpha;
-
-				game.DrawTitle (l.ToString (), pos - Vector2.up * scl *4f, scl * 3.25f, c, true, true);
-			}
-		}
-		
-		public void DrawUsedCounter(Vector2 pos, MapTile mt, float scl, float alpha = 1f) {
-			game.DrawSpriteUI(pos, scl, scl, game.C_white, alpha, 36);
-			
-			if (mt.lives == 0) {
-				game.DrawSpriteUI(pos, scl*0.5f, scl*0.5f, game.C_white, alpha, 12);
-			} else if (mt.lives > 1) {
-				game.DrawTitle(mt.lives.ToString(), pos+Vector2.one*(scl*34f),
-				               scl*2.5f, game.C_white, true, true);
-			}
-		}
-
-		public void DrawTimeCounter(Vector2 pos, System.DateTime next_time, float scl, bool wide = false) {
-			game.DrawSpriteBarHorizontal(pos, scl, scl, 6f * scl, game.C_white, 36);
-			Color c = game.C_ui_text2;
-			
-			game.DrawSpriteUI(pos - Vector2.right * scl * UPGRADE_SPACING*3f, scl * 0.75f, scl * 0.75f, game.C_white, alpha, 80);
-
-			DateTime t = DateTime.Now;
-			
-			TimeSpan sp = next_time - t;
-			
-			string s = (sp.Days * 24 + sp.Hours).ToString() + ":" + (sp.Minutes > 9 ? "" : "0") + sp.Minutes.ToString() + ":" + (sp.Seconds > 9 ? "" : "0") + Mathf.Max(0, sp.Seconds).ToString();
-			
-			DrawStringSmallShadow(s, pos - Vector2.up * scl * 6f - Vector2.right * scl * UPGRADE_SPACING * 2f, scl * (wide ? 2.4f : 2.6f), StringOffset.LEFT, c);
-		}
-		
-		public void DrawButtonCounter(Vector2 pos, int counter, float scl, float alpha = 1f) {
-			game.DrawSpriteUI(pos, scl, scl, game.C_white, alpha, 36);
-			
-			Color c = game.C_ui_text2;
-			c.a = alpha;
-			
-			DrawStringSmallShadow(counter.ToString(), pos-Vector2.up*(scl*4f),
-			                      scl*3f, StringOffset.CENTER, c);
-		}
-
-		public void DrawButtonCounterPlus(Vector2 pos, int counter, float scl, float alpha = 1f) {
-			game.DrawSpriteUI(pos, scl, scl, game.C_white, alpha, 36);
-			
-			Color c = game.C_ui_text2;
-			c.a = alpha;
-			
-			DrawStringSmallShadow('+' + counter.ToString(), pos-Vector2.up*(scl*4f),
-			                      scl*3f, StringOffset.CENTER, c);
-		}
-		#endregion
-
-		#region iconSprites
-		public void DrawIconItemDone(int tex_index, Vector2 pos, float scale = 1f) {
-			float s = .27f * scale;
-			game.DrawSpriteUI(pos + Vector2.up * 3f, s, s, game.C_white, 1f, 4);
-			game.DrawSpriteUI(pos + Vector2.up * 3f, s, s, game.C_white, 1f, tex_index);
-		}
-		
-		public void SelectAndDrawIconItemSmall(int tex_index, Vector2 pos, int selection, bool fade = false, float alpha = 1f, float scale = 1f) {
-			if (!fade_die && !fade) TestMouseInCircle(pos, 45f * (1.1f*scale), selection);
-
-			alpha *= fade ? 0.5f : 1f;
-			
-			bool highlight = game.menu_selection == selection;
-			
-			if (highlight) {
-				float s = .255f * scale;
-				game.DrawSpriteUI(pos + Vector2.up * 3f, s, s, game.C_white, alpha, 26);
-				game.DrawSpriteUI(pos + Vector2.up * 3f, s, s, game.C_white, alpha*alpha, tex_index);
-			}
-			else {
-				float s = .27f * scale;
-				game.DrawSpriteUI(pos + Vector2.up * 3f, s, s, game.C_white, alpha, fade ? 4 : 3);
-				game.DrawSpriteUI(pos + Vector2.up * 3f, s, s, game.C_white, alpha*alpha, tex_index);
-			}
-		}
-
-		public void SelectAndDrawIconItemSmallFlip(int tex_index, Vector2 pos, int selection, bool fade, float alpha = 1f, float scale = 1f) {
-			if (!fade_die && !fade) TestMouseInCircle(pos, 45f * (1.1f*scale), selection);
-
-			alpha *= fade ? 0.5f : 1f;
-			
-			bool highlight = game.menu_selection == selection;
-			
-			if (highlight) {
-				float s = .255f * scale;
-				game.DrawSpriteUI(pos + Vector2.up * 3f, s, s, game.C_white, alpha, 26);
-				game.DrawSpriteUIFlip(pos + Vector2.up * 3f, s, s, game.C_white, alpha*alpha, tex_index);
-			}
-			else {
-				float s = .27f * scale;
-				game.DrawSpriteUI(pos + Vector2.up * 3f, s, s, game.C_white, alpha, fade ? 4 : 3);
-				game.DrawSpriteUIFlip(pos + Vector2.up * 3f, s, s, game.C_white, alpha*alpha, tex_index);
-			}
-		}
-
-		public void SelectAndDrawIconItemSmall2(int tex_index, int tex_index2, Vector2 pos, int selection, bool fade, float alpha = 1f, float scale = 1f) {
-			if (!fade_die && !fade) TestMouseInCircle(pos, 45f * (1.1f*scale), selection);
-
-			alpha *= fade ? 0.5f : 1f;
-			
-			bool highlight = game.menu_selection == selection;
-			
-			if (highlight) {
-				float s = .255f * scale;
-				game.DrawSpriteUI(pos + Vector2.up * 3f, s, s, game.C_white, alpha, 26);
-				game.DrawSpriteUI(pos + Vector2.up * 3f, s, s, game.C_white, alpha*alpha, tex_index2);
-				game.DrawSpriteUI(pos + Vector2.up * 3f, s, s, game.C_white, alpha*alpha, tex_index);
-			}
-			else {
-				float s = .27f * scale;
-				game.DrawSpriteUI(pos + Vector2.up * 3f, s, s, game.C_white, alpha, fade ? 4 : 3);
-				game.DrawSpriteUI(pos + Vector2.up * 3f, s, s, game.C_white, alpha*alpha, tex_index2);
-				game.DrawSpriteUI(pos + Vector2.up * 3f, s, s, game.C_white, alpha*alpha, tex_index);
-			}
-		}
-		
-		public void SelectAndDrawIconItemToggle(int tex_index, Vector2 pos, int selection, bool toggle, float alpha = 1f, float scale = 1f) {
-			float s = .27f * (scale * 1f);
-			
-			if (toggle)
-				game.DrawSpriteUI(pos + Vector2.up * 3f, s, s, game.C_white, alpha, 34);
-			else
-				game.DrawSpriteUI(pos + Vector2.up * 3f, s, s, game.C_white, alpha, 25);
-			
-			SelectAndDrawIconItemSmall(tex_index, pos, selection, false, toggle ? alpha : alpha*0.75f, scale * 1f);
-		}
-		
-		public void SelectAndDrawIconItemLarge(int tex_index, Vector2 pos, int selection, bool fade = false, float alpha = 1f, float scale = 1f) {
-			float s = .27f * (scale * 1.5f);
-			
-			game.DrawSpriteUI(pos + Vector2.up * 3f, s, s, game.C_white, alpha * (fade ? 0.5f : 1f), 25);
-			
-			SelectAndDrawIconItemSmall(tex_index, pos, selection, fade, alpha, scale * 1.5f);
-		}
-		
-		public void SelectAndDrawNameItemLarge(string s, Vector2 pos, int selection, bool fade, float alpha = 1f, float scale = 1f) {
-			float s_ = .27f * (scale * 1.5f);
-			
-			Color c = game.C_white;
-			c.a = alpha * (fade ? 0.5f : 1f);
-			
-			game.DrawSpriteBarHorizontal(pos + Vector2.up * 3f, s_, s_, 1.13f * scale, c, 25);
-			
-			SelectAndDrawNameItem(s, pos, scale * 1.5f, selection, fade, alpha, scale * 1.5f);
-		}
-		#endregion
-
-		#region iconShapes
-		public bool SelectAndDrawInvisRing(Vector2 pos, int selection, float custom_scl, bool draw = false) {
-			if (!fade_die && custom_scl > 0f) TestMouseInCircle(pos, 45f * (custom_scl * 1.05f), selection);
-			
-			bool highlight = game.menu_selection == selection;
-
-			if (draw && highlight) {
-				game.DrawQuadUI(pos, 45f * custom_scl, 45f * custom_scl, game.C_white, COUNTER_SCL3, 66);
-			}
-
-			return highlight;
-		}
-		 
-		public void DrawAStar(Vector2 pos, float scl, bool full) {
-			scl *= .006f;
-			
-			if (full) {
-				game.DrawSpriteUI(pos, scl, scl, game.C_white, 1f, 21);
-
-			} else {
-				game.DrawSpriteUI(pos, scl, scl, game.C_white, 1f, 22);
-
-			}
-		}
-		
-		public void DrawAStarMini(Vector2 pos, float scl, bool full) {
-			scl *= .0135f;
-			
-			if (full) {
-				game.DrawSpriteUI(pos, scl, scl, game.C_white, 1f, 94);
-				
-			} else {
-				game.DrawSpriteUI(pos, scl, scl, game.C_white, 1f, 93);
-				
-			}
-		}
-
-		
-		
-		public void Draw5Stars(Vector2 pos, float scl, int full) {
-			game.DrawQuadBarHorizontal(pos + Vector2.up, 21f * scl, 21f * scl, 92f * scl, game.C_white, 36);
-			
-			pos.x -= scl * STAR_SPACING5 * 2f;
-			
-			float s = scl*.22f;
-			
-			for (int i = 0; i < 5; i++) {
-				if (i < full)
-					game.DrawSpriteUI(pos, s, s, game.C_white, 1f, 94);
-				else 
-					game.DrawSpriteUI(pos, s, s, game.C_white, 1f, 93);
-				
-				pos.x += scl * STAR_SPACING5;
-			}
-		}
-
-		public void Draw3or4Stars(Vector2 pos, float scl, int full, bool force_4 = false) {
-			if (full < 4 && !force_4) {
-				Draw3Stars(pos, scl, full);
-				return;
-			}
-
-			game.DrawQuadBarHorizontal(pos + Vector2.up, 21f * scl, 21f * scl, 93f * scl, game.C_white, full == 4 ? 90 : 36);
-			
-			pos.x -= scl * STAR_SPACING3 * 1.5f;
-			
-			float s = scl*.22f;
-			
-			for (int i = 0; i < 4; i++) {
-				if (i < full)
-					game.DrawSpriteUI(pos, s, s, game.C_white, 1f, 94);
-				else 
-					game.DrawSpriteUI(pos, s, s, game.C_white, 1f, 93);
-				
-				pos.x += scl * STAR_SPACING3;
-			}
-		}
-
-		public void Draw3Stars(Vector2 pos, float scl, int full) {
-			game.DrawQuadBarHorizontal(pos + Vector2.up, 21f * scl, 21f * scl, LEVEL_ITEM_W * scl, game.C_white, 36);
-			
-			pos.x -= scl * STAR_SPACING3;
-			
-			float s = scl*.22f;
-			
-			for (int i = 0; i < 3; i++) {
-				if (i < full)
-					game.DrawSpriteUI(pos, s, s, game.C_white, 1f, 94);
-				else 
-					game.DrawSpriteUI(pos, s, s, game.C_white, 1f, 93);
-
-				pos.x += scl * STAR_SPACING3;
-			}
-		}
-
-		public void DrawStarsCount(Vector2 pos, float scl, string s, bool all, float w = 100f) {
-			game.DrawQuadBarHorizontal(pos, COUNTER_SIZE2, COUNTER_SIZE2, w, game.C_white, all ? 52 : 51);
-			
-			float s_ = scl * 15f;
-			
-			pos.x += (w * 0.5f - 10f) * scl;
-			DrawAStarMini(pos, s_, true);
-			
-			pos.x -= 20f * scl;
-			
-			DrawStringSmallShadow(s, pos, scl * 0.8f, StringOffset.RIGHT, game.C_ui_text2);
-		}
-		
-		public void SelectAndDrawColorBox(Color c, Vector2 pos, int selection, bool active) {
-			if (!fade_die) TestMouseInRect(pos, 35f, COLOR_BOX_H, selection);
-			
-			bool highlight = game.menu_selection == selection;
-			
-			DrawColorBox(c, pos, highlight, active);
-		}
-
-		public void DrawColorBox(Color c, Vector2 pos, bool highlight, bool active) {
-			if (active) {
-				game.DrawQuadUI(pos, 39f, UPGRADE_HEIGHT, game.C_white, 1f, 27);
-			}
-			
-			game.DrawQuadUI(pos, 35f, COLOR_BOX_H, game.C_white, 1f, highlight ? 26 : 3);
-			game.DrawQuadUI(pos, LARGE_STRING, 19f, c, 1f, 132);
-		}
-
-
-		public void SelectAndDrawFatItem(string s, Vector2 pos, int selection, float sz = 1f) {
-			if (!fade_die) TestMouseInRect(pos, 45f*sz, 45f*sz, selection);
-			
-			bool highlight = game.menu_selection == selection;
-			
-			DrawFatItem(s, pos, highlight, sz);
-		}
-		
-		public void DrawFatItem(string s, Vector2 pos, bool highlight, float sz) {
-			Color c = highlight ?
-				game.C_gray : game.C_gray_dark;
-			
-			game.DrawQuadUI(pos, 45f*sz, 45f*sz, c, 0.7f*alpha, 3);
-			
-			c = highlight ? game.C_red : game.C_white;
-			
-			DrawStringSmall(s, pos, 0.8f * sz, StringOffset.CENTER, c);
-		}
-		#endregion
-
-		#region editorSprites
-		public void SelectAndDrawEditorItem1(string s, Vector2 pos, int selection, bool fade) {
-			if (!fade_die && !fade) TestMouseInRect(pos, 250f, 15f, selection);
-			
-			bool highlight = game.menu_selection == selection;
-			
-			DrawEditorItem1(s, pos, highlight, fade);
-		}
-		
-		public void DrawEditorItem1(string s, Vector2 pos, bool highlight, bool fade) {
-			Color c = highlight ?
-				game.C_gray : game.C_gray_dark;
-			
-			game.DrawQuadUI(pos, 250f, 15f, c, alpha*(fade?0.5f:1f), 0);
-			
-			c = highlight ? game.C_red : game.C_white;
-			
-			DrawStringSmallAlpha(s, pos, 1f, StringOffset.CENTER, c, alpha*(fade?0.5f:1f));
-		}
-		
-		public void SelectAndDrawEditorItem2(string s, Vector2 pos, int selection, bool fade) {
-			if (!fade_die && !fade) TestMouseInRect(pos, 150f, 15f, selection);
-			
-			bool highlight = game.menu_selection == selection;
-			
-			DrawEditorItem2(s, pos, highlight, fade);
-		}
-		
-		public void DrawEditorItem2(string s, Vector2 pos, bool highlight, bool fade) {
-			Color c = highlight ?
-				game.C_gray : game.C_gray_dark;
-			
-			game.DrawQuadUI(pos, 150f, 15f, c, alpha*(fade?0.5f:1f), 0);
-			
-			c = highlight ? game.C_red : game.C_white;
-			
-			DrawStringSmallAlpha(s, pos, 1f, StringOffset.CENTER, c, alpha*(fade?0.5f:1f));
-		}
-		
-		public void SelectAndDrawEditorItem3(string s, Vector2 pos, int selection, bool fade = false) {
-			if (!fade_die && !fade) TestMouseInRect(pos, 100f, 9f, selection);
-			
-			bool highlight = game.menu_selection == selection;
-			
-			DrawEditorItem3(s, pos, highlight, fade);
-		}
-		
-		public void DrawEditorItem3(string s, Vector2 pos, bool highlight, bool fade) {
-			Color c = highlight ?
-				game.C_gray : game.C_gray_dark;
-			
-			game.DrawQuadUI(pos, 100f, 9f, c, alpha*(fade?0.5f:1f), 0);
-			
-			c = highlight ? game.C_red : game.C_white;
-			
-			DrawStringSmallAlpha(s, pos, 0.6f, StringOffset.CENTER, c, alpha*(fade?0.5f:1f));
-		}
-		
-		public void SelectAndDrawEditorItem4(string s, Vector2 pos, int selection, bool fade = false) {
-			if (!fade_die && !fade) TestMouseInRect(pos, EDITOR_ITEM_W4, 9f, selection);
-			
-			bool highlight = game.menu_selection == selection;
-			
-			DrawEditorItem4(s, pos, highlight, fade);
-		}
-		
-		public void DrawEditorItem4(string s, Vector2 pos, bool highlight, bool fade) {
-			Color c = highlight ?
-				game.C_gray : game.C_gray_dark;
-			
-			game.DrawQuadUI(pos, EDITOR_ITEM_W4, 9f, c, alpha*(fade?0.5f:1f), 0);
-			
-			c = highlight ? game.C_red : game.C_white;
-			
-			DrawStringSmallAlpha(s, pos, 0.6f, StringOffset.CENTER, c, alpha*(fade?0.5f:1f));
-		}
-		
-		public void SelectAndDrawEditorItem5(string s, Vector2 pos, int selection, bool fade = false) {
-			if (!fade_die && !fade) TestMouseInRect(pos, EDITOR_ITEM_W4, 9f, selection);
-			
-			bool highlight = game.menu_selection == selection;
-			
-			DrawEditorItem5(s, pos, highlight, fade);
-		}
-		
-		public void DrawEditorItem5(string s, Vector2 pos, bool highlight, bool fade) {
-			Color c = highlight ?
-				game.C_gray : game.C_gray_dark;
-			
-			game.DrawQuadUI(pos, EDITOR_ITEM_W4, 9f, c, alpha*(fade?0.5f:1f), 0);
-			
-			c = highlight ? game.C_red : game.C_white;
-			
-			DrawStringSmallAlpha(s, pos, 0.35f, StringOffset.CENTER, c, alpha*(fade?0.5f:1f));
-		}
-		
-		public void DrawEditorHeader(Vector2 pos, string s) {
-			game.DrawQuadUI(pos, UPGRADE_WIDTH2, 15f, game.C_gray, alpha, 0);
-			
-			DrawStringSmall(s, pos, 1f, StringOffset.CENTER, game.C_white);
-		}
-		#endregion
-
-		
-		
-		
-		public void TestMouseInRect(Vector2 pos, float x, float y, int selection) {
-			if (game.paused && no_pause_highlight)
-				return;
-
-			if (selection == game.menu_selection) {
-				x += RGame.UI_SELECT_BUFFER;
-				y += RGame.UI_SELECT_BUFFER;
-			}
-			
-			x += RGame.UI_TOUCH_BUFFER;
-			y += RGame.UI_TOUCH_BUFFER;
-			
-			if (new Rect(pos.x - x, pos.y - y, x * 2f, y * 2f).Contains(game.mouse_position_ui) && game.InputPressing())
-				game.mouse_menu_selection = selection; 
-		}
-		
-		public void TestMouseInCircle(Vector2 pos, float x, int selection) {
-			if (game.paused && no_pause_highlight)
-				return;
-
-			if (selection == game.menu_selection)
-				x += RGame.UI_SELECT_BUFFER;
-			
-			x += RGame.UI_TOUCH_BUFFER;
-
-			Rect r = new Rect(pos.x - x, pos.y - x, x * 2f, x * 2f);
-			
-			if (r.Contains(game.mouse_position_ui) && game.InputPressing()) {
-				float sq_dist = (pos-game.mouse_position_ui).sqrMagnitude;
-
-				if (sq_dist <= x*x) game.mouse_menu_selection = selection; 
-			}
-		}
-
-		public void DrawStringLargeShadow(string s, Vector2 pos,
-		                                   float scale, StringOffset so, Color c1
-		                                   ) {
-			Color c = Color.black;
-			c.a = 0.4f*c1.a;
-
-			pos.y += scale*LARGE_OFFSET;
-			
-			switch (so) {
-			case StringOffset.CENTER:
-				game.DrawStringAlignCenter(s, pos+Vector2.up*2f,
-				                                   LARGE_STRING*scale, c);
-				
-				game.DrawStringAlignCenter(s, pos,
-				                                   LARGE_STRING*scale, c1);
-				
+			switch(type){
+			case UIElementType.COLUMN_IAP:
+			case UIElementType.COLUMN_COSTUMES:
+			case UIElementType.COLUMN_UNLOCKS:
+			case UIElementType.COLUMN_MODIFIERS:
+			case UIElementType.COLUMN_POWERS:
+			case UIElementType.COLUMN_ACHIEVEMENTS:
+				anim_state=(anim_state+0.05f*RGame.FRAMETIME_RATIO_UI)%(Mathf.PI*2.0f);
+				anim_state2=0.5f+Mathf.Sin(anim_state)*0.5f;
+				anim_state3=(anim_state3+0.015f*RGame.FRAMETIME_RATIO_UI)%(Mathf.PI*2.0f);
+				anim_state4=0.5f+Mathf.Sin(anim_state3)*0.5f;
 				break;
-			case StringOffset.RIGHT:
-				game.DrawStringAlignRight(s, pos+Vector2.up*2f,
-				                                  LARGE_STRING*scale, c);
-				
-				game.DrawStringAlignRight(s, pos,
-				                                  LARGE_STRING*scale, c1);
-				
+			case UIElementType.GAME_PUSHER:
+				anim_state=(anim_state+0.09f*RGame.FRAMETIME_RATIO_UI)%(Mathf.PI*2.0f);
+				anim_state2=0.5f+Mathf.Sin(anim_state)*0.5f;
+				anim_state5=(anim_state5+0.09f*RGame.FRAMETIME_RATIO_UI)%(Mathf.PI*2.0f);
+				anim_state6=0.5f-Mathf.Cos(anim_state)*0.5f;
+				if(game.show_pusher) {
+					anim_state3 = Mathf.Min(1,anim_state3+RGame.FRAMETIME_UI*15);
+				} else {
+					anim_state3 = Mathf.Max(0,anim_state3-RGame.FRAMETIME_UI*10);
+				}
 				break;
-			case StringOffset.LEFT:
-				game.DrawStringAlignLeft(s, pos+Vector2.up*2f,
-				                                 LARGE_STRING*scale, c);
-				
-				game.DrawStringAlignLeft(s, pos,
-				                                 LARGE_STRING*scale, c1);
-				
+			case UIElementType.GAME_CAT_BOOM_BUTTON:
+				anim_state=(anim_state+0.1f*RGame.FRAMETIME_RATIO_UI)%(Mathf.PI*2.0f);
+				anim_state2=0.5f+Mathf.Sin(anim_state)*0.5f;
+				if(!game.jump_to_cat_button_active && game.active_cat>-1 && game.cat_manager.cat[game.active_cat].teleported_in) {
+					anim_state3 = Mathf.Min(1,anim_state3+RGame.FRAMETIME_UI*5);
+				} else {
+					anim_state3 = Mathf.Max(0,anim_state3-RGame.FRAMETIME_UI*5);
+				}
 				break;
+			case UIElementType.GAME_NEXT_CAT:
+				anim_state=(anim_state+0.04f*RGame.FRAMETIME_RATIO_UI)%(Mathf.PI*2.0f);
+				if(game.jump_to_cat_button_active) {
+					anim_state3 = Mathf.Min(1,anim_state3+RGame.FRAMETIME_UI*5);
+				} else {
+					anim_state3 = Mathf.Max(0,anim_state3-RGame.FRAMETIME_UI*5);
+				}
+				break;
+            case UIElementType.WON_MENU:
+			case UIElementType.LOST_MENU:
+				anim_state=(anim_state+0.05f*RGame.FRAMETIME_RATIO_UI)%(Mathf.PI*2.0f);
+				anim_state2=0.5f+Mathf.Sin(anim_state)*0.5f;
+				anim_state3=(anim_state3+0.015f*RGame.FRAMETIME_RATIO_UI)%(Mathf.PI*2.0f);
+				anim_state4=0.5f+Mathf.Sin(anim_state3)*0.5f;
+				anim_state5 += RGame.FRAMETIME_UI;
+				break;
+			case UIElementType.SKIPS_REFILLED:
+				if(death_timer>0) {
+					death_timer=Mathf.Max(0,death_timer-RGame.FRAMETIME_UI);
+					if(death_timer<=0) {
+						FadeAndDie();
+					}
+				}
+				anim_state3=Mathf.Max(0,anim_state3-RGame.FRAMETIME_UI);
+				if(flash&&alpha>0.99f) {
+					flash=false;
+					anim_state3=1;
+					game.audio.PlayCue(134,1,0,false);
+				}
+				break;
+			case UIElementType.TUTORIAL_OVERLAY:
+				if(anim_state4>0) {
+					alpha=0;
+					anim_state4=Mathf.Max(0,anim_state4-RGame.FRAMETIME_UI);
+				}
+				anim_state=(anim_state+0.05f*RGame.FRAMETIME_RATIO_UI)%(Mathf.PI*2.0f);
+				anim_state2=0.5f+Mathf.Sin(anim_state)*0.5f;
+				if(death_timer>0) {
+					death_timer=Mathf.Max(0,death_timer-RGame.FRAMETIME_UI);
+					if(death_timer<=0) {
+						FadeAndDie();
+					}
+				}
+				break;
+			case UIElementType.BASIC_MESSAGE:
+				anim_state=(anim_state+0.05f*RGame.FRAMETIME_RATIO_UI)%(Mathf.PI*2.0f);
+				anim_state2=0.5f+Mathf.Sin(anim_state)*0.5f;
+				if(death_timer>0) {
+					death_timer=Mathf.Max(0,death_timer-RGame.FRAMETIME_UI);
+					if(death_timer<=0) {
+						FadeAndDie();
+					}
+				}
+				break;
+			case UIElementType.MISSION_COMPLETED:
+			case UIElementType.MISSION_ADD_NEW:
+				if(anim_state4>0) {
+					alpha=0;
+					anim_state4=Mathf.Max(0,anim_state4-RGame.FRAMETIME_UI);
+				} else {
+					anim_state3=Mathf.Max(0,anim_state3-RGame.FRAMETIME_UI);
+					if(flash&&alpha>0.99f) {
+						flash=false;
+						anim_state3=1;
+						if(type==UIElementType.MISSION_COMPLETED)
+							game.audio.PlayCue(135,1,0,false);
+						else
+							game.audio.PlayCue(139,1,0,false);
+					}
+					anim_state=(anim_state+0.03f*RGame.FRAMETIME_RATIO_UI)%(Mathf.PI*2.0f);
+					anim_state2=0.5f+0.5f*Mathf.Sin(anim_state);
+					if(death_timer>0) {
+						death_timer=Mathf.Max(0,death_timer-RGame.FRAMETIME_UI);
+						if(death_timer<=0) {
+							FadeAndDie();
+						}
+					}
+				}
+				break;
+			case UIElementType.ACHIEVEMENT_ADD:
+				if(anim_state4>0) {
+					alpha=0;
+					anim_state4=Mathf.Max(0,anim_state4-RGame.FRAMETIME_UI);
+				} else {
+					anim_state3=Mathf.Max(0,anim_state3-RGame.FRAMETIME_UI);
+					if(flash&&alpha>0.99f) {
+						flash=false;
+						anim_state3=1;
+						game.audio.PlayCue(117,1,0,false);
+					}
+					anim_state=(anim_state+0.03f*RGame.FRAMETIME_RATIO_UI)%(Mathf.PI*2.0f);
+					anim_state2=0.5f+0.5f*Mathf.Sin(anim_state);
+					if(death_timer>0) {
+						death_timer=Mathf.Max(0,death_timer-RGame.FRAMETIME_UI);
+						if(death_timer<=0) {
+							FadeAndDie();
+						}
+					}
+				}
+				break;
+			case UIElementType.CAT_MINI:
+				if(death_timer>0) {
+					death_timer=Mathf.Max(0,death_timer-RGame.FRAMETIME_UI);
+					if(death_timer<=0) {
+						FadeAndDie();
+					}
+				}
+				break;
+			case UIElementType.POWER_ACTIVATE:
+				if(!flash&&alpha>=1) { flash=true; anim_state3=1; }
+				anim_state3=Mathf.Max(0,anim_state3-RGame.FRAMETIME_UI);
+				break;
+			case UIElementType.GAME_UI:
+				anim_state=(anim_state+0.1f*RGame.FRAMETIME_RATIO_UI)%(Mathf.PI*2.0f);
+				anim_state2=0.5f+Mathf.Sin(anim_state)*0.5f;
+				break;
+			case UIElementType.MAP:
+				anim_state=(anim_state+0.075f*RGame.FRAMETIME_RATIO_UI)%(Mathf.PI*2.0f);
+				anim_state2=0.5f+Mathf.Sin(anim_state)*0.5f;
+				anim_state3=(anim_state3+0.015f*RGame.FRAMETIME_RATIO_UI)%(Mathf.PI*2.0f);
+				anim_state4=0.5f+Mathf.Sin(anim_state3)*0.5f;
+				break;
+			default:
+				anim_state=(anim_state+0.05f*RGame.FRAMETIME_RATIO_UI)%(Mathf.PI*2.0f);
+				anim_state2=0.5f+Mathf.Sin(anim_state)*0.5f;
+				anim_state3=(anim_state3+0.015f*RGame.FRAMETIME_RATIO_UI)%(Mathf.PI*2.0f);
+				anim_state4=0.5f+Mathf.Sin(anim_state3)*0.5f;
+				break;
+			case UIElementType.CREDITS_MENU:
+				break;
+            }
+		}
+
+		public void FadeAndDie(){
+			fade_die=true;
+			fade_in=false;
+		}
+
+		public void Draw(){
+			if(alpha>0) {
+		        switch(type) {
+			        default:
+				        break;
+					case UIElementType.CAT_MINI:
+						DrawCatMini();
+						break;
+			        case UIElementType.MISSIONS:
+				        DrawMissions();
+				        break;
+			        case UIElementType.UPGRADES_HEADER:
+				        DrawUpgradesHeader();
+				        break;
+			        case UIElementType.COLUMN_UNLOCKS:
+				        DrawColumnUnlocks();
+				        break;
+			        case UIElementType.COLUMN_POWERS:
+				        DrawColumnPowers();
+				        break;
+			        case UIElementType.COLUMN_COSTUMES:
+				        DrawColumnCostumes();
+				        break;
+			        case UIElementType.COLUMN_MODIFIERS:
+				        DrawColumnModifiers();
+				        break;
+			        case UIElementType.COLUMN_ACHIEVEMENTS:
+				        DrawColumnAchievements();
+				        break;
+			        case UIElementType.MAIN_MENU:
+				        DrawMainMenu();
+				        break;
+			        case UIElementType.MAP:
+				        DrawMap();
+				        break;
+			        case UIElementType.MAP_BUTTONS:
+				        DrawMapButtons();
+				        break;
+					case UIElementType.CHALLENGE_PRIZE:
+						DrawChallengePrize();
+						break;
+			        case UIElementType.GAME_UI:
+				        DrawGameUI();
+				        break;
+					case UIElementType.GAME_SKIP_END:
+						DrawGameSkipEnd();
+						break;
+			        case UIElementType.GAME_COUNTERS:
+				        DrawGameCounters();
+				        break;
+			        case UIElementType.GAME_NEXT_CAT:
+				        DrawGameNextCat();
+				        break;
+					case UIElementType.GAME_CAT_BOOM_BUTTON:
+						DrawGameCatBoomButton();
+						break;
+					case UIElementType.GAME_PUSHER:
+						DrawGamePusher();
+						break;
+			        case UIElementType.OPTIONS_MENU:
+				        DrawOptionsMenu();
+				        break;
+			        case UIElementType.CREDITS_MENU:
+				        DrawCreditsMenu();
+				        break;
+					case UIElementType.PROFILE_MENU:
+						DrawProfileMenu();
+						break;
+			        case UIElementType.RESET_PROGRESS_MENU:
+				        DrawResetProgressMenu();
+				        break;
+			        case UIElementType.PAUSE_MENU:
+				        DrawPauseMenu();
+				        break;
+			        case UIElementType.WON_MENU:
+				        DrawWonMenu();
+				        break;
+			        case UIElementType.WON_MENU_BUTTONS:
+				        DrawWonMenuButtons();
+				        break;
+			        case UIElementType.LOST_MENU:
+				        DrawLostMenu();
+				        break;
+			        case UIElementType.LOST_MENU_BUTTONS:
+				        DrawLostMenuButtons();
+				        break;
+			        case UIElementType.POWER_ACTIVATE:
+				        DrawPowerActivate();
+				        break;
+			        case UIElementType.POPUP_CONFIRM:
+				        DrawPopupConfirm();
+				        break;
+					case UIElementType.POPUP_RATE_THE_GAME:
+						DrawPopupRateTheGame();
+						break;
+			        case UIElementType.POPUP_NOT_ENOUGH:
+				        DrawPopupNotEnough();
+				        break;
+			        case UIElementType.POPUP_HELP:
+				        DrawPopupHelp();
+				        break;
+					case UIElementType.POPUP_NIGHT:
+						DrawPopupNight();
+						break;
+					case UIElementType.POPUP_INFO:
+						DrawPopupInfo();
+						break;
+					case UIElementType.POPUP_STARLOCK_INFO:
+						DrawPopupStarlockInfo();
+						break;
+					case UIElementType.POPUP_SKIP_INFO:
+						DrawPopupSkipInfo();
+						break;
+					case UIElementType.POPUP_NOT_YET:
+						DrawPopupNotYet();
+						break;
+			        case UIElementType.POPUP_STORE:
+				        DrawPopupStore();
+				        break;
+					case UIElementType.POPUP_POWER_INTRO:
+						DrawPopupPowerIntro();
+						break;
+			        case UIElementType.POPUP_BONUS:
+				        DrawPopupBonus();
+				        break;
+					case UIElementType.POPUP_BONUS_UNLOCKS:
+						DrawPopupBonusUnlocks();
+						break;
+					case UIElementType.POPUP_WELCOME_BACK:
+						DrawPopupWelcomeBack();
+						break;
+					case UIElementType.EDITOR_PROP:
+						DrawEditorProp();
+						break;
+					case UIElementType.EDITOR_BG:
+						DrawEditorBG();
+						break;
+					case UIElementType.EDITOR_LEVEL:
+						DrawEditorLevel();
+						break;
+					case UIElementType.TUTORIAL:
+						DrawTutorial();
+						break;
+					case UIElementType.ACHIEVEMENT_ADD:
+						DrawAchievementAdd();
+						break;
+					case UIElementType.SKIPS_REFILLED:
+						DrawSkipsRefilled();
+						break;
+					case UIElementType.MISSION_COMPLETED:
+						DrawMissionCompleted();
+						break;
+			        case UIElementType.MISSION_ADD_NEW:
+				        DrawMissionAddNew();
+				        break;
+			        case UIElementType.BASIC_MESSAGE:
+				        DrawBasicMessage();
+				        break;
+					case UIElementType.STORY_NEXT_BUTTON:
+						DrawStoryNextButton();
+						break;
+					case UIElementType.TUTORIAL_OVERLAY:
+						DrawTutorialOverlay();
+						break;
+					case UIElementType.MORE_GAMES_MENU:
+						DrawMoreGamesMenu();
+						break;
+					case UIElementType.GRAPHICS_POPUP:
+						DrawGraphicsPopup();
+						break;
+					case UIElementType.AIRPLAY_POPUP:
+						DrawAirplayPopup();
+						break;
+					case UIElementType.CAT_MAKER_MAIN:
+						DrawCatMakerMain();
+						break;
+					case UIElementType.CAT_MAKER_SLOTS:
+						DrawCatMakerSlots();
+						break;
+		        }
 			}
 		}
-		
-		public void DrawStringLarge(string s, Vector2 pos,
-		                                    float scale, StringOffset so, Color c1
-		                                    ) {
-			pos.y += scale*LARGE_OFFSET;
+#region Cat Maker Slots
+		public void DrawCatMakerSlots() {
+			SlideStart();
+			Vector2 lvl_center = Vector2.zero;
+			lvl_center.y = RGame.UI_TOP + TITLE_GAP_TOP;
+			DrawTitle("CREATE-A-CAT SLOTS",lvl_center,1,UPGRADE_WIDTH2);
+
+			SlideElements(1.1f,0);
 			
-			switch (so) {
-			case StringOffset.CENTER:
-				game.DrawStringAlignCenter(s, pos,
-				                                   LARGE_STRING*scale, c1);
-				
-				break;
-			case StringOffset.RIGHT:
-				game.DrawStringAlignRight(s, pos,
-				                                  LARGE_STRING*scale, c1);
-				
-				break;
-			case StringOffset.LEFT:
-				game.DrawStringAlignLeft(s, pos,
-				                                 LARGE_STRING*scale, c1);
-				
-				break;
-			}
-		}
+			float gap_y=135;
+			lvl_center.y = 0 - gap_y;
+			lvl_center.x = RGame.UI_LEFT + BTN_CORNER_SMALL + 30;
 
-		public void DrawStringLargeAlpha(string s, Vector2 pos,
-			float scale, StringOffset so, Color c1, float a
-		) {
-			pos.y += scale*LARGE_OFFSET;
-			c1.a = a;
+			DrawSlotItem(lvl_center,1);
+			DrawSlotItem(lvl_center + Vector2.right * gap_y,2);
+			lvl_center.y += gap_y;
+			DrawSlotItem(lvl_center,3);
+			DrawSlotItem(lvl_center + Vector2.right * gap_y,4);
+			lvl_center.y += gap_y;
+			DrawSlotItem(lvl_center,5);
+			DrawSlotItem(lvl_center + Vector2.right * gap_y,6);
 			
-			switch (so) {
-			case StringOffset.CENTER:
-				game.DrawStringAlignCenter(s, pos,
-					LARGE_STRING*scale, c1);
-				
-				break;
-			case StringOffset.RIGHT:
-				game.DrawStringAlignRight(s, pos,
-					LARGE_STRING*scale, c1);
-				
-				break;
-			case StringOffset.LEFT:
-				game.DrawStringAlignLeft(s, pos,
-					LARGE_STRING*scale, c1);
-				
-				break;
-			}
+			lvl_center.y = RGame.UI_BOTTOM - BTN_BOTTOM_SMALL;
+			lvl_center.x = RGame.UI_LEFT + BTN_CORNER_SMALL;
+			SelectAndDrawIconItemSmall(2,lvl_center,99,false,1,1);
+			
+			SlideElements(0.95f,0.06f);
+
+			Vector2 ring_loc = Vector2.right*120;
+			
+			SelectAndDrawInvisRing(ring_loc,1999,3.3f,false);
+			
+			game.CatUILayerStart();
+			
+			SlideStart();
+			
+			Color shade = game.C_black;
+			shade.a=.3f;
+			float r_sz = 145;
+			float ring_thickness = 15;
+			float l_offset = LARGE_STRING;
+
+			game.DrawArc360Inverted2(ring_loc + Vector2.up*5,r_sz,l_offset,shade,52);
+			game.DrawArc360Inverted2(ring_loc,r_sz,l_offset,game.C_white,52);
+			
+			game.DrawArc360Inverted2(ring_loc + Vector2.up*2,r_sz,ring_thickness,shade,59);
+			game.DrawArc360Inverted2(ring_loc,r_sz,ring_thickness,game.C_white,59);
+			
+			game.DrawParticlesUI();
+			
+			DrawCatCostumes(ring_loc,CatType.FIRECAT,!game.cm_costume,45*game.k_size_mod[game.tutorial_cat]);
+
+			SlideElements(1.3f,0);
+
+			game.CatUILayerEnd();
 		}
 
-		public void DrawStringSmall(string s, Vector2 pos,
-		                                     float scale, StringOffset so, Color c1
-		                                     ) {
-			pos.y += scale*5f;
-
-			switch (so) {
-			case StringOffset.CENTER:
-				game.DrawStringAlignCenter(s, pos,
-				                                   15f*scale, c1);
-				
-				break;
-			case StringOffset.RIGHT:
-				game.DrawStringAlignRight(s, pos,
-				                                  15f*scale, c1);
-				
-				break;
-			case StringOffset.LEFT:
-				game.DrawStringAlignLeft(s, pos,
-				                                 15f*scale, c1);
-				
-				break;
-			}
+		public void DrawSlotItem(Vector2 pos,int slot) {
+			game.DrawSpriteUI(pos + Vector2.up*3,0.27f,0.27f,game.C_white,1,slot-1==game.cm_slot_active ? 66 : 60); //slot highlight icon
+			SelectAndDrawNameItemLetter(slot.ToString(),pos,0,slot,false,1,1,1);
 		}
+#endregion
 	}
 }
