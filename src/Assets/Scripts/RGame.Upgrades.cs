@@ -28,7 +28,7 @@ namespace Ralvelia
                 case 0:
                     this.MouseSelectReset();
                     this.achieve_manager.UpdateAchievementTypes();
-                    this.ui_manager[1].CreateUIElement(pos, 0x1388, UIElementType.UPGRADES_HEADER);
+                    this.ui_manager[1].CreateUIElement(pos, 5000, UIElementType.UPGRADES_HEADER);
                     pos.y = UI_TOP + 100f;
                     this.ShowThisColumn(this.active_column);
                     if (this.arc_extend_force)
@@ -45,9 +45,9 @@ namespace Ralvelia
                     break;
 
                 case 1:
-                    if (this.InputPressComplete(0x63) && (this.menu_selection > -1))
+                    if (this.InputPressComplete(99) && (this.menu_selection > -1))
                     {
-                        if (this.menu_selection == 0x62)
+                        if (this.menu_selection == 98)
                         {
                             item = this.column_expanded[this.active_column];
                             switch (this.active_column)
@@ -55,8 +55,8 @@ namespace Ralvelia
                                 case 1:
                                     if (this.costume_manager.bought[item])
                                     {
-                                        this.audio.PlayCue(0x7c, TAIL_CORNER_MIN_SQ, 0f, false);
-                                        this.audio.PlayCue(0x88, 1f, 0f, false);
+                                        this.audio.PlayCue(124, TAIL_CORNER_MIN_SQ, 0f, false);
+                                        this.audio.PlayCue(136, 1f, 0f, false);
                                         this.costume_manager.EnableItem(item, false);
                                         this.save_priority_total++;
                                     }
@@ -65,8 +65,8 @@ namespace Ralvelia
                                         this.FlurryLogEvent("BUY_COSTUME_ATTEMPT", "costume", ((CostumeType) item).ToString());
                                         if (this.TotalGemsEnough(this.costume_manager.cost[item]))
                                         {
-                                            this.audio.PlayCue(0x88, 1f, 0f, false);
-                                            this.audio.PlayCue(0x8b, 1f, 0f, false);
+                                            this.audio.PlayCue(136, 1f, 0f, false);
+                                            this.audio.PlayCue(139, 1f, 0f, false);
                                             this.save_priority_total += 5;
                                             this.costume_manager.bought[item] = true;
                                             this.costume_manager.EnableItem(item, false);
@@ -77,8 +77,8 @@ namespace Ralvelia
                                         else
                                         {
                                             this.FlurryLogEvent("NOT_ENOUGH_UPGRADES", "what", "BUY_COSTUME");
-                                            this.audio.PlayCue(0x8a, 1f, 0f, false);
-                                            this.ui_manager[1].CreateUIElement(Vector2.zero, 0x1d4c, UIElementType.POPUP_NOT_ENOUGH, string.Empty, string.Empty, this.costume_manager.cost[item]);
+                                            this.audio.PlayCue(138, 1f, 0f, false);
+                                            this.ui_manager[1].CreateUIElement(Vector2.zero, 7500, UIElementType.POPUP_NOT_ENOUGH, string.Empty, string.Empty, this.costume_manager.cost[item]);
                                             this.sub_state = 20;
                                         }
                                     }
@@ -88,24 +88,24 @@ namespace Ralvelia
                                     this.FlurryLogEvent("BUY_CAT_UPGRADE_ATTEMPT", "cat", ((CatType) item).ToString());
                                     if (this.TotalGemsEnough(this.unlock_manager.unlock_gems[item] / (!this.old_school_mode ? 1 : 2)))
                                     {
-                                        this.audio.PlayCue(0x8d, 1f, 0f, false);
+                                        this.audio.PlayCue(141, 1f, 0f, false);
                                         this.save_priority_total += 5;
                                         this.unlock_manager.unlock_complete[item] = true;
                                         this.TotalGemsSpend(this.unlock_manager.unlock_gems[item] / (!this.old_school_mode ? 1 : 2));
                                         this.gems_flash = 1f;
-                                        this.achieve_manager.AchieveVariety(0x16, item);
+                                        this.achieve_manager.AchieveVariety(22, item);
                                     }
                                     else
                                     {
                                         this.FlurryLogEvent("NOT_ENOUGH_UPGRADES", "what", "CAT_UPGRADES");
-                                        this.audio.PlayCue(0x8a, 1f, 0f, false);
+                                        this.audio.PlayCue(138, 1f, 0f, false);
                                         if (!this.show_wlm_store)
                                         {
                                             this.ShowSimpleMessageBottom("NOT ENOUGH GEMS TO UPGRADE", 650, 5f);
                                         }
                                         else
                                         {
-                                            this.ui_manager[1].CreateUIElement(Vector2.zero, 0x1d4c, UIElementType.POPUP_NOT_ENOUGH, "UPGRADE THIS CAT", string.Empty, this.unlock_manager.unlock_gems[item] / (!this.old_school_mode ? 1 : 2));
+                                            this.ui_manager[1].CreateUIElement(Vector2.zero, 7500, UIElementType.POPUP_NOT_ENOUGH, "UPGRADE THIS CAT", string.Empty, this.unlock_manager.unlock_gems[item] / (!this.old_school_mode ? 1 : 2));
                                             this.sub_state = 20;
                                         }
                                     }
@@ -125,26 +125,26 @@ namespace Ralvelia
                                             modCost = this.ModifierCost(item);
                                             if (this.TotalGemsEnough(modCost))
                                             {
-                                                this.audio.PlayCue(0x7c, 1f, 0f, false);
-                                                this.audio.PlayCue(0x8d, 0.5f, 0f, false);
+                                                this.audio.PlayCue(124, 1f, 0f, false);
+                                                this.audio.PlayCue(141, 0.5f, 0f, false);
                                                 this.save_priority_total += 5;
                                                 this.power_manager.mods_bought[item] = true;
                                                 this.TotalGemsSpend(modCost);
                                                 this.gems_flash = 1f;
                                                 this.power_manager.MaybeEnableMod(item);
-                                                this.achieve_manager.AchieveVariety(0x10, item);
+                                                this.achieve_manager.AchieveVariety(16, item);
                                             }
                                             else
                                             {
                                                 this.FlurryLogEvent("NOT_ENOUGH_UPGRADES", "what", "BOOST_UNLOCK");
-                                                this.audio.PlayCue(0x8a, 1f, 0f, false);
+                                                this.audio.PlayCue(138, 1f, 0f, false);
                                                 if (!this.show_wlm_store)
                                                 {
                                                     this.ShowSimpleMessageBottom("NOT ENOUGH GEMS TO UNLOCK BOOST", 650, 5f);
                                                 }
                                                 else
                                                 {
-                                                    this.ui_manager[1].CreateUIElement(Vector2.zero, 0x1d4c, UIElementType.POPUP_NOT_ENOUGH, string.Empty, string.Empty, modCost);
+                                                    this.ui_manager[1].CreateUIElement(Vector2.zero, 7500, UIElementType.POPUP_NOT_ENOUGH, string.Empty, string.Empty, modCost);
                                                     this.sub_state = 20;
                                                 }
                                             }
@@ -155,15 +155,15 @@ namespace Ralvelia
                                         switch (item)
                                         {
                                             case 7:
-                                                slotCost = 0x2710;
+                                                slotCost = 10000;
                                                 break;
 
                                             case 8:
-                                                slotCost = 0x3a98;
+                                                slotCost = 15000;
                                                 break;
 
                                             default:
-                                                slotCost = 0x4e20;
+                                                slotCost = 20000;
                                                 break;
                                         }
                                         string str = "BUY_SLOTS_ATTEMPT";
@@ -172,8 +172,8 @@ namespace Ralvelia
                                         this.FlurryLogEvent(str, key, slotNum.ToString());
                                         if (this.TotalGemsEnough(slotCost))
                                         {
-                                            this.audio.PlayCue(0x8b, 1f, 0f, false);
-                                            this.audio.PlayCue(0x8d, 1f, 0f, false);
+                                            this.audio.PlayCue(139, 1f, 0f, false);
+                                            this.audio.PlayCue(141, 1f, 0f, false);
                                             this.save_priority_total += 5;
                                             switch (item)
                                             {
@@ -196,8 +196,8 @@ namespace Ralvelia
                                         else
                                         {
                                             this.FlurryLogEvent("NOT_ENOUGH_UPGRADES", "what", "SLOT_UPGRADES");
-                                            this.audio.PlayCue(0x8a, 1f, 0f, false);
-                                            this.ui_manager[1].CreateUIElement(Vector2.zero, 0x1d4c, UIElementType.POPUP_NOT_ENOUGH, "UPGRADE THE BOOST COUNT", string.Empty, slotCost);
+                                            this.audio.PlayCue(138, 1f, 0f, false);
+                                            this.ui_manager[1].CreateUIElement(Vector2.zero, 7500, UIElementType.POPUP_NOT_ENOUGH, "UPGRADE THE BOOST COUNT", string.Empty, slotCost);
                                             this.sub_state = 20;
                                         }
                                     }
@@ -208,8 +208,8 @@ namespace Ralvelia
                                     this.FlurryLogEvent("BUY_POWER_UPGRADES", "power", ((PowerType) item).ToString());
                                     if (this.TotalGemsEnough(this.power_manager.pows_cost[item]))
                                     {
-                                        this.audio.PlayCue(0x8b, 1f, 0f, false);
-                                        this.audio.PlayCue(0x8d, 1f, 0f, false);
+                                        this.audio.PlayCue(139, 1f, 0f, false);
+                                        this.audio.PlayCue(141, 1f, 0f, false);
                                         this.save_priority_total += 5;
                                         this.power_manager.pows_upgraded[item] = true;
                                         this.TotalGemsSpend(this.power_manager.pows_cost[item]);
@@ -219,42 +219,42 @@ namespace Ralvelia
                                     else
                                     {
                                         this.FlurryLogEvent("NOT_ENOUGH_UPGRADES", "what", "UPGRADE_POWERS");
-                                        this.audio.PlayCue(0x8a, 1f, 0f, false);
-                                        this.ui_manager[1].CreateUIElement(Vector2.zero, 0x1d4c, UIElementType.POPUP_NOT_ENOUGH, "UPGRADE THIS POWER", string.Empty, this.power_manager.pows_cost[item]);
+                                        this.audio.PlayCue(138, 1f, 0f, false);
+                                        this.ui_manager[1].CreateUIElement(Vector2.zero, 7500, UIElementType.POPUP_NOT_ENOUGH, "UPGRADE THIS POWER", string.Empty, this.power_manager.pows_cost[item]);
                                         this.sub_state = 20;
                                     }
                                     break;
                             }
                         }
-                        else if (this.menu_selection == 0x7cf)
+                        else if (this.menu_selection == 1999)
                         {
                             this.FlurryLogEvent("POKE_COSTUME", "glasses", ((AtlasIndex0) this.costume_manager.glasses_tex).ToString(), "hat", ((AtlasIndex0) this.costume_manager.hat_tex).ToString(), "body", ((AtlasIndex0) this.costume_manager.neck_tex).ToString());
                             this.cat_anim_ui[6].PlayPokeAnim();
                         }
-                        else if (this.menu_selection == 0x63)
+                        else if (this.menu_selection == 99)
                         {
                             this.sub_state = 3;
                             this.state_timer = 0f;
                             this.ui_manager[1].DestroyAll();
                             this.costume_manager.EnableItems();
-                            this.audio.PlayCue(0x7c, 1f, 0f, false);
+                            this.audio.PlayCue(124, 1f, 0f, false);
                         }
-                        else if (this.menu_selection == 0x61)
+                        else if (this.menu_selection == 97)
                         {
-                            this.ui_manager[1].CreateUIElement(Vector2.zero, 0x1d4c, UIElementType.POPUP_INFO, this.column_header_names[this.active_column], this.column_info1[this.active_column], this.column_info2[this.active_column]);
+                            this.ui_manager[1].CreateUIElement(Vector2.zero, 7500, UIElementType.POPUP_INFO, this.column_header_names[this.active_column], this.column_info1[this.active_column], this.column_info2[this.active_column]);
                             this.sub_state = 20;
-                            this.audio.PlayCue(0x7c, 1f, 0f, false);
-                            this.audio.PlayCue(0x89, 1f, 0f, false);
+                            this.audio.PlayCue(124, 1f, 0f, false);
+                            this.audio.PlayCue(137, 1f, 0f, false);
                         }
-                        else if (this.menu_selection == 0x60)
+                        else if (this.menu_selection == 96)
                         {
                             this.StoreUpdate();
                             this.sub_state = 30;
-                            this.audio.PlayCue(0x7c, 1f, 0f, false);
+                            this.audio.PlayCue(124, 1f, 0f, false);
                         }
-                        else if (this.menu_selection == 0x5f)
+                        else if (this.menu_selection == 95)
                         {
-                            this.audio.PlayCue(0x7c, 1f, 0f, false);
+                            this.audio.PlayCue(124, 1f, 0f, false);
                         }
                         else if ((this.menu_selection == 90) || (this.menu_selection == 91) || (this.menu_selection == 92))
                         {
@@ -264,8 +264,8 @@ namespace Ralvelia
                             this.FlurryLogEvent("BUY_POWERS", "power", ((PowerType) powerIndex).ToString(), "amt", this.power_manager.buy_power_amt[buyIndex].ToString());
                             if (this.TotalGemsEnough(powerCost))
                             {
-                                this.audio.PlayCue(0x8b, 1f, 0f, false);
-                                this.audio.PlayCue(0x77, 1f, 0f, false);
+                                this.audio.PlayCue(139, 1f, 0f, false);
+                                this.audio.PlayCue(119, 1f, 0f, false);
                                 this.save_priority_total += 2;
                                 this.PowerAdd(this.power_manager.buy_power_amt[buyIndex], (PowerType) powerIndex);
                                 this.TotalGemsSpend(powerCost);
@@ -275,8 +275,8 @@ namespace Ralvelia
                             else
                             {
                                 this.FlurryLogEvent("NOT_ENOUGH_UPGRADES", "what", "BUY_POWERS");
-                                this.audio.PlayCue(0x8a, 1f, 0f, false);
-                                this.ui_manager[1].CreateUIElement(Vector2.zero, 0x1d4c, UIElementType.POPUP_NOT_ENOUGH, "GET MORE OF THIS POWER", string.Empty, powerCost);
+                                this.audio.PlayCue(138, 1f, 0f, false);
+                                this.ui_manager[1].CreateUIElement(Vector2.zero, 7500, UIElementType.POPUP_NOT_ENOUGH, "GET MORE OF THIS POWER", string.Empty, powerCost);
                                 this.sub_state = 20;
                             }
                         }
@@ -284,17 +284,17 @@ namespace Ralvelia
                         {
                             if (this.active_column != 3)
                             {
-                                this.audio.PlayCue(0x7c, 1f, 0f, false);
-                                this.audio.PlayCue(0x9a, 0.9f, STAND_PUSH, false);
-                                this.ui_manager[1].CreateUIElement(Vector2.zero, 0x1d4c, UIElementType.POPUP_NOT_YET, "NOT YET AVAILABLE", string.Empty, this.active_column);
+                                this.audio.PlayCue(124, 1f, 0f, false);
+                                this.audio.PlayCue(154, 0.9f, STAND_PUSH, false);
+                                this.ui_manager[1].CreateUIElement(Vector2.zero, 7500, UIElementType.POPUP_NOT_YET, "NOT YET AVAILABLE", string.Empty, this.active_column);
                                 this.sub_state = 60;
                                 this.state_timer = 0f;
                             }
                         }
                         else if (this.menu_selection >= 100)
                         {
-                            this.audio.PlayCue(0x7c, 1f, 0f, false);
-                            this.audio.PlayCue(0x9a, 0.9f, STAND_PUSH, false);
+                            this.audio.PlayCue(124, 1f, 0f, false);
+                            this.audio.PlayCue(154, 0.9f, STAND_PUSH, false);
                             this.active_column = this.menu_selection - 100;
                             this.HideAllColumns();
                             this.sub_state = 10;
@@ -321,7 +321,7 @@ namespace Ralvelia
                                     this.costume_manager.EnableItem(this.menu_selection, true);
                                 }
                                 this.column_expand_anim[this.active_column] = 0f;
-                                this.audio.PlayCue(0x81, 1f, 0f, false);
+                                this.audio.PlayCue(129, 1f, 0f, false);
                             }
                         }
                     }
@@ -405,7 +405,7 @@ namespace Ralvelia
                     if (this.AllColumnsGone())
                     {
                         this.ShowThisColumn(this.active_column);
-                        this.audio.PlayCue(0x9b, 0.9f, STAND_PUSH, false);
+                        this.audio.PlayCue(155, 0.9f, STAND_PUSH, false);
                         this.sub_state = 1;
                     }
                     break;
@@ -416,38 +416,38 @@ namespace Ralvelia
                     {
                         switch (this.menu_selection)
                         {
-                            case 0x3e8:
+                            case 1000:
                                 this.ui_manager[1].DestroyType(UIElementType.POPUP_INFO);
                                 this.ui_manager[1].DestroyType(UIElementType.POPUP_NOT_ENOUGH);
-                                this.sub_state = 0x15;
-                                this.audio.PlayCue(0x7c, 1f, 0f, false);
-                                this.audio.PlayCue(0x9c, 1f, 0f, false);
+                                this.sub_state = 21;
+                                this.audio.PlayCue(124, 1f, 0f, false);
+                                this.audio.PlayCue(156, 1f, 0f, false);
                                 break;
 
-                            case 0x3e9:
+                            case 1001:
                                 this.ui_manager[1].DestroyType(UIElementType.POPUP_NOT_ENOUGH);
-                                this.sub_state = 0x1f;
+                                this.sub_state = 31;
                                 this.state_timer = 0f;
-                                this.audio.PlayCue(0x7c, 1f, 0f, false);
-                                this.audio.PlayCue(0x9c, 1f, 0f, false);
+                                this.audio.PlayCue(124, 1f, 0f, false);
+                                this.audio.PlayCue(156, 1f, 0f, false);
                                 break;
 
-                            case 0x3fc:
-                            case 0x3fd:
-                            case 0x3fe:
-                                iapIndex = this.menu_selection - 0x3fc;
+                            case 1020:
+                            case 1021:
+                            case 1022:
+                                iapIndex = this.menu_selection - 1020;
                                 this.FlurryLogEvent("STORE_START_PURCHASE", "type", ((IAPType) iapIndex).ToString(), "where", "NOT_ENOUGH_UPGRADES");
                                 if (this.TryToBuySomething(0 + iapIndex))
                                 {
-                                    this.sub_state = 0x2b;
+                                    this.sub_state = 43;
                                 }
-                                this.audio.PlayCue(0x7c, 1f, 0f, false);
+                                this.audio.PlayCue(124, 1f, 0f, false);
                                 break;
                         }
                     }
                     break;
 
-                case 0x15:
+                case 21:
                     if (!this.ui_manager[1].TypeAlive(UIElementType.POPUP_INFO) && !this.ui_manager[1].TypeAlive(UIElementType.POPUP_NOT_ENOUGH))
                     {
                         this.sub_state = 1;
@@ -462,20 +462,20 @@ namespace Ralvelia
                     }
                     break;
 
-                case 0x1f:
+                case 31:
                     if (this.state_timer > 0.3f)
                     {
                         this.sub_state = 30;
                     }
                     break;
 
-                case 0x2b:
+                case 43:
                     if (this.WaitForTransaction())
                     {
                         if (this.store_purchase_succeeded)
                         {
                             this.ui_manager[1].DestroyType(UIElementType.POPUP_NOT_ENOUGH);
-                            this.audio.PlayCue(0x9c, 1f, 0f, false);
+                            this.audio.PlayCue(156, 1f, 0f, false);
                             this.sub_state = 1;
                         }
                         else
@@ -485,13 +485,13 @@ namespace Ralvelia
                     }
                     break;
 
-                case 0x2c:
+                case 44:
                     if (this.WaitForTransaction())
                     {
                         if (this.store_purchase_succeeded)
                         {
                             this.ui_manager[1].DestroyType(UIElementType.POPUP_NOT_YET);
-                            this.audio.PlayCue(0x9c, 1f, 0f, false);
+                            this.audio.PlayCue(156, 1f, 0f, false);
                             this.sub_state = 1;
                         }
                         else
@@ -505,8 +505,8 @@ namespace Ralvelia
                     this.PopupMouseSelectUpdate();
                     if ((this.InputPressComplete(MAX_TRACERS) && (this.menu_selection == MAX_TRACERS)))
                     {
-                        this.audio.PlayCue(0x7c, 1f, 0f, false);
-                        this.audio.PlayCue(0x9c, 1f, 0f, false);
+                        this.audio.PlayCue(124, 1f, 0f, false);
+                        this.audio.PlayCue(156, 1f, 0f, false);
                         this.ui_manager[1].DestroyType(UIElementType.POPUP_NOT_YET);
                         this.sub_state = 1;
                     }
@@ -536,27 +536,27 @@ namespace Ralvelia
             switch (col)
             {
                 case 0:
-                    this.ui_manager[1].CreateUIElement(pos, 0x1194, UIElementType.COLUMN_IAP);
+                    this.ui_manager[1].CreateUIElement(pos, 4500, UIElementType.COLUMN_IAP);
                     return;
 
                 case 1:
-                    this.ui_manager[1].CreateUIElement(pos, 0x1194, UIElementType.COLUMN_COSTUMES);
+                    this.ui_manager[1].CreateUIElement(pos, 4500, UIElementType.COLUMN_COSTUMES);
                     return;
 
                 case 2:
-                    this.ui_manager[1].CreateUIElement(pos, 0x1194, UIElementType.COLUMN_UNLOCKS);
+                    this.ui_manager[1].CreateUIElement(pos, 4500, UIElementType.COLUMN_UNLOCKS);
                     return;
 
                 case 3:
-                    this.ui_manager[1].CreateUIElement(pos, 0x1194, UIElementType.COLUMN_MODIFIERS);
+                    this.ui_manager[1].CreateUIElement(pos, 4500, UIElementType.COLUMN_MODIFIERS);
                     return;
 
                 case 4:
-                    this.ui_manager[1].CreateUIElement(pos, 0x1194, UIElementType.COLUMN_POWERS);
+                    this.ui_manager[1].CreateUIElement(pos, 4500, UIElementType.COLUMN_POWERS);
                     return;
 
                 case 5:
-                    this.ui_manager[1].CreateUIElement(pos, 0x1194, UIElementType.COLUMN_ACHIEVEMENTS);
+                    this.ui_manager[1].CreateUIElement(pos, 4500, UIElementType.COLUMN_ACHIEVEMENTS);
                     return;
             }
         }
@@ -588,7 +588,7 @@ namespace Ralvelia
                 case 10:
                     this.pause_overlay = 0f;
                     this.MouseSelectReset();
-                    this.ui_manager[1].CreateUIElement(pos, 0x1d4c, UIElementType.PAUSE_MENU);
+                    this.ui_manager[1].CreateUIElement(pos, 7500, UIElementType.PAUSE_MENU);
                     this.pause_state = 1;
                     this.won_filter_on = true;
                     break;
@@ -604,38 +604,38 @@ namespace Ralvelia
                                 this.pause_state = 2;
                                 this.pause_timer = 0f;
                                 this.ui_manager[1].DestroyAll();
-                                this.audio.PlayCue(0x7c, 1f, 0f, false);
+                                this.audio.PlayCue(124, 1f, 0f, false);
                                 break;
 
-                            case 0x65:
+                            case 101:
                                 this.FlurryLogEvent("PAUSE_MENU", "sub_event", "RESTART", "level", this.map_cur_tile.ToString());
                                 this.restart_all = true;
                                 this.pause_state = 3;
                                 this.pause_timer = 0f;
                                 this.ui_manager[1].DestroyAll();
                                 this.ui_manager[0].DestroyAll();
-                                this.audio.PlayCue(0x7c, 1f, 0f, false);
+                                this.audio.PlayCue(124, 1f, 0f, false);
                                 break;
 
-                            case 0x66:
+                            case 102:
                                 this.FlurryLogEvent("PAUSE_MENU", "sub_event", "MAP", "level", this.map_cur_tile.ToString());
                                 this.pause_state = 4;
                                 this.pause_timer = 0f;
                                 this.ui_manager[1].DestroyAll();
                                 this.ui_manager[0].DestroyAll();
-                                this.audio.PlayCue(0x7c, 1f, 0f, false);
+                                this.audio.PlayCue(124, 1f, 0f, false);
                                 this.MusicFadeWithScreen();
                                 break;
 
-                            case 0x67:
+                            case 103:
                                 this.FlurryLogEvent("PAUSE_MENU", "sub_event", "UPGRADES", "level", this.map_cur_tile.ToString());
                                 this.pause_state = 5;
                                 this.pause_timer = 0f;
                                 this.ui_manager[1].DestroyAll();
-                                this.audio.PlayCue(0x7c, 1f, 0f, false);
+                                this.audio.PlayCue(124, 1f, 0f, false);
                                 break;
 
-                            case 0x69:
+                            case 105:
                                 this.FlurryLogEvent("PAUSE_MENU", "sub_event", "DASH_RESTART", "level", this.map_cur_tile.ToString());
                                 this.pause_state = 3;
                                 this.pause_timer = 0f;
@@ -644,13 +644,13 @@ namespace Ralvelia
                                 this.gems_flash = 1f;
                                 this.ui_manager[1].DestroyAll();
                                 this.ui_manager[0].DestroyAll();
-                                this.audio.PlayCue(0x7c, 1f, 0f, false);
-                                this.audio.PlayCue(0x8b, 1f, 0f, false);
+                                this.audio.PlayCue(124, 1f, 0f, false);
+                                this.audio.PlayCue(139, 1f, 0f, false);
                                 break;
 
                             case 900:
                                 this.FlurryLogEvent("PAUSE_MENU", "sub_event", "GAME_CENTER", "level", this.map_cur_tile.ToString());
-                                this.audio.PlayCue(0x7c, 1f, 0f, false);
+                                this.audio.PlayCue(124, 1f, 0f, false);
                                 break;
                         }
                     }
@@ -731,9 +731,9 @@ namespace Ralvelia
                 this.show_next_day_popup = false;
                 this.welcome_back = true;
                 this.store_state = 0;
-                this.ui_manager[1].CreateUIElement(pos, 0x2710, UIElementType.POPUP_WELCOME_BACK, "WELCOME BACK!");
+                this.ui_manager[1].CreateUIElement(pos, 10000, UIElementType.POPUP_WELCOME_BACK, "WELCOME BACK!");
                 this.pause_state = 20;
-                this.audio.PlayCue(0x89, 1f, 0f, false);
+                this.audio.PlayCue(137, 1f, 0f, false);
             }
         }
 
@@ -766,8 +766,8 @@ namespace Ralvelia
             {
                 case 0:
                     this.MouseSelectReset();
-                    this.ui_manager[1].CreateUIElement(pos, 0x1d4c, UIElementType.TUTORIAL);
-                    this.audio.PlayCue(0x89, 1f, 0f, false);
+                    this.ui_manager[1].CreateUIElement(pos, 7500, UIElementType.TUTORIAL);
+                    this.audio.PlayCue(137, 1f, 0f, false);
                     this.pause_state = 1;
                     break;
 
@@ -779,10 +779,10 @@ namespace Ralvelia
                             this.pause_state = 2;
                             this.pause_timer = 0f;
                             this.ui_manager[1].DestroyAll();
-                            this.audio.PlayCue(0x7c, 1f, 0f, false);
-                            this.audio.PlayCue(0x9c, 1f, 0f, false);
+                            this.audio.PlayCue(124, 1f, 0f, false);
+                            this.audio.PlayCue(156, 1f, 0f, false);
                         }
-                        else if (this.menu_selection == 0x7cf)
+                        else if (this.menu_selection == 1999)
                         {
                             this.FlurryLogEvent("POKE_CAT", "cat", GetCatName(this.tutorial_cat), "where", "NEW_CAT");
                             this.cat_anim_ui[this.tutorial_cat].PlayPokeAnim();
