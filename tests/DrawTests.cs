@@ -68,10 +68,10 @@ namespace Ralvelia.Tests
 			GameRun run = PlayTests.FirstLevel();
 			RGame g = run.game;
 			Cat c = PlayTests.WaitForCat(run);
-			Assert.True(QuadsOn(g.url[8], g.atlas[1], (int)TA.SOLID) > 0);
+			Assert.True(QuadsOn(g.url[8], g.atlas[1], 1) > 0);		// AtlasIndex1.GAMEFONT1_0, the RAT font's page
 			Assert.True(Quads(g.url[7]) > 0);
 			PlayTests.ThreeTapRescue(run, c);
-			Assert.True(QuadsOn(g.url[7], g.atlas[0], (int)TA.KAI_1) > 0);
+			Assert.True(QuadsOn(g.url[7], g.atlas[0], 58) > 0);		// AtlasIndex0.KAI_1, the KAI font's page
 		}
 	}
 }

@@ -23,7 +23,7 @@ namespace Ralvelia
 				if (pm_main.particle[i].alive)
 				{
 					float fade = pm_main.particle[i].color.a * 1.35f + 0.1f;
-					DrawQuadRotated(pm_main.particle[i].position, pm_main.particle[i].scale * fade, pm_main.particle[i].rotation, pm_main.particle[i].c1, (int) TA.DECMARK2, false);
+					DrawQuadRotated(pm_main.particle[i].position, pm_main.particle[i].scale * fade, pm_main.particle[i].rotation, pm_main.particle[i].c1, (int) AtlasIndex0.CIRCLE_GRADIENT0, false);
 				}
 			}
 
@@ -32,7 +32,7 @@ namespace Ralvelia
 				if (pm_main.particle[i].alive)
 				{
 					float fade = pm_main.particle[i].color.a * 1.3f;
-					DrawQuadRotated(pm_main.particle[i].position, pm_main.particle[i].scale * fade, pm_main.particle[i].rotation, pm_main.particle[i].c2, (int) TA.DEC, false);
+					DrawQuadRotated(pm_main.particle[i].position, pm_main.particle[i].scale * fade, pm_main.particle[i].rotation, pm_main.particle[i].c2, (int) AtlasIndex0.CIRCLE_SOLID, false);
 				}
 			}
 		}
@@ -100,7 +100,7 @@ namespace Ralvelia
 				if (upm_main.particle[i].alive)
 				{
 					float fade = upm_main.particle[i].color.a * 1.35f + 0.1f;
-					DrawQuadRotated(upm_main.particle[i].position, upm_main.particle[i].scale * fade, upm_main.particle[i].rotation, upm_main.particle[i].c1, (int) TA.DECMARK2, false);
+					DrawQuadRotated(upm_main.particle[i].position, upm_main.particle[i].scale * fade, upm_main.particle[i].rotation, upm_main.particle[i].c1, (int) AtlasIndex0.CIRCLE_GRADIENT0, false);
 				}
 			}
 
@@ -109,7 +109,7 @@ namespace Ralvelia
 				if (upm_main.particle[i].alive)
 				{
 					float fade = upm_main.particle[i].color.a * 1.3f;
-					DrawQuadRotated(upm_main.particle[i].position, upm_main.particle[i].scale * fade, upm_main.particle[i].rotation, upm_main.particle[i].c2, (int) TA.DEC, false);
+					DrawQuadRotated(upm_main.particle[i].position, upm_main.particle[i].scale * fade, upm_main.particle[i].rotation, upm_main.particle[i].c2, (int) AtlasIndex0.CIRCLE_SOLID, false);
 				}
 			}
 
@@ -150,7 +150,7 @@ namespace Ralvelia
 					for (int i = 0; i < num_old_tracers; i++)
 					{
 						tracer_scl[i] = tracer_sz[(i + ta_offset) % TA_NUM] * ta_shrink;
-						DrawQuadUI(tracer_old_pos[i], tracer_scl[i], tracer_scl[i], C_white, 0.7f, (int) UI.HEXI2);
+						DrawQuadUI(tracer_old_pos[i], tracer_scl[i], tracer_scl[i], C_white, 0.7f, (int) AtlasIndex0.HEXI2);
 					}
 				}
 				else
@@ -158,7 +158,7 @@ namespace Ralvelia
 					for (int i = 0; i < num_old_tracers2; i++)
 					{
 						tracer_scl[i] = tracer_sz[(i + ta_offset) % TA_NUM] * ta_shrink;
-						DrawQuadUI(tracer_old_pos2[i], tracer_scl[i], tracer_scl[i], C_white, 0.7f, (int) UI.HEXI2);
+						DrawQuadUI(tracer_old_pos2[i], tracer_scl[i], tracer_scl[i], C_white, 0.7f, (int) AtlasIndex0.HEXI2);
 					}
 				}
 			}
@@ -265,13 +265,13 @@ namespace Ralvelia
 			DrawStringShadowed(debug_text3, SCREEN_CENTER + Vector2.up * 310.0f, SCROLL_BUFFER, c);
 			if (slow_frametime)
 			{
-				DrawQuadUI(new Vector2(UI_LEFT, UI_BOTTOM), 8.0f, 8.0f, C_orange, 1.0f, (int) UI.BANNER_PENTA);
+				DrawQuadUI(new Vector2(UI_LEFT, UI_BOTTOM), 8.0f, 8.0f, C_orange, 1.0f, (int) AtlasIndex1.STAR1);
 			}
 		}
 
 		public void DrawMouseCursor()
 		{
-			DrawQuadUI(mouse_position_ui, 3.0f, 3.0f, C_aqua, 0.5f, (int) UI.O);
+			DrawQuadUI(mouse_position_ui, 3.0f, 3.0f, C_aqua, 0.5f, (int) AtlasIndex1.DOT1);
 
 		}
 
@@ -303,9 +303,9 @@ namespace Ralvelia
 			InitAtlas1(atlas[1]);
 			atlas[1].InitAtlasInfo();
 
-			atlas[1].right_bottom[(int)TA.Q].y += 0.016113281f;
-			atlas[1].right_bottom[(int)TA.R].y += 0.016113281f;
-			atlas[1].right_bottom[(int)TA.CAT1].y += 0.016113281f;
+			atlas[1].right_bottom[(int)AtlasIndex1.FONT_W1A].y += 0.016113281f;
+			atlas[1].right_bottom[(int)AtlasIndex1.FONT_W2A].y += 0.016113281f;
+			atlas[1].right_bottom[(int)AtlasIndex1.FONT_W3A].y += 0.016113281f;
 
 			InitAtlas2(atlas[2]);
 			atlas[2].InitAtlasInfo();
@@ -337,21 +337,21 @@ namespace Ralvelia
 				font[i] = new FontInfo();
 			}
 			InitCharInfo2(font[(int)FontIndex.KAI_FONT]);
-			font[(int)FontIndex.KAI_FONT].InitTextUVs(atlas[0], (int)TA.KAI_1);
+			font[(int)FontIndex.KAI_FONT].InitTextUVs(atlas[0], (int)AtlasIndex0.KAI_1);
 			AdjustTextUVsRatatatat(font[(int)FontIndex.KAI_FONT]);
 
 			InitCharInfo0(font[(int)FontIndex.RAT_FONT]);
-			font[(int)FontIndex.RAT_FONT].InitTextUVs(atlas[1], (int)TA.SOLID);
+			font[(int)FontIndex.RAT_FONT].InitTextUVs(atlas[1], (int)AtlasIndex1.GAMEFONT1_0);
 			AdjustTextUVsRatatatat(font[(int)FontIndex.RAT_FONT]);
 
 			cur_font = font[(int)FontIndex.RAT_FONT];
 
 
 
-			SOLID_BOX_CENTER = (atlas[0].left_top[(int)TA.BOX2] + atlas[0].right_bottom[(int)TA.BOX2]) * 0.5f;
+			SOLID_BOX_CENTER = (atlas[0].left_top[(int)AtlasIndex0.BOX_SOLID] + atlas[0].right_bottom[(int)AtlasIndex0.BOX_SOLID]) * 0.5f;
 
-			atlas[0].left_top[(int)TA.BOX3].x += 0.1f / atlas[0].sprite_size[(int)TA.BOX3].x;
-			atlas[0].right_bottom[(int)TA.BOX3].x -= 0.1f / atlas[0].sprite_size[(int)TA.BOX3].x;
+			atlas[0].left_top[(int)AtlasIndex0.BOX_GRADIENT_UPDOWN2].x += 0.1f / atlas[0].sprite_size[(int)AtlasIndex0.BOX_GRADIENT_UPDOWN2].x;
+			atlas[0].right_bottom[(int)AtlasIndex0.BOX_GRADIENT_UPDOWN2].x -= 0.1f / atlas[0].sprite_size[(int)AtlasIndex0.BOX_GRADIENT_UPDOWN2].x;
 		}
 
 		
@@ -454,7 +454,7 @@ namespace Ralvelia
 				// text
 				if (c_num >= 0x41 && c_num <= 0x4e)
 				{
-					ui_index = (int) TA.LETTER_MQ0;
+					ui_index = (int) AtlasIndex1.FONT_W1A;
 					c_num -= 0x41;
 					t1 = (float) font_p1[c_num] / font_length1;
 					t0 = (float) (font_o1[c_num] - font_p1[c_num]) / font_length1;
@@ -463,7 +463,7 @@ namespace Ralvelia
 				}
 				else if (c_num >= 0x4f && c_num <= 0x5a)
 				{
-					ui_index = (int) TA.LETTER_MQ1;
+					ui_index = (int) AtlasIndex1.FONT_W2A;
 					c_num -= 0x4f;
 					t1 = (float) font_p2[c_num] / font_length2;
 					t0 = (float) (font_o2[c_num] - font_p2[c_num]) / font_length2;
@@ -472,7 +472,7 @@ namespace Ralvelia
 				}
 				else
 				{
-					ui_index = (int) TA.CAT1;
+					ui_index = (int) AtlasIndex1.FONT_W3A;
 					if (c_num == 0x21)
 					{
 						c_num = 10;
