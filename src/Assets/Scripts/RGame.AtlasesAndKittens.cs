@@ -415,10 +415,10 @@ namespace Ralvelia
 			atlas.coordinates[39].height = 103;
 			
 			// (gameuiatlas2) flame_head1: uv (L: 394, T: 665, W: 202, H: 189) on_texture (L: 394, T: 665, W: 202, H: 189)
-			atlas.coordinates[ARROW_DOTS_MAX].left = 394;
-			atlas.coordinates[ARROW_DOTS_MAX].top = 665;
-			atlas.coordinates[ARROW_DOTS_MAX].width = 202;
-			atlas.coordinates[ARROW_DOTS_MAX].height = 189;
+			atlas.coordinates[40].left = 394;
+			atlas.coordinates[40].top = 665;
+			atlas.coordinates[40].width = 202;
+			atlas.coordinates[40].height = 189;
 			
 			// (gameuiatlas2) body_tailflower_fin4: uv (L: 1914, T: 425, W: 121, H: 190) on_texture (L: 1914, T: 425, W: 121, H: 190)
 			atlas.coordinates[41].left = 1914;
@@ -471,7 +471,7 @@ namespace Ralvelia
 	
 			if(itm.type != ItemType.CAGE)
 			{				
-				float md = TAIL_CORNER_MIN_SQ * (1.8f - d);
+				float md = 0.8f * (1.8f - d);
 				
 				DrawQuadUI(itm.tail_tip, md*1.5f, md*1.5f, C_cat_spark1, UnityEngine.Random.Range(0.75f, 1.05f), 4);
 				
@@ -513,7 +513,7 @@ namespace Ralvelia
 				body_pos.y += scale*UnityEngine.Random.Range(-a_amt, a_amt);
 			}else if(anim_state == 2)
 			{
-				body_sz *= Mathfx.Sinerp(1f, LEG_DIST, kp_anim_amt);
+				body_sz *= Mathfx.Sinerp(1f, 1.02f, kp_anim_amt);
 			}
 			
 			if(k_fur_tex[sub_type] > -1)
@@ -548,8 +548,8 @@ namespace Ralvelia
 			float bsz_eye_way = body_sz*1.07f;
 			
 			Vector2 p2 = Vector2.zero;
-			float a1 = STAND_PUSH;
-			float a2 = MOUTH2_Y;
+			float a1 = 0.15f;
+			float a2 = 0.25f;
 			float a3 = 0f;
 			
 			if(anim_state == 0)
@@ -563,7 +563,7 @@ namespace Ralvelia
 					if(tex_mouth == 2)
 					{
 						bsz_eye *= 1.04f;
-						bsz_eye_way *= EAR_DIST;
+						bsz_eye_way *= 1.08f;
 						a3 = 0.02f*Mathf.Sin(pulse*15);
 				
 						DrawQuadUIRotated(body_pos + inner_pos + pos + p2*0.2f, cs_eye2.x*bsz_eye_way, cs_eye2.y*bsz_eye_way, body_rot - a2, C_white, 1f, 21);
@@ -574,7 +574,7 @@ namespace Ralvelia
 						DrawQuadUIRotatedMaybeFlip(body_pos + inner_pos - pos + p2*0.4f, cs_eye2.x*bsz_eye, cs_eye2.y*bsz_eye, body_rot+a1, C_white, 1f, 14, true);
 						DrawQuadUIRotated(body_pos + inner_pos*(1.35f + a3) - pos + p2, cs_eye2.x*bsz_eye*0.45f, cs_eye2.y*bsz_eye*0.35f, body_rot, C_white, 1f, 56);
 						
-						a3 *= MOUTH2_Y;
+						a3 *= 0.25f;
 					}else{
 						DrawQuadUIRotated(body_pos + inner_pos + pos + p2*0.2f, cs_eye2.x*bsz_eye_way, cs_eye2.y*bsz_eye_way, body_rot-a2, C_white, 1f, 23);
 						DrawQuadUIRotated(body_pos + inner_pos + pos + p2*0.4f, cs_eye2.x*bsz_eye, cs_eye2.y*bsz_eye, body_rot-a1, C_white, 1f, 14);
@@ -589,7 +589,7 @@ namespace Ralvelia
 			{
 				bsz_eye *= 1.04f-0.2f*kp_anim_amt;
 				
-				bsz_eye_way *= EAR_DIST-0.1f*kp_anim_amt;
+				bsz_eye_way *= 1.08f-0.1f*kp_anim_amt;
 				a3 = 0.01f*Mathf.Sin(pulse*15);
 				
 				DrawQuadUIRotated(body_pos + inner_pos + pos + p2*0.2f, cs_eye2.x*bsz_eye_way, cs_eye2.y*bsz_eye_way, body_rot-a2, C_white, 1f, 18);
@@ -599,14 +599,14 @@ namespace Ralvelia
 				DrawQuadUIRotatedMaybeFlip(body_pos + inner_pos - pos + p2*0.2f, cs_eye2.x*bsz_eye_way, cs_eye2.y*bsz_eye_way, body_rot+a2, C_white, 1f, 18, true);
 				DrawQuadUIRotatedMaybeFlip(body_pos + inner_pos - pos + p2*0.4f, cs_eye2.x*bsz_eye, cs_eye2.y*bsz_eye, body_rot+a1, C_white, 1f, 14, true);
 				DrawQuadUIRotated(body_pos + inner_pos*(1.35f + a3) - pos + p2, cs_eye2.x*bsz_eye*0.45f, cs_eye2.y*bsz_eye*0.35f, body_rot, C_white, 1f, 56);	
-				a3 *= MOUTH2_Y;
+				a3 *= 0.25f;
 				
 				tex_mouth = 1;
 			}else if(anim_state == 2)
 			{
 				bsz_eye *= 1.04f-Mathfx.Sinerp(0f, 0.4f, kp_anim_amt);
 				
-				bsz_eye_way *= EAR_DIST-STAND_PUSH*kp_anim_amt;
+				bsz_eye_way *= 1.08f-0.15f*kp_anim_amt;
 				a3 = 0.015f*Mathf.Sin(pulse*15);
 				
 				DrawQuadUIRotated(body_pos + inner_pos + pos + p2*0.2f, cs_eye2.x*bsz_eye_way, cs_eye2.y*bsz_eye_way, body_rot-a2, C_white, 1f, 23);
@@ -624,7 +624,7 @@ namespace Ralvelia
 				// the eyes only
 				DrawQuadUIRotated(body_pos + inner_pos + pos, cs_eye1.x*bsz_eye, cs_eye1.y*bsz_eye, body_rot-a1, C_white, 1f, 16);
 				DrawQuadUIRotatedMaybeFlip(body_pos + inner_pos - pos, cs_eye1.x*bsz_eye, cs_eye1.y*bsz_eye, body_rot+a1, C_white, 1f, 16, true);
-				a3 *= MOUTH2_Y;
+				a3 *= 0.25f;
 			}
 			
 			// mouth

@@ -27,13 +27,13 @@ namespace Ralvelia
 
             }
 
-            font_info.char_infos[ARC360_SEGMENTS].x = 411 + 79;
-            font_info.char_infos[ARC360_SEGMENTS].y = 0;
-            font_info.char_infos[ARC360_SEGMENTS].width = 11;
-            font_info.char_infos[ARC360_SEGMENTS].height = 11;
-            font_info.char_infos[ARC360_SEGMENTS].xoffset = -5;
-            font_info.char_infos[ARC360_SEGMENTS].yoffset = 65;
-            font_info.char_infos[ARC360_SEGMENTS].xadvance = 22;
+            font_info.char_infos[32].x = 411 + 79;
+            font_info.char_infos[32].y = 0;
+            font_info.char_infos[32].width = 11;
+            font_info.char_infos[32].height = 11;
+            font_info.char_infos[32].xoffset = -5;
+            font_info.char_infos[32].yoffset = 65;
+            font_info.char_infos[32].xadvance = 22;
 
             font_info.char_infos[33].x = 48;
             font_info.char_infos[33].y = 233;
@@ -62,7 +62,7 @@ namespace Ralvelia
             font_info.char_infos[36].height = 80;
             font_info.char_infos[36].xoffset = -7;
             font_info.char_infos[36].yoffset = 0;
-            font_info.char_infos[36].xadvance = ARROW_DOTS_MAX;
+            font_info.char_infos[36].xadvance = 40;
             font_info.char_infos[37].x = 126;
             font_info.char_infos[37].y = 304;
             font_info.char_infos[37].width = 69;
@@ -84,13 +84,13 @@ namespace Ralvelia
             font_info.char_infos[39].xoffset = -2;
             font_info.char_infos[39].yoffset = 1;
             font_info.char_infos[39].xadvance = 24;
-            font_info.char_infos[ARROW_DOTS_MAX].x = 447;
-            font_info.char_infos[ARROW_DOTS_MAX].y = 0;
-            font_info.char_infos[ARROW_DOTS_MAX].width = 43;
-            font_info.char_infos[ARROW_DOTS_MAX].height = 77;
-            font_info.char_infos[ARROW_DOTS_MAX].xoffset = -2;
-            font_info.char_infos[ARROW_DOTS_MAX].yoffset = 3;
-            font_info.char_infos[ARROW_DOTS_MAX].xadvance = 34;
+            font_info.char_infos[40].x = 447;
+            font_info.char_infos[40].y = 0;
+            font_info.char_infos[40].width = 43;
+            font_info.char_infos[40].height = 77;
+            font_info.char_infos[40].xoffset = -2;
+            font_info.char_infos[40].yoffset = 3;
+            font_info.char_infos[40].xadvance = 34;
             font_info.char_infos[41].x = 0;
             font_info.char_infos[41].y = 81;
             font_info.char_infos[41].width = 43;
@@ -140,16 +140,16 @@ namespace Ralvelia
             font_info.char_infos[47].xoffset = -10;
             font_info.char_infos[47].yoffset = 6;
             font_info.char_infos[47].xadvance = 45;
-            font_info.char_infos[TA_NUM].x = 183;
-            font_info.char_infos[TA_NUM].y = 446;
-            font_info.char_infos[TA_NUM].width = 63;
-            font_info.char_infos[TA_NUM].height = 66;
-            font_info.char_infos[TA_NUM].xoffset = -6;
-            font_info.char_infos[TA_NUM].yoffset = 9;
-            font_info.char_infos[TA_NUM].xadvance = 50;
+            font_info.char_infos[48].x = 183;
+            font_info.char_infos[48].y = 446;
+            font_info.char_infos[48].width = 63;
+            font_info.char_infos[48].height = 66;
+            font_info.char_infos[48].xoffset = -6;
+            font_info.char_infos[48].yoffset = 9;
+            font_info.char_infos[48].xadvance = 50;
             font_info.char_infos[49].x = 419;
             font_info.char_infos[49].y = 226;
-            font_info.char_infos[49].width = TA_NUM;
+            font_info.char_infos[49].width = 48;
             font_info.char_infos[49].height = 73;
             font_info.char_infos[49].xoffset = -9;
             font_info.char_infos[49].yoffset = 6;
@@ -160,7 +160,7 @@ namespace Ralvelia
             font_info.char_infos[50].height = 70;
             font_info.char_infos[50].xoffset = -12;
             font_info.char_infos[50].yoffset = 8;
-            font_info.char_infos[50].xadvance = ARROW_DOTS_MAX;
+            font_info.char_infos[50].xadvance = 40;
             font_info.char_infos[51].x = 382;
             font_info.char_infos[51].y = 299;
             font_info.char_infos[51].width = 53;
@@ -240,7 +240,7 @@ namespace Ralvelia
             font_info.char_infos[61].xadvance = 28;
             font_info.char_infos[62].x = 0;
             font_info.char_infos[62].y = 307;
-            font_info.char_infos[62].width = TA_NUM;
+            font_info.char_infos[62].width = 48;
             font_info.char_infos[62].height = 73;
             font_info.char_infos[62].xoffset = -7;
             font_info.char_infos[62].yoffset = 5;
@@ -252,13 +252,13 @@ namespace Ralvelia
             font_info.char_infos[63].xoffset = -2;
             font_info.char_infos[63].yoffset = 3;
             font_info.char_infos[63].xadvance = 38;
-            font_info.char_infos[ARC360_SEGMENTS2].x = 301;
-            font_info.char_infos[ARC360_SEGMENTS2].y = 373;
-            font_info.char_infos[ARC360_SEGMENTS2].width = 62;
-            font_info.char_infos[ARC360_SEGMENTS2].height = 69;
-            font_info.char_infos[ARC360_SEGMENTS2].xoffset = -7;
-            font_info.char_infos[ARC360_SEGMENTS2].yoffset = 7;
-            font_info.char_infos[ARC360_SEGMENTS2].xadvance = TA_NUM;
+            font_info.char_infos[64].x = 301;
+            font_info.char_infos[64].y = 373;
+            font_info.char_infos[64].width = 62;
+            font_info.char_infos[64].height = 69;
+            font_info.char_infos[64].xoffset = -7;
+            font_info.char_infos[64].yoffset = 7;
+            font_info.char_infos[64].xadvance = 48;
             font_info.char_infos[65].x = 131;
             font_info.char_infos[65].y = 155;
             font_info.char_infos[65].width = 66;
@@ -286,7 +286,7 @@ namespace Ralvelia
             font_info.char_infos[68].height = 73;
             font_info.char_infos[68].xoffset = -7;
             font_info.char_infos[68].yoffset = 4;
-            font_info.char_infos[68].xadvance = TA_NUM;
+            font_info.char_infos[68].xadvance = 48;
             font_info.char_infos[69].x = 162;
             font_info.char_infos[69].y = 0;
             font_info.char_infos[69].width = 59;
@@ -352,7 +352,7 @@ namespace Ralvelia
             font_info.char_infos[77].xadvance = 61;
             font_info.char_infos[78].x = 277;
             font_info.char_infos[78].y = 77;
-            font_info.char_infos[78].width = ARC360_SEGMENTS2;
+            font_info.char_infos[78].width = 64;
             font_info.char_infos[78].height = 75;
             font_info.char_infos[78].xoffset = -9;
             font_info.char_infos[78].yoffset = -1;
@@ -366,11 +366,11 @@ namespace Ralvelia
             font_info.char_infos[79].xadvance = 55;
             font_info.char_infos[80].x = 197;
             font_info.char_infos[80].y = 154;
-            font_info.char_infos[80].width = ARC360_SEGMENTS2;
+            font_info.char_infos[80].width = 64;
             font_info.char_infos[80].height = 74;
             font_info.char_infos[80].xoffset = -7;
             font_info.char_infos[80].yoffset = 4;
-            font_info.char_infos[80].xadvance = TA_NUM;
+            font_info.char_infos[80].xadvance = 48;
             font_info.char_infos[81].x = 195;
             font_info.char_infos[81].y = 302;
             font_info.char_infos[81].width = 67;
@@ -426,7 +426,7 @@ namespace Ralvelia
             font_info.char_infos[88].height = 73;
             font_info.char_infos[88].xoffset = -9;
             font_info.char_infos[88].yoffset = 5;
-            font_info.char_infos[88].xadvance = TA_NUM;
+            font_info.char_infos[88].xadvance = 48;
             font_info.char_infos[89].x = 0;
             font_info.char_infos[89].y = 380;
             font_info.char_infos[89].width = 66;
@@ -454,7 +454,7 @@ namespace Ralvelia
 
             font_info.char_infos[93].x = 0;
             font_info.char_infos[93].y = 233;
-            font_info.char_infos[93].width = TA_NUM;
+            font_info.char_infos[93].width = 48;
             font_info.char_infos[93].height = 74;
             font_info.char_infos[93].xoffset = -9;
             font_info.char_infos[93].yoffset = 5;
@@ -673,10 +673,10 @@ namespace Ralvelia
 
         public float SoftClamp(float input, float min, float max) {
             if (input < min) {
-                return min - Mathf.Pow((min - input), TAIL_CORNER_MIN_SQ);
+                return min - Mathf.Pow((min - input), 0.8f);
             }
             else if (input > max) {
-                return max + Mathf.Pow((input - max), TAIL_CORNER_MIN_SQ);
+                return max + Mathf.Pow((input - max), 0.8f);
             }
             else {
                 return input;
@@ -724,7 +724,7 @@ namespace Ralvelia
                     }
                 }
                 else {
-                    this.music_fade_amt = Mathf.Max(0f, this.music_fade_amt - RGame.FRAMETIME_UI * RGame.MOUTH2_Y);
+                    this.music_fade_amt = Mathf.Max(0f, this.music_fade_amt - RGame.FRAMETIME_UI * 0.25f);
                 }
 
                 this.audio.AdjustMusicVolume(this.music_fade_amt, this.won_filter);
@@ -802,7 +802,7 @@ namespace Ralvelia
 
         public void CheatUnlockEverything() {
 
-            for (int i = 0; i < GEM_RUSH_BONUS; ++i) {
+            for (int i = 0; i < MapManager.MAX_TILES; ++i) {
                 map_manager.tile[i].unlocked = true;
             }
 
