@@ -75,7 +75,7 @@ namespace Ralvelia
 				SlideElements (0.95f, 0.06f);
 				
 				pos.y -= 85;
-				pos.x = RGame.UI_LEFT + TITLE_GAP_TOP;
+				pos.x = RGame.UI_LEFT + 40f;
 				SelectAndDrawIconItemSmall (99, pos, 5, false, 1f, 0.67f);
 				SlideElements (0.9f, 0.08f);
 
@@ -186,7 +186,7 @@ namespace Ralvelia
 			cbk.a = 0.3f;
 			float lr = 145f;
 			float ls = 15f;
-			float ws = LARGE_STRING;
+			float ws = 25f;
 			game.DrawArc360Inverted2 (pos + Vector2.up * 5, lr, ws, cbk, 52);
 			game.DrawArc360Inverted2 (pos, lr, ws, game.C_white, 52);
 			game.DrawArc360Inverted2 (pos + Vector2.up * 2, lr, ls, cbk, 59);
@@ -201,7 +201,7 @@ namespace Ralvelia
 		
 		public void DrawSizeLabel (Vector2 pos, int label)
 		{
-			game.DrawSpriteBarHorizontal (pos + Vector2.up * 3 - Vector2.right * LARGE_STRING, 0.18f, 0.18f, 0.75f, 
+			game.DrawSpriteBarHorizontal (pos + Vector2.up * 3 - Vector2.right * 25f, 0.18f, 0.18f, 0.75f, 
 			                              game.C_white, 32);
 			DrawButtonCounter (pos - Vector2.right * 87f + Vector2.up * 3.5f, label, 0.25f);
 		}
@@ -301,7 +301,7 @@ namespace Ralvelia
 				DrawTutorialMessageLarge (pos, "NOW!");
 				break;
 			case 20:
-				pos.y = RGame.UI_TOP + BTN_BOTTOM_LARGE; 
+				pos.y = RGame.UI_TOP + 110f; 
 				pos.x = RGame.UI_LEFT + 400; 
 				DrawTutorialMessageSimple (pos, "TAP TO RESTART THE TIME TRIAL", 420);
 				DrawStringSmallShadow ("(RESTARTS AT 1ST SUB-LEVEL)", pos + Vector2.up * cp, sc, StringOffset.CENTER, c);
@@ -390,7 +390,7 @@ namespace Ralvelia
 				DrawStringSmallShadow ("(DO THEM IN TIME TRIALS TOO)", pos + Vector2.up * cp, sc, StringOffset.CENTER, c);
 				break;
 			case 14:
-				pos.y = RGame.UI_TOP + BTN_BOTTOM_LARGE; 
+				pos.y = RGame.UI_TOP + 110f; 
 				pos.x = RGame.UI_RIGHT - 400;
 				DrawTutorialMessageSimple (pos, "TAP THIS TO ACTIVATE " + game.power_manager.pows_name [0], 420);
 				DrawStringSmallShadow ("(POWERS ARE ACTIVE UNTIL CAT TELE-SPLODES)", pos + Vector2.up * cp, sc, StringOffset.CENTER, c);
@@ -423,7 +423,7 @@ namespace Ralvelia
 			Color c = game.C_white;
 			c.a = alpha;
 			
-			float hs = LARGE_STRING;
+			float hs = 25f;
 			game.DrawQuadBarHorizontal (pos, hs, hs, w, c, 67);
 			DrawStringLargeShadow (s, pos, 0.5f, StringOffset.CENTER, c);
 		}
@@ -433,7 +433,7 @@ namespace Ralvelia
 			Color c = game.C_white;
 			c.a = alpha;
 			
-			float hs = TITLE_GAP_TOP;
+			float hs = 40f;
 			game.DrawQuadBarHorizontal (pos, hs, hs, w, c, 67);
 			DrawStringLargeShadow (s, pos, 0.85f, StringOffset.CENTER, c);
 		}
@@ -447,7 +447,7 @@ namespace Ralvelia
 			if (game.mode_speed_run) {
 				return;
 			}
-			pos.x = RGame.UI_LEFT + EDITOR_ITEM_W4;
+			pos.x = RGame.UI_LEFT + 50f;
 			pos.y = RGame.UI_BOTTOM - BTN_CORNER_SMALL;
 			
 			float popup_h = 80;
@@ -470,7 +470,7 @@ namespace Ralvelia
 		
 		public void DrawCatPopupLeft (Vector2 pos, CatType ct, float scl = 1f, bool bright = false)
 		{
-			game.DrawQuadBarHorizontal (pos + Vector2.right * (BTN_BOTTOM_LARGE * scl), 30f * scl, 30f * scl, 220f * scl, 
+			game.DrawQuadBarHorizontal (pos + Vector2.right * (110f * scl), 30f * scl, 30f * scl, 220f * scl, 
 			                            game.C_white, 
 			                            bright ? 27 : 4);
 
@@ -518,11 +518,11 @@ namespace Ralvelia
 				return;
 			}
 			Vector2 pos = position;
-			pos.y = RGame.UI_BOTTOM - TITLE_GAP_TOP - TITLE_GAP_TOP;
+			pos.y = RGame.UI_BOTTOM - 40f - 40f;
 			
 			SlideStart();
 			game.DrawQuadBarHorizontal (pos, 35, 35, 420, game.C_white, 44);
-			game.DrawQuadBarHorizontal (pos, COLOR_BOX_H, COLOR_BOX_H, 420, game.C_white, 73);
+			game.DrawQuadBarHorizontal (pos, 29f, 29f, 420, game.C_white, 73);
 			game.DrawTitle ("SKIP RECHARGED!", pos, 1f, game.C_white);
 			
 			float scl = 0.15f;
@@ -534,7 +534,7 @@ namespace Ralvelia
 			if (anim_state3 > 0) {
 				Color cf = game.C_white;
 				cf.a = anim_state3;
-				scl = COLOR_BOX_H + 10f * (1f - anim_state3);
+				scl = 29f + 10f * (1f - anim_state3);
 				game.DrawQuadBarHorizontal (pos, scl, scl, 420, 
 				                            cf, 16);
 			}
@@ -557,18 +557,18 @@ namespace Ralvelia
 			if (anim_state3 > 0) {
 				Color cg = game.C_ui_text2;
 				cg.a = anim_state3;
-				game.DrawQuadBarHorizontal (pos, COUNTER_SPC, COUNTER_SPC, 600f, 
+				game.DrawQuadBarHorizontal (pos, 70f, 70f, 600f, 
 				                            cg, 57);
 			}
-			game.DrawQuadBarHorizontal (pos, COLOR_BOX_H, COLOR_BOX_H, 600f, game.C_white, 
+			game.DrawQuadBarHorizontal (pos, 29f, 29f, 600f, game.C_white, 
 			                                  sparkles ? 16 : 18);
 			game.DrawTitle ("MISSION COMPLETE!", pos, 1f, game.C_white, true, false);
 			
-			pos.y += TITLE_GAP_TOP;
-			game.DrawQuadBarHorizontal (pos, TITLE_GAP_TOP - 25f, TITLE_GAP_TOP - 25f, 600f, game.C_white, sparkles ? 52 : 51);
-			DrawStringSmallShadow (display_string, pos, STORE_SPD, StringOffset.CENTER, game.C_ui_text_hi);
+			pos.y += 40f;
+			game.DrawQuadBarHorizontal (pos, 40f - 25f, 40f - 25f, 600f, game.C_white, sparkles ? 52 : 51);
+			DrawStringSmallShadow (display_string, pos, 0.6f, StringOffset.CENTER, game.C_ui_text_hi);
 			
-			pos.y -= TITLE_GAP_TOP;
+			pos.y -= 40f;
 			DrawGemPricePlus (pos + Vector2.right * 275, counter1, -1, 0.8f);
 			
 			float scl = 0.15f;
@@ -582,7 +582,7 @@ namespace Ralvelia
 			if (anim_state3 > 0) {
 				Color cf = game.C_white;
 				cf.a = anim_state3;
-				scl = COLOR_BOX_H + 10f * (1f - anim_state3);
+				scl = 29f + 10f * (1f - anim_state3);
 				game.DrawQuadBarHorizontal (pos, scl, scl, 600f, 
 				                            cf, 16);
 			}
@@ -601,17 +601,17 @@ namespace Ralvelia
 
 			game.DrawQuadBarHorizontal (pos, 35, 35, 600f, game.C_white, 
 			                                  sparkles ? 44 : 43);
-			game.DrawQuadBarHorizontal (pos, COLOR_BOX_H, COLOR_BOX_H, 600f, game.C_white, 
+			game.DrawQuadBarHorizontal (pos, 29f, 29f, 600f, game.C_white, 
 			                                  sparkles ? 73 : 18);
 			game.DrawTitle ("NEW MISSION", pos - Vector2.up * 13, 0.7f, game.C_white);
 
-			DrawStringSmallShadow (display_string, pos + Vector2.up * 13, STORE_SPD, StringOffset.CENTER, game.C_ui_text_hi);
+			DrawStringSmallShadow (display_string, pos + Vector2.up * 13, 0.6f, StringOffset.CENTER, game.C_ui_text_hi);
 			DrawGemPricePlus (pos + Vector2.right * 275, counter1, -1f, 0.8f);
 			
 			if (anim_state3 > 0) {
 				Color cf = game.C_white;
 				cf.a = anim_state3;
-				float scl = COLOR_BOX_H + 10f * (1f - anim_state3);
+				float scl = 29f + 10f * (1f - anim_state3);
 				game.DrawQuadBarHorizontal (pos, scl, scl, 600f, 
 				                            cf, 16);
 			}
@@ -623,7 +623,7 @@ namespace Ralvelia
 			SlideStart();
 			Vector2 pos = position;
 
-			game.DrawQuadBarHorizontal (pos, LARGE_STRING, LARGE_STRING, counter1, game.C_white, 
+			game.DrawQuadBarHorizontal (pos, 25f, 25f, counter1, game.C_white, 
 			                            flash ? 44 : 43);
 			game.DrawQuadBarHorizontal (pos, 19f, 19f, counter1, game.C_white, 
 			                                  flash ? 73 : 18);
@@ -643,16 +643,16 @@ namespace Ralvelia
 
 			bool sparkles = !(fade_in && alpha < 1f);
 
-			game.DrawQuadBarHorizontal (pos, TITLE_GAP_TOP, TITLE_GAP_TOP, 700f, 
+			game.DrawQuadBarHorizontal (pos, 40f, 40f, 700f, 
 			                            game.C_white, 
 			                            sparkles ? 44 : 43);
 			if (anim_state3 > 0) {
 				Color cg = game.C_ui_text2;
 				cg.a = anim_state3;
-				game.DrawQuadBarHorizontal (pos, COUNTER_SPC, COUNTER_SPC, 700, 
+				game.DrawQuadBarHorizontal (pos, 70f, 70f, 700, 
 				                            cg, 57);
 			}
-			game.DrawQuadBarHorizontal (pos, UPGRADE_HEIGHT, UPGRADE_HEIGHT, 700f, 
+			game.DrawQuadBarHorizontal (pos, 33f, 33f, 700f, 
 			                            game.C_white, 
 			                            sparkles ? 16 : 18);
 			game.DrawTitle ("GOAL COMPLETE!", pos - Vector2.up * 16, 0.8f, game.C_white, true, false);
@@ -672,7 +672,7 @@ namespace Ralvelia
 			if (anim_state3 > 0) {
 				Color cf = game.C_white;
 				cf.a = anim_state3;
-				scl = UPGRADE_HEIGHT + 10f * (1f - anim_state3);
+				scl = 33f + 10f * (1f - anim_state3);
 				game.DrawQuadBarHorizontal (pos, scl, scl, 700, 
 				                            cf, 16);
 			}

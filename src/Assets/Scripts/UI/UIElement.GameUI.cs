@@ -43,7 +43,7 @@ namespace Ralvelia {
 			float num14 = 1f - num13;
 			this.game.DrawQuadBarHorizontal(vector + Vector2.right * (num14 * num12 * 0.5f), 9f * this.anim_state4, 9f * this.anim_state4, num12 * num13, this.game.C_white, 29);
 			Color color = this.game.C_ui_text2;
-			color.a = UnityEngine.Random.Range(0.35f * num14 + 0.1f, STORE_SPD * num14 + 0.15f);
+			color.a = UnityEngine.Random.Range(0.35f * num14 + 0.1f, 0.6f * num14 + 0.15f);
 			this.game.DrawQuadBarHorizontal(vector + Vector2.right * (num14 * num12 * 0.5f) - Vector2.up, 11f * this.anim_state4, 11f * this.anim_state4, num12 * num13, color, 57);
 			if (this.game.boom_help_alpha > 0f) {
 				color = this.game.C_black;
@@ -87,7 +87,7 @@ namespace Ralvelia {
 					float num2 = 65f + this.anim_state2 * 7f;
 					vector2.y += num2;
 					vector2.x += num2;
-					this.DrawTutArrow(vector2, -0.7853982f, COUNTER_SCL3, this.game.restart1_help_alpha);
+					this.DrawTutArrow(vector2, -0.7853982f, 0.2f, this.game.restart1_help_alpha);
 				}
 				vector.y += 105f;
 				this.SelectAndDrawIconItemSmall(74, vector, 5, RGame.RESTART1_COST > this.game.gems_total || this.game.sr_sub_level == 0, 1f, 1f);
@@ -106,12 +106,12 @@ namespace Ralvelia {
 					float num3 = 65f + this.anim_state2 * 7f;
 					vector3.y += num3;
 					vector3.x += num3;
-					this.DrawTutArrow(vector3, -0.7853982f, COUNTER_SCL3, this.game.restart2_help_alpha);
+					this.DrawTutArrow(vector3, -0.7853982f, 0.2f, this.game.restart2_help_alpha);
 				}
 			} else {
 				this.SelectAndDrawIconItemSmall(8, vector, 0, !this.game.LevelTilePlayable() || this.game.mode_rush, 1f, 1f);
 				if (this.game.mode_challenge) {
-					this.DrawLivesCounter(vector + Vector2.one * UPGRADE_HEIGHT, this.game.map_cur_tile, 0.21f, 1f);
+					this.DrawLivesCounter(vector + Vector2.one * 33f, this.game.map_cur_tile, 0.21f, 1f);
 				}
 			}
 			this.SlideElements3(1f, 0.02f, num, flag);
@@ -149,9 +149,9 @@ namespace Ralvelia {
 			this.SlideElements5(-0.7f, 0f, num, flag);
 		}
 		public void DrawPowerIcon(Vector2 pos, int idx) {
-			float num = COUNTER_SCL3;
+			float num = 0.2f;
 			if (this.game.power_manager.pows_active[idx]) {
-				this.game.DrawSpriteUI(pos, COUNTER_SCL3, COUNTER_SCL3, this.game.C_ui_text2, UnityEngine.Random.Range(STORE_SPD, 0.7f), 57);
+				this.game.DrawSpriteUI(pos, 0.2f, 0.2f, this.game.C_ui_text2, UnityEngine.Random.Range(0.6f, 0.7f), 57);
 				pos.y += 3f;
 				this.game.DrawSpriteUI(pos, num, num, this.game.C_white, 1f, 66);
 				if (this.game.power_manager.pows_upgraded[idx]) {
@@ -179,7 +179,7 @@ namespace Ralvelia {
 				float num2 = 65f + this.anim_state2 * 7f;
 				pos.y += num2;
 				pos.x -= num2;
-				this.DrawTutArrow(pos, 0.7853982f, COUNTER_SCL3, this.game.power_help_alpha);
+				this.DrawTutArrow(pos, 0.7853982f, 0.2f, this.game.power_help_alpha);
 			}
 		}
 		public void DrawTutArrow(Vector2 pos, float rot, float scl, float a) {
@@ -238,10 +238,10 @@ namespace Ralvelia {
 							}
 							vector.y += 5f;
 						} else if (this.game.gb_amt[i] >= 0) {
-							this.DrawStringSmallShadow(this.game.gb_name[i], vector - Vector2.right * 210f, STORE_SPD, StringOffset.LEFT, this.game.C_ui_text2);
-							this.DrawStringSmallShadow(this.game.gb_amt[i].ToString(), vector + Vector2.right * 210f, STORE_SPD, StringOffset.RIGHT, this.game.C_ui_text_hi);
+							this.DrawStringSmallShadow(this.game.gb_name[i], vector - Vector2.right * 210f, 0.6f, StringOffset.LEFT, this.game.C_ui_text2);
+							this.DrawStringSmallShadow(this.game.gb_amt[i].ToString(), vector + Vector2.right * 210f, 0.6f, StringOffset.RIGHT, this.game.C_ui_text_hi);
 						} else if (this.game.NextLevelLocked() || this.game.mode_rush) {
-							this.DrawStringSmallShadow(this.game.gb_name[i], vector, STORE_SPD, StringOffset.CENTER, this.game.C_ui_text_hi);
+							this.DrawStringSmallShadow(this.game.gb_name[i], vector, 0.6f, StringOffset.CENTER, this.game.C_ui_text_hi);
 						}
 						this.game.gb_flash[i] = Mathf.Max(0f, this.game.gb_flash[i] - RGame.FRAMETIME_DRAW * 2f);
 						if (this.game.gb_flash[i] > 0f) {
@@ -295,7 +295,7 @@ namespace Ralvelia {
 						this.game.DrawSpriteUI(vector, num4, num4, this.game.C_white, 1f, 21);
 						if (num3 < 1f) {
 							this.game.DrawSpriteUI(vector, 0.4f * num3, 0.4f * num3, this.game.C_gem2[2], (1f - num3) * (1f - num3), 57);
-							this.game.DrawSpriteUI(vector, 0.25f * (1f + num3), 0.25f * (1f + num3), this.game.C_white, STORE_SPD * (1f - num3), 21);
+							this.game.DrawSpriteUI(vector, 0.25f * (1f + num3), 0.25f * (1f + num3), this.game.C_white, 0.6f * (1f - num3), 21);
 							this.game.DrawSpriteUI(vector, 0.2f * (1f + num3 * 3f), 0.2f * (1f + num3 * 3f), this.game.C_gem[2], 0.5f * (1f - num3), 112);
 						}
 					}
@@ -337,18 +337,18 @@ namespace Ralvelia {
 						this.game.DrawSpriteUI(vector, num6, num6, this.game.C_white, 1f, depth);
 						if (num5 < 1f) {
 							this.game.DrawSpriteUI(vector, 0.4f * num5, 0.4f * num5, this.game.C_gem2[2], (1f - num5) * (1f - num5), 57);
-							this.game.DrawSpriteUI(vector, 0.25f * (1f + num5), 0.25f * (1f + num5), this.game.C_white, STORE_SPD * (1f - num5), depth);
+							this.game.DrawSpriteUI(vector, 0.25f * (1f + num5), 0.25f * (1f + num5), this.game.C_white, 0.6f * (1f - num5), depth);
 							this.game.DrawSpriteUI(vector, 0.2f * (1f + num5 * 3f), 0.2f * (1f + num5 * 3f), this.game.C_gem[2], 0.5f * (1f - num5), 112);
 						}
 					}
 					if (this.game.mode_speed_run) {
 						this.game.DrawQuadBarHorizontal(vector + Vector2.up * 45f, 13f, 13f, 60f, this.game.C_white, 36);
 						Color c = (this.game.finish_stars > k) ? this.game.C_ui_text_hi : this.game.C_ui_text1;
-						this.DrawStringSmallShadow(this.game.ConvertFloatTo2Dec(this.game.dash_goal_times[3 - k], false), vector + Vector2.up * 43f, STORE_SPD, StringOffset.CENTER, c);
+						this.DrawStringSmallShadow(this.game.ConvertFloatTo2Dec(this.game.dash_goal_times[3 - k], false), vector + Vector2.up * 43f, 0.6f, StringOffset.CENTER, c);
 					} else if (this.game.mode_relay) {
 						this.game.DrawQuadBarHorizontal(vector + Vector2.up * 45f, 13f, 13f, 60f, this.game.C_white, 36);
 						Color c = (this.game.finish_stars > k) ? this.game.C_ui_text_hi : this.game.C_ui_text1;
-						this.DrawStringSmallShadow(this.game.ConvertToScore(this.game.relay_goal_dists[k]) + "P", vector + Vector2.up * 43f, STORE_SPD, StringOffset.CENTER, c);
+						this.DrawStringSmallShadow(this.game.ConvertToScore(this.game.relay_goal_dists[k]) + "P", vector + Vector2.up * 43f, 0.6f, StringOffset.CENTER, c);
 					}
 					vector.x += 100f;
 				}
@@ -389,11 +389,11 @@ namespace Ralvelia {
 				this.game.DrawQuadBarHorizontal(pos, 11.5f, 11.5f, 65f, c, 51);
 				if (this.game.sr_times[i] < 0f) {
 					if (!flag) {
-						this.DrawStringSmallShadow("-", pos, STORE_SPD, StringOffset.CENTER, this.game.C_ui_text_hi);
+						this.DrawStringSmallShadow("-", pos, 0.6f, StringOffset.CENTER, this.game.C_ui_text_hi);
 						flag = true;
 					}
 				} else {
-					this.DrawStringSmallShadow(this.game.ConvertFloatTo2Dec(this.game.sr_times[i], false), pos, STORE_SPD, StringOffset.CENTER, (i < this.game.sr_levels_previous) ? this.game.C_ui_text2 : this.game.C_ui_text_hi);
+					this.DrawStringSmallShadow(this.game.ConvertFloatTo2Dec(this.game.sr_times[i], false), pos, 0.6f, StringOffset.CENTER, (i < this.game.sr_levels_previous) ? this.game.C_ui_text2 : this.game.C_ui_text_hi);
 				}
 				pos.y += 23f;
 			}

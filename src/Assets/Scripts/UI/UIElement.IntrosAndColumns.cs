@@ -75,7 +75,7 @@ namespace Ralvelia
 			DrawTitle2("NEW GAME MODE!", pos2, 0.8f, 820);
 
 			pos2.y += 65;
-			float bonus_w4 = UPGRADE_WIDTH2;
+			float bonus_w4 = 500f;
 			game.DrawQuadBarHorizontal(pos2 + Vector2.up*3, 24, 24, bonus_w4, game.C_white, 67);
 			game.DrawTitle(game.ModeString(true), pos2 + Vector2.up*1.5f, 1.1f, game.C_white, true);
 			if (game.mode_dark) {
@@ -120,7 +120,7 @@ namespace Ralvelia
 					break;
 			}
 
-			pos2.y = position.y + BTN_BOTTOM_LARGE;
+			pos2.y = position.y + 110f;
 			pos2.x = position.x + 360;
 			SelectAndDrawIconItemSmall(12, pos2, 100, false);
 
@@ -134,18 +134,18 @@ namespace Ralvelia
 			float SCL2 = 1;
 
 			//description
-			pos.y += TITLE_GAP_TOP;
+			pos.y += 40f;
 			DrawStringSmallShadow(s1, pos, SCL, StringOffset.CENTER, shadow_col);
 
 			//objective
 			bool gap = s3 != string.Empty;
-			pos.y += gap ? BTN_CORNER_SMALL : COUNTER_SPC;
+			pos.y += gap ? 55f : 70f;
 			game.DrawTitle("OBJECTIVE", pos, SCL2, text_col, true);
 
-			pos.y += TITLE_GAP_TOP;
+			pos.y += 40f;
 			DrawStringSmallShadow(s2, pos, SCL2, StringOffset.CENTER, shadow_col);
 
-			pos.y += TITLE_GAP_TOP;
+			pos.y += 40f;
 			DrawStringSmallShadow(s3, pos, SCL2, StringOffset.CENTER, shadow_col);
 		}
 
@@ -224,7 +224,7 @@ namespace Ralvelia
 			SlideStart();
 			Vector2 pos = position;
 
-			DrawMiniBar("MISSIONS", pos - Vector2.up * CREDIT_WRAP, 300);
+			DrawMiniBar("MISSIONS", pos - Vector2.up * 48f, 300);
 
 			SlideElements2(-1, 0);
 
@@ -251,16 +251,16 @@ namespace Ralvelia
 			pos2.x -= 235;
 			pos2.y -= 12;
 			col = done ? game.C_ui_text_hi : game.C_ui_text2;
-			DrawStringSmallShadow(game.mission_manager.name[idx], pos2, STORE_SPD, StringOffset.LEFT, col);
+			DrawStringSmallShadow(game.mission_manager.name[idx], pos2, 0.6f, StringOffset.LEFT, col);
 			pos2.y += 24;
 			pos2.x += 15;
 			col = done ? game.C_ui_text2 : game.C_ui_text1;
 			String s = game.ConvertToScore(game.mission_manager.amt[idx])+" / "+game.ConvertToScore(game.mission_manager.goal[idx]);
-			DrawStringSmallShadow(s, pos2, STORE_SPD, StringOffset.LEFT, col);
+			DrawStringSmallShadow(s, pos2, 0.6f, StringOffset.LEFT, col);
 
 			pos2.x = pos.x + 200;
 			pos2.y -= 2;
-			DrawGemPricePlus(pos2, game.mission_manager.gems[idx], COUNTER_SPC, 0.75f);
+			DrawGemPricePlus(pos2, game.mission_manager.gems[idx], 70f, 0.75f);
 		}
 
 		public void DrawColumnLabelBox(Vector2 pos, string s1, string s2, int col) {
@@ -292,7 +292,7 @@ namespace Ralvelia
 		public void DrawSimpleLabelMinor(string s, Vector2 pos, float w) {
 			Color col = Color.Lerp(game.C_ui_button1, game.C_ui_button0, 0.5f);
 			game.DrawQuadBarHorizontal(pos + Vector2.up*1, 13, 13, w, col, 18);
-			DrawStringSmallShadow(s, pos, STORE_SPD, StringOffset.CENTER, game.C_ui_text2);
+			DrawStringSmallShadow(s, pos, 0.6f, StringOffset.CENTER, game.C_ui_text2);
 		}
 		public void DrawMiniBar(string s, Vector2 pos, float w, bool bright = false) {
 			game.DrawQuadBarHorizontal(pos + Vector2.up*1, COUNTER_SIZE2, COUNTER_SIZE2, w, game.C_white, bright?52:51);
@@ -371,7 +371,7 @@ namespace Ralvelia
 
 			game.DrawParticlesUI();
 
-			DrawCatCostumes(pos, CatType.SHORTHAIR, false,  LARGE_STRING);
+			DrawCatCostumes(pos, CatType.SHORTHAIR, false,  25f);
 			SlideElements4(pos.y);
 
 			game.CatUILayerEnd();
@@ -467,8 +467,8 @@ namespace Ralvelia
 		}
 
 		public void DrawUpgradeStat(Vector2 pos, string s1, string s2) {
-			DrawMedBG(pos + Vector2.right*BTN_CORNER_SMALL, 38, 200, 8);
-			DrawStringSmallShadow(s2, pos+Vector2.up*16, STORE_SPD, StringOffset.CENTER, game.C_ui_text2);
+			DrawMedBG(pos + Vector2.right*55f, 38, 200, 8);
+			DrawStringSmallShadow(s2, pos+Vector2.up*16, 0.6f, StringOffset.CENTER, game.C_ui_text2);
 			game.DrawTitle(s1, pos-Vector2.up*12, 0.8f, game.C_white, true);
 		}
 
@@ -520,11 +520,11 @@ namespace Ralvelia
 					pos2.y += 63f * anim_state6;
 					game.DrawQuadBarHorizontal(pos2 - Vector2.up*(30*anim_state6), 69.3f*anim_state6, 69.3f * anim_state6, 450, game.C_white, 31);
 					pos2.x = pos.x - 270;
-					DrawStringSmallMaybeSplit(s_desc, pos2, STORE_SPD, StringOffset.LEFT, game.C_ui_text2);
+					DrawStringSmallMaybeSplit(s_desc, pos2, 0.6f, StringOffset.LEFT, game.C_ui_text2);
 
 					pos2.x = pos.x + 210;
 					pos2.y -= 1;
-					float dist = anim_state6 * STAR_SPACING3;
+					float dist = anim_state6 * 31f;
 
 					if (toggles && bought) {
 						if (active) {
@@ -537,7 +537,7 @@ namespace Ralvelia
 					} else if (!bought) {
 						SelectAndDrawNameItemLarge(s_buy, pos2, 98, false, 1, 0.333f * anim_state6);
 						if (col == 3 && icon == 111 && game.arc_help_alpha > 0) {
-							float arrow_dist = BTN_BOTTOM_SMALL + anim_state2 * 6;
+							float arrow_dist = 60f + anim_state2 * 6;
 							DrawTutArrow(pos2 + Vector2.right * arrow_dist, (Mathf.PI * 0.5f * 3), 0.15f * anim_state6, game.arc_help_alpha);
 							DrawTutArrow(pos2 - Vector2.right * arrow_dist, (Mathf.PI * 0.5f * 1), 0.15f * anim_state6, game.arc_help_alpha);
 						}
@@ -562,12 +562,12 @@ namespace Ralvelia
 						}
 					} else {
 						if (col == 4) {
-							game.DrawSpriteUI(pos2, COUNTER_SCL3, COUNTER_SCL3, game.C_white,  unlocked ? 1 : 1, 65);
+							game.DrawSpriteUI(pos2, 0.2f, 0.2f, game.C_white,  unlocked ? 1 : 1, 65);
 						}
 						if (col >= 10) {
-							game.DrawSpriteUI(pos2, COUNTER_SCL3, COUNTER_SCL3, game.C_black,  0.7f, icon);
+							game.DrawSpriteUI(pos2, 0.2f, 0.2f, game.C_black,  0.7f, icon);
 						} else {
-							game.DrawSpriteUI(pos2, COUNTER_SCL3, COUNTER_SCL3, game.C_white,  unlocked ? 1 : 1, icon);
+							game.DrawSpriteUI(pos2, 0.2f, 0.2f, game.C_white,  unlocked ? 1 : 1, icon);
 						}
 					}
 					pos2.x += 35;

@@ -243,7 +243,7 @@ namespace Ralvelia {
 			game.DrawSpriteBarHorizontal(pos, scl, scl, 6f * scl, game.C_white, 36);
 			Color c = game.C_ui_text2;
 			
-			game.DrawSpriteUI(pos - Vector2.right * scl * UPGRADE_SPACING*3f, scl * 0.75f, scl * 0.75f, game.C_white, alpha, 80);
+			game.DrawSpriteUI(pos - Vector2.right * scl * 72f*3f, scl * 0.75f, scl * 0.75f, game.C_white, alpha, 80);
 
 			DateTime t = DateTime.Now;
 			
@@ -251,7 +251,7 @@ namespace Ralvelia {
 			
 			string s = (sp.Days * 24 + sp.Hours).ToString() + ":" + (sp.Minutes > 9 ? "" : "0") + sp.Minutes.ToString() + ":" + (sp.Seconds > 9 ? "" : "0") + Mathf.Max(0, sp.Seconds).ToString();
 			
-			DrawStringSmallShadow(s, pos - Vector2.up * scl * 6f - Vector2.right * scl * UPGRADE_SPACING * 2f, scl * (wide ? 2.4f : 2.6f), StringOffset.LEFT, c);
+			DrawStringSmallShadow(s, pos - Vector2.up * scl * 6f - Vector2.right * scl * 72f * 2f, scl * (wide ? 2.4f : 2.6f), StringOffset.LEFT, c);
 		}
 		
 		public void DrawButtonCounter(Vector2 pos, int counter, float scl, float alpha = 1f) {
@@ -379,7 +379,7 @@ namespace Ralvelia {
 			bool highlight = game.menu_selection == selection;
 
 			if (draw && highlight) {
-				game.DrawQuadUI(pos, 45f * custom_scl, 45f * custom_scl, game.C_white, COUNTER_SCL3, 66);
+				game.DrawQuadUI(pos, 45f * custom_scl, 45f * custom_scl, game.C_white, 0.2f, 66);
 			}
 
 			return highlight;
@@ -451,7 +451,7 @@ namespace Ralvelia {
 		}
 
 		public void Draw3Stars(Vector2 pos, float scl, int full) {
-			game.DrawQuadBarHorizontal(pos + Vector2.up, 21f * scl, 21f * scl, LEVEL_ITEM_W * scl, game.C_white, 36);
+			game.DrawQuadBarHorizontal(pos + Vector2.up, 21f * scl, 21f * scl, 62f * scl, game.C_white, 36);
 			
 			pos.x -= scl * STAR_SPACING3;
 			
@@ -490,11 +490,11 @@ namespace Ralvelia {
 
 		public void DrawColorBox(Color c, Vector2 pos, bool highlight, bool active) {
 			if (active) {
-				game.DrawQuadUI(pos, 39f, UPGRADE_HEIGHT, game.C_white, 1f, 27);
+				game.DrawQuadUI(pos, 39f, 33f, game.C_white, 1f, 27);
 			}
 			
 			game.DrawQuadUI(pos, 35f, COLOR_BOX_H, game.C_white, 1f, highlight ? 26 : 3);
-			game.DrawQuadUI(pos, LARGE_STRING, 19f, c, 1f, 132);
+			game.DrawQuadUI(pos, 25f, 19f, c, 1f, 132);
 		}
 
 
@@ -615,7 +615,7 @@ namespace Ralvelia {
 		}
 		
 		public void DrawEditorHeader(Vector2 pos, string s) {
-			game.DrawQuadUI(pos, UPGRADE_WIDTH2, 15f, game.C_gray, alpha, 0);
+			game.DrawQuadUI(pos, 500f, 15f, game.C_gray, alpha, 0);
 			
 			DrawStringSmall(s, pos, 1f, StringOffset.CENTER, game.C_white);
 		}

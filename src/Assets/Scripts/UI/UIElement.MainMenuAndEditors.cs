@@ -26,7 +26,7 @@ namespace Ralvelia {
 
 			SelectAndDrawNameItem("YES", pos - Vector2.right * 15.5f * 10.0f, 1.0f, 0);
 
-			DrawStringSmallShadow("HOLD FOR 5 SECONDS", pos - Vector2.right * 15.5f*10.0f + Vector2.up*BTN_BOTTOM_SMALL, STORE_SPD,
+			DrawStringSmallShadow("HOLD FOR 5 SECONDS", pos - Vector2.right * 15.5f*10.0f + Vector2.up*60.0f, 0.6f,
 								StringOffset.CENTER, game.C_ui_text2);
 
 			SelectAndDrawNameItem("NO", pos + Vector2.right * 15.5f * 10.0f, 1.0f, 99);
@@ -89,7 +89,7 @@ namespace Ralvelia {
 
 		public void SlideElements4(float pos_y) { // calc these values as a function of screen-y position, so lower things slide faster.
 			float s_multiply = -2.0f - pos_y*0.0005f;
-			float in_boost = COUNTER_SCL3 - pos_y*0.0005f;
+			float in_boost = 0.2f - pos_y*0.0005f;
 			float sine_slide = fade_in ? Mathfx.Sinerp(0.0f, 1.0f, Mathf.Min(1.0f, alpha+in_boost)) : Mathfx.Sinerp(0.0f, 1.0f, Mathf.Min(1.0f, alpha+in_boost*0.5f));
 			float y_pos = fade_in ? 600 - 600*sine_slide : 600*(1.0f-sine_slide);
 			game.PreviousQuadsOffset(slide_index_start, Vector2.up*(y_pos*s_multiply));
@@ -124,7 +124,7 @@ namespace Ralvelia {
 			Color c = game.C_black;
 			c.a = 0.3f;
 			float gap = 13.5f*10.0f, cap = 1.5f*10.0f;
-			float stroke = LARGE_STRING;
+			float stroke = 25.0f;
 
 			game.DrawArc360Inverted2(pos + Vector2.up*0.5f*10, gap, stroke, c, 52);
 			game.DrawArc360Inverted2(pos, gap, stroke, game.C_white, 52);
@@ -134,7 +134,7 @@ namespace Ralvelia {
 
 			game.DrawParticlesUI();
 
-			DrawCatCostumes(pos, (CatType)game.tutorial_cat, true, TITLE_GAP_TOP * game.k_size_mod[game.tutorial_cat]);
+			DrawCatCostumes(pos, (CatType)game.tutorial_cat, true, 40.0f * game.k_size_mod[game.tutorial_cat]);
 
 			SlideElements(1.1f, 0.0f);
 
@@ -156,7 +156,7 @@ namespace Ralvelia {
 			if(game.sub_state == 9) { // exit game?
 				pos.y = 155.0f;	
 				SelectAndDrawNameItem("EXIT", pos, 1.0f, 99);
-				pos.y+= BTN_BOTTOM_LARGE;
+				pos.y+= 110.0f;
 				SelectAndDrawNameItem("CANCEL", pos, 1.0f, 0);
 
 				SlideElements(0.9f, 0.08f);
@@ -172,7 +172,7 @@ namespace Ralvelia {
 
 				pos.y -= 90.0f;
 				pos.x -= 1.5f*10.0f;
-				SelectAndDrawIconItemSmall(54, pos - Vector2.up*COUNTER_SPC, 19, false, 1.0f, 0.67f);
+				SelectAndDrawIconItemSmall(54, pos - Vector2.up*70.0f, 19, false, 1.0f, 0.67f);
 				SelectAndDrawIconItemSmall(53, pos, 20, false, 1.0f, 0.67f);
 
 				SlideElements(0.8f, 0.08f);
@@ -225,47 +225,47 @@ namespace Ralvelia {
 				if((int)game.editor_level_mode == i)
 					game.DrawQuadUI(pos, 52.0f, 11.0f, game.C_red, alpha);
 				SelectAndDrawEditorItem4(((EditorLevelMode)(i)).ToString(), pos, i);
-				pos.x += COUNTER_SPC*1.5f;
+				pos.x += 70.0f*1.5f;
 			}
 
 			// level filter - easy, normal, hard
 
 			pos.x = position.x - 300.0f;
 			pos.x -= 105.0f;
-			pos.y += COUNTER_SPC*0.5f;
+			pos.y += 70.0f*0.5f;
 			for(int i = 0; i < 3; i++) {
 				if((int)game.level_filter == i)
 					game.DrawQuadUI(pos, 52.0f, 11.0f, game.C_red, alpha);
 				SelectAndDrawEditorItem4(((LevelFilter)(i)).ToString(), pos, i + 200);
-				pos.x += COUNTER_SPC*1.5f;
+				pos.x += 70.0f*1.5f;
 			}
 			if(game.mode_rush) {
 				string st = game.item_manager.GemsTotal().ToString();
 				DrawStringSmall("GEMS - "+st, pos, 0.4f, StringOffset.CENTER, game.C_white);
 			}
 
-			pos.y += LARGE_STRING;
+			pos.y += 25.0f;
 			pos.x = position.x - 450.0f;
 			DrawGeometryShortcutReminders(pos);
 
 			pos.x = position.x - 350;
-			pos.y += LARGE_STRING;
+			pos.y += 25.0f;
 			
 			SelectAndDrawEditorItem3("NEXT BG", pos, 100);
 
-			pos.y += COUNTER_SPC * 0.5f;
+			pos.y += 70.0f * 0.5f;
 			string st2 = game.editor_show_grid ? "HIDE GRID" : "SHOW GRID";
 			SelectAndDrawEditorItem3(st2, pos, 9);
 
-			pos.y += COUNTER_SPC * 0.5f;
+			pos.y += 70.0f * 0.5f;
 			st2 = game.mode_relay ? "RELAY - ON" : "RELAY - OFF";
 			SelectAndDrawEditorItem3(st2, pos, 14);
 
-			pos.y += COUNTER_SPC * 0.5f;
+			pos.y += 70.0f * 0.5f;
 			st2 = game.mode_rush ? "RUSH - ON" : "RUSH - OFF";
 			SelectAndDrawEditorItem3(st2, pos, 15);
 
-			pos.y += COUNTER_SPC * 0.5f;
+			pos.y += 70.0f * 0.5f;
 			st2 = (game.mode_dark && game.mode_challenge) ? "XTREME - ON" : "XTREME - OFF";
 			SelectAndDrawEditorItem3(st2, pos, 16);				
 
@@ -273,98 +273,98 @@ namespace Ralvelia {
 
 			pos.x = position.x - 350;
 			SelectAndDrawEditorItem3("SAVE LEVEL", pos, 4);
-			pos.y -= COUNTER_SPC * 0.5f;
+			pos.y -= 70.0f * 0.5f;
 
 			SelectAndDrawEditorItem3("LOAD LEVEL", pos, 5);
-			pos.y -= COUNTER_SPC * 0.5f;
+			pos.y -= 70.0f * 0.5f;
 
 			SelectAndDrawEditorItem3("CLEAR LEVEL", pos, 6);
-			pos.y -= COUNTER_SPC * 0.5f;
+			pos.y -= 70.0f * 0.5f;
 
 			// magic # floater
 			string st3 = game.level_fg.floater.ToString();
-			DrawStringSmall(st3, pos, STORE_SPD, StringOffset.CENTER, game.C_gray);
-			pos.y -= COUNTER_SPC * 0.5f;
-			SelectAndDrawEditorItem4("PREV", pos - Vector2.right*BTN_CORNER_SMALL, 7);
-			SelectAndDrawEditorItem4("NEXT", pos + Vector2.right*BTN_CORNER_SMALL, 8);
+			DrawStringSmall(st3, pos, 0.6f, StringOffset.CENTER, game.C_gray);
+			pos.y -= 70.0f * 0.5f;
+			SelectAndDrawEditorItem4("PREV", pos - Vector2.right*55.0f, 7);
+			SelectAndDrawEditorItem4("NEXT", pos + Vector2.right*55.0f, 8);
 
 			pos.x = position.x + 350;
 			pos.y = position.y - 300.0f;
 
 			switch(game.editor_level_mode) {
 				case EditorLevelMode.GEOM:
-					SelectAndDrawEditorItem4("PREV", pos - Vector2.right*BTN_CORNER_SMALL, 10);
-					SelectAndDrawEditorItem4("NEXT", pos + Vector2.right*BTN_CORNER_SMALL, 11);
+					SelectAndDrawEditorItem4("PREV", pos - Vector2.right*55.0f, 10);
+					SelectAndDrawEditorItem4("NEXT", pos + Vector2.right*55.0f, 11);
 
-					pos.y += LARGE_STRING;
+					pos.y += 25.0f;
 					DrawLayerStats2(pos, game.level_fg.bg_geometry, 0);
 
-					pos.y += LARGE_STRING;
+					pos.y += 25.0f;
 					DrawLayerStats2(pos, game.level_fg.fg_geometry, 1);
 
-					pos.y += LARGE_STRING;
+					pos.y += 25.0f;
 					DrawLayerStats2(pos, game.g_editor.geometry, -1);
 
-					pos.y += LARGE_STRING;
+					pos.y += 25.0f;
 					SelectAndDrawEditorItem3("IMPORT-TO-BG", pos, 12);
-					pos.y += COUNTER_SPC*0.5f;
+					pos.y += 70.0f*0.5f;
 
 					SelectAndDrawEditorItem3("IMPORT-TO-FG", pos, 13);
-					pos.y += BTN_CORNER_SMALL;
+					pos.y += 55.0f;
 
 					SelectAndDrawEditorItem3("IMPORT GEOMETRY", pos, 20);
-					pos.y += COUNTER_SPC*0.5f;
+					pos.y += 70.0f*0.5f;
 					SelectAndDrawEditorItem3("EXPORT GEOMETRY", pos, 23, game.bg_active_layer < 0);
-					pos.y += COUNTER_SPC*0.5f;
+					pos.y += 70.0f*0.5f;
 					SelectAndDrawEditorItem3("CLEAR GEOMETRY", pos, 21);
 
-					pos.y += COUNTER_SPC*0.5f;
+					pos.y += 70.0f*0.5f;
 					SelectAndDrawEditorItem3("CHOOSE TEXTURE", pos, 22, game.bg_active_layer < 0);
 					break;
 				case EditorLevelMode.DEC:
 					string st_bg = game.decorator_fg ? "[FG]" : "FG";
-					SelectAndDrawEditorItem4(st_bg, pos - Vector2.right*BTN_CORNER_SMALL, 30);
+					SelectAndDrawEditorItem4(st_bg, pos - Vector2.right*55.0f, 30);
 					st_bg = (!game.decorator_fg) ? "[BG]" : "BG";
-					SelectAndDrawEditorItem4(st_bg, pos + Vector2.right*BTN_CORNER_SMALL, 31);
+					SelectAndDrawEditorItem4(st_bg, pos + Vector2.right*55.0f, 31);
 
-					pos.y += LARGE_STRING;
+					pos.y += 25.0f;
 					DrawDecoratorStats(pos, "BACKGROUND", game.level_fg.bg_num_decs, !game.decorator_fg);
-					pos.y += LARGE_STRING;
+					pos.y += 25.0f;
 					DrawDecoratorStats(pos, "FOREGROUND", game.level_fg.fg_num_decs, game.decorator_fg);
 
-					pos.y += COUNTER_SPC*0.5f;
+					pos.y += 70.0f*0.5f;
 					SelectAndDrawEditorItem3("ADD NEW", pos, 32);
-					pos.y += COUNTER_SPC*0.5f;
+					pos.y += 70.0f*0.5f;
 
-					SelectAndDrawEditorItem4("NEXT TEX", pos - Vector2.right*BTN_CORNER_SMALL, 35);
-					SelectAndDrawEditorItem4("PREV TEX", pos + Vector2.right*BTN_CORNER_SMALL, 36);
-					pos.y += COUNTER_SPC*0.5f;
+					SelectAndDrawEditorItem4("NEXT TEX", pos - Vector2.right*55.0f, 35);
+					SelectAndDrawEditorItem4("PREV TEX", pos + Vector2.right*55.0f, 36);
+					pos.y += 70.0f*0.5f;
 					SelectAndDrawEditorItem3("DUPLICATE", pos, 33);
-					pos.y += COUNTER_SPC*0.5f;
+					pos.y += 70.0f*0.5f;
 					SelectAndDrawEditorItem3("DELETE", pos, 34);
 					break;
 				case EditorLevelMode.OBJ:
 					DrawDecoratorStats(pos, "PROPS", game.prop_manager.num_props, false);
-					pos.y += LARGE_STRING;
+					pos.y += 25.0f;
 					DrawDecoratorStats(pos, "ITEMS", game.item_manager.num_items, false);
-					pos.y += LARGE_STRING;
+					pos.y += 25.0f;
 					DrawDecoratorStats(pos, "CATS", game.cat_manager.num_cats, false);
 
-					pos.y += COUNTER_SPC*0.5f;
+					pos.y += 70.0f*0.5f;
 
-					SelectAndDrawEditorItem4("DUPE", pos - Vector2.right*BTN_CORNER_SMALL, 40);
-					SelectAndDrawEditorItem4("DELETE", pos + Vector2.right*BTN_CORNER_SMALL, 41);
-					pos.y += COUNTER_SPC*0.5f;
-					SelectAndDrawEditorItem4(FilterOther1st(), pos - Vector2.right*BTN_CORNER_SMALL, 44);
-					SelectAndDrawEditorItem4(FilterOther2nd(), pos + Vector2.right*BTN_CORNER_SMALL, 45);
-					pos.y += COUNTER_SPC*0.5f;
+					SelectAndDrawEditorItem4("DUPE", pos - Vector2.right*55.0f, 40);
+					SelectAndDrawEditorItem4("DELETE", pos + Vector2.right*55.0f, 41);
+					pos.y += 70.0f*0.5f;
+					SelectAndDrawEditorItem4(FilterOther1st(), pos - Vector2.right*55.0f, 44);
+					SelectAndDrawEditorItem4(FilterOther2nd(), pos + Vector2.right*55.0f, 45);
+					pos.y += 70.0f*0.5f;
 					SelectAndDrawEditorItem3(game.obj_type_selected == 2 ? "MAKE CAT 1ST" : "TOGGLE STUCK", pos, 42);
-					pos.y += COUNTER_SPC*0.5f;
+					pos.y += 70.0f*0.5f;
 					SelectAndDrawEditorItem3("LOAD NEW PROP", pos, 43);
-					pos.y += COUNTER_SPC*0.5f;
+					pos.y += 70.0f*0.5f;
 
 					float temp_y = pos.y;
-					pos.x -= BTN_CORNER_SMALL;
+					pos.x -= 55.0f;
 					for(int i = 0; i < 19; i++) {
 						if(game.obj_to_place == 50+i)
 							game.DrawQuadUI(pos, 52.0f, 11.0f, game.C_red, alpha);
@@ -373,7 +373,7 @@ namespace Ralvelia {
 					}
 
 					pos.y = temp_y;
-					pos.x += BTN_BOTTOM_LARGE;
+					pos.x += 110.0f;
 
 					for(int i = 0; i < 7; i++) {
 						if(game.obj_to_place == 70+i)
@@ -387,25 +387,25 @@ namespace Ralvelia {
 				case EditorLevelMode.CAM:
 					for(int i = 0; i < 5; i++) {
 						DrawKeyframeStats(pos, i);
-						pos.y += LARGE_STRING;
+						pos.y += 25.0f;
 					}
 
 					pos.y += 10.0f;
-					SelectAndDrawEditorItem4("PREV", pos - Vector2.right*BTN_CORNER_SMALL, 101);
-					SelectAndDrawEditorItem4("NEXT", pos + Vector2.right*BTN_CORNER_SMALL, 102);
+					SelectAndDrawEditorItem4("PREV", pos - Vector2.right*55.0f, 101);
+					SelectAndDrawEditorItem4("NEXT", pos + Vector2.right*55.0f, 102);
 
-					pos.y += COUNTER_SPC*0.5f;
+					pos.y += 70.0f*0.5f;
 					SelectAndDrawEditorItem3("ENABLE/DISABLE", pos, 103);
-					pos.y += LARGE_STRING;
+					pos.y += 25.0f;
 					SelectAndDrawEditorItem3("FADE TYPE", pos, 104);
-					pos.y += LARGE_STRING;
-					SelectAndDrawEditorItem4("TIME -", pos - Vector2.right*BTN_CORNER_SMALL, 107);
-					SelectAndDrawEditorItem4("TIME +", pos + Vector2.right*BTN_CORNER_SMALL, 108);
-					pos.y += LARGE_STRING;
+					pos.y += 25.0f;
+					SelectAndDrawEditorItem4("TIME -", pos - Vector2.right*55.0f, 107);
+					SelectAndDrawEditorItem4("TIME +", pos + Vector2.right*55.0f, 108);
+					pos.y += 25.0f;
 					SelectAndDrawEditorItem3("JUMP TO", pos, 106);
-					pos.y += LARGE_STRING;
+					pos.y += 25.0f;
 					SelectAndDrawEditorItem3("TO START", pos, 109);
-					pos.y += COUNTER_SPC*0.5f;
+					pos.y += 70.0f*0.5f;
 					SelectAndDrawEditorItem3("SET CURRENT", pos, 105);
 					break;
 			}
@@ -414,7 +414,7 @@ namespace Ralvelia {
 			pos.x = position.x;
 			SelectAndDrawEditorItem3("BACK", pos, 99);
 
-			pos.y -= COUNTER_SPC*0.5f;
+			pos.y -= 70.0f*0.5f;
 			SelectAndDrawEditorItem3("PLAY (Enter)", pos, 98);
 		}
 
@@ -486,71 +486,71 @@ namespace Ralvelia {
 			DrawGeometryShortcutReminders(pos);
 
 			pos.x = position.x - 350;
-			pos.y += COUNTER_SPC;
+			pos.y += 70.0f;
 			SelectAndDrawEditorItem3("IMPORT GEOMETRY", pos, 0);
 
-			pos.y += COUNTER_SPC*0.5f;
+			pos.y += 70.0f*0.5f;
 			SelectAndDrawEditorItem3("CLEAR GEOMETRY", pos, 1);
 
-			pos.y += COUNTER_SPC*0.5f;		
+			pos.y += 70.0f*0.5f;		
 			SelectAndDrawEditorItem3("CHOOSE TEXTURE", pos, 2, game.bg_active_layer < 0);
 
-			pos.y += COUNTER_SPC*0.5f;
+			pos.y += 70.0f*0.5f;
 			string st = "LAYER SPEED = "+game.GetActiveScrollSpeed();
-			DrawStringSmall(st, pos, STORE_SPD, StringOffset.CENTER, game.C_gray);
+			DrawStringSmall(st, pos, 0.6f, StringOffset.CENTER, game.C_gray);
 
-			pos.y += COUNTER_SPC*0.5f;
-			SelectAndDrawEditorItem4("SPD DN", pos - Vector2.right*BTN_CORNER_SMALL, 20, game.bg_active_layer < 0);
-			SelectAndDrawEditorItem4("SPD UP", pos + Vector2.right*BTN_CORNER_SMALL, 21, game.bg_active_layer < 0);
+			pos.y += 70.0f*0.5f;
+			SelectAndDrawEditorItem4("SPD DN", pos - Vector2.right*55.0f, 20, game.bg_active_layer < 0);
+			SelectAndDrawEditorItem4("SPD UP", pos + Vector2.right*55.0f, 21, game.bg_active_layer < 0);
 
 			pos.x = position.x + 350;
 			pos.y = position.y - 300;
 			
-			SelectAndDrawEditorItem4("PREV", pos - Vector2.right*BTN_CORNER_SMALL, 10);
-			SelectAndDrawEditorItem4("NEXT", pos + Vector2.right*BTN_CORNER_SMALL, 11);
+			SelectAndDrawEditorItem4("PREV", pos - Vector2.right*55.0f, 10);
+			SelectAndDrawEditorItem4("NEXT", pos + Vector2.right*55.0f, 11);
 			for(int i = 0; i < 3; i++) {
-				pos.y += LARGE_STRING;
+				pos.y += 25.0f;
 				DrawLayerStats(pos, game.level_bg.layer_geometry[i], i);
 			}
-			pos.y += LARGE_STRING;
+			pos.y += 25.0f;
 			DrawLayerStats(pos, game.g_editor.geometry, -1);
 
-			pos.y += LARGE_STRING;
+			pos.y += 25.0f;
 			SelectAndDrawEditorItem3("IMPORT-TO-BG0", pos, 40);
 
-			pos.y += COUNTER_SPC*0.5f;
+			pos.y += 70.0f*0.5f;
 			SelectAndDrawEditorItem3("IMPORT-TO-BG1", pos, 41);
 
-			pos.y += COUNTER_SPC*0.5f;
+			pos.y += 70.0f*0.5f;
 			SelectAndDrawEditorItem3("IMPORT-TO-BG2", pos, 42);
 
-			pos.y = position.y + 300 - COUNTER_SPC*0.5f;
+			pos.y = position.y + 300 - 70.0f*0.5f;
 			pos.x = position.x - 350;
 			SelectAndDrawEditorItem3("LOAD BG", pos, 3);
 
-			pos.y += COUNTER_SPC*0.5f;
+			pos.y += 70.0f*0.5f;
 			SelectAndDrawEditorItem3("SAVE BG", pos, 4);
 
-			pos.y -= COUNTER_SPC;
+			pos.y -= 70.0f;
 
 			// magic # floater
 			string st3 = game.level_bg.floater.ToString();
-			DrawStringSmall(st3, pos, STORE_SPD, StringOffset.CENTER, game.C_gray);
-			pos.y -= COUNTER_SPC*0.5f;
-			SelectAndDrawEditorItem4("PREV", pos - Vector2.right*BTN_CORNER_SMALL, 30);
-			SelectAndDrawEditorItem4("NEXT", pos + Vector2.right*BTN_CORNER_SMALL, 31);
+			DrawStringSmall(st3, pos, 0.6f, StringOffset.CENTER, game.C_gray);
+			pos.y -= 70.0f*0.5f;
+			SelectAndDrawEditorItem4("PREV", pos - Vector2.right*55.0f, 30);
+			SelectAndDrawEditorItem4("NEXT", pos + Vector2.right*55.0f, 31);
 
 			pos.y = 300 + position.y;
 			pos.x = position.x + 350;
 
 			game.DrawQuadUI(pos, 100.0f, 9.0f, game.C_gray, alpha);
 			game.DrawQuadUI(pos, 98.0f, 7.0f, game.level_bg.color, alpha);
-			pos.y -= LARGE_STRING;
+			pos.y -= 25.0f;
 			st = "HSB - "+game.HSBToString(game.level_bg.color);
 			DrawStringSmall(st, pos, 0.4f, StringOffset.CENTER, game.C_gray);
 
-			pos.y -= LARGE_STRING;
-			DrawStringSmall("QWE - Edit HSB", pos, STORE_SPD, StringOffset.CENTER, game.C_gray_dark);
+			pos.y -= 25.0f;
+			DrawStringSmall("QWE - Edit HSB", pos, 0.6f, StringOffset.CENTER, game.C_gray_dark);
 
 			pos.y = position.y + 300;
 			pos.x = position.x;
@@ -566,7 +566,7 @@ namespace Ralvelia {
 			DrawStringSmall(st, pos - Vector2.right*102.0f, 0.4f, StringOffset.LEFT, game.C_gray);
 
 			st = rg.num_polys.ToString()+"-"+rg.num_edges.ToString();
-			DrawStringSmall(st, pos - Vector2.right*EDITOR_ITEM_W4 , 0.4f, StringOffset.CENTER, game.C_gray);
+			DrawStringSmall(st, pos - Vector2.right*50.0f , 0.4f, StringOffset.CENTER, game.C_gray);
 
 			st = (layer == -1) ? "--" : game.ConvertFloatTo2Dec(game.level_bg.layer_speed[layer], false);
 			DrawStringSmall(st, pos - Vector2.right*5.0f, 0.4f, StringOffset.CENTER, game.C_gray);
@@ -583,7 +583,7 @@ namespace Ralvelia {
 			pos.x = position.x - 450;
 			DrawGeometryShortcutReminders(pos);
 
-			pos.y = position.y + CREDIT_FADE1;
+			pos.y = position.y + 230.0f;
 			pos.x = position.x - 350;
 			SelectAndDrawEditorItem3("IMPORT", pos, 0);
 			pos.y += 35;
@@ -591,7 +591,7 @@ namespace Ralvelia {
 			pos.y += 35;
 			SelectAndDrawEditorItem3("SAVE", pos, 2);
 
-			pos.y = position.y + CREDIT_FADE1;
+			pos.y = position.y + 230.0f;
 			pos.x = position.x + 350;
 			SelectAndDrawEditorItem3("PREVIOUS", pos, 10);
 			pos.y += 35;

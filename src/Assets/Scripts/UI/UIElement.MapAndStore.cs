@@ -14,7 +14,7 @@ namespace Ralvelia
             scrll_pos.x -= MAP_DEFAULT_X_OFFSET + game.scroll_map_view;
             scrll_pos.y -= 191;
 
-            float fuck_off= EDITOR_ITEM_W4;
+            float fuck_off= 50.0f;
             float hellno = 54;
 
             float dot_scl= 0.19f;
@@ -24,7 +24,7 @@ namespace Ralvelia
 
             MapTile m;
             Vector2 tmppos;
-            for (int i = 0; i < 250; i++)
+            for (int i = 0; i < MapManager.MAX_TILES; i++)
             {
                 if (!game.map_manager.tile[i].alive)
                     continue;
@@ -126,7 +126,7 @@ namespace Ralvelia
                 }
             }
             
-            for (int i = 0; i < 250; i++)
+            for (int i = 0; i < MapManager.MAX_TILES; i++)
             {
                 if (!game.map_manager.tile[i].alive)
                     continue;
@@ -160,7 +160,7 @@ namespace Ralvelia
 
                 if (m.will_unlock || m.unlocked || m.type == TileType.STARLOCK)
                 {
-                    float icn_pos = COUNTER_SIZE;
+                    float icn_pos = 32.0f;
                     
                     float big_pos = 36;
 
@@ -401,7 +401,7 @@ namespace Ralvelia
                             break;
 
                         default:
-                            SelectAndDrawNameItem(m.type.ToString(), tmppos - Vector2.up * 3, 0 , i, !m.unlocked, 1, 0.925f, STORE_SPD);
+                            SelectAndDrawNameItem(m.type.ToString(), tmppos - Vector2.up * 3, 0 , i, !m.unlocked, 1, 0.925f, 0.6f);
                             break;
 
 
@@ -457,7 +457,7 @@ namespace Ralvelia
 
             int[] n_cats = new int[8];
 
-            for (int i = 0; i < 250; i++)
+            for (int i = 0; i < MapManager.MAX_TILES; i++)
             {
                 if (!game.map_manager.tile[i].alive || game.map_manager.tile[i].type != TileType.CAT_PIC)
                     continue;
@@ -484,7 +484,7 @@ namespace Ralvelia
                 if (m.unlocked)
                 {
                     tmppos += CatPicOffset(m.index) * 54;
-                    DrawCatCostumes(tmppos, m.cat_type, (m.pos_x<70), STAR_SPACING5 * game.k_size_mod[(int)m.cat_type]);
+                    DrawCatCostumes(tmppos, m.cat_type, (m.pos_x<70), 23.0f * game.k_size_mod[(int)m.cat_type]);
                 }
             }
 
@@ -494,7 +494,7 @@ namespace Ralvelia
             game.CatUILayerEnd();
 
             SlideStart();
-            for (int i = 0; i < 250; i++)
+            for (int i = 0; i < MapManager.MAX_TILES; i++)
             {
                 if (!game.map_manager.tile[i].alive)
                     continue;
@@ -515,7 +515,7 @@ namespace Ralvelia
                         tmppos += CatPicOffset(m.index) * 54;
 
 
-                        game.DrawQuadBarHorizontal(tmppos + Vector2.up * COUNTER_SPC, STAR_SPACING5, STAR_SPACING5, 140, game.C_white, 73);
+                        game.DrawQuadBarHorizontal(tmppos + Vector2.up * 70.0f, 23.0f, 23.0f, 140, game.C_white, 73);
 
 
                         game.DrawTitle(game.GetCatName(m.cat_type), tmppos + Vector2.up * 67, 1f, game.C_white, true, true);
@@ -616,7 +616,7 @@ namespace Ralvelia
          float wid_bar2 = wid_bar * 2;
 
             game.DrawQuadBarHorizontal(pos + Vector2.up * 3, 45, 45, wid_bar2, game.C_white, 25);
-            game.DrawTitle("STORE", pos - Vector2.right * (wid_bar - TITLE_GAP_TOP), 1.6f, game.C_white, false, false);
+            game.DrawTitle("STORE", pos - Vector2.right * (wid_bar - 40.0f), 1.6f, game.C_white, false, false);
 
 
             pos.x = -wid_bar;
@@ -626,7 +626,7 @@ namespace Ralvelia
             pos.x = position.x + wid_bar;
 
 
-            game.DrawQuadBarHorizontal(pos - Vector2.right * COUNTER_SPC + Vector2.up * 2, 26, 26, 140, game.C_white, 67);
+            game.DrawQuadBarHorizontal(pos - Vector2.right * 70.0f + Vector2.up * 2, 26, 26, 140, game.C_white, 67);
 
             float scl = 1.0f + 0.3f*game.gems_flash;
 
@@ -635,7 +635,7 @@ namespace Ralvelia
 
             DrawAGem(pos + Vector2.up*1, 22 * scl);
 
-            DrawStringSmallShadow(game.ConvertToScore(game.gems_total), pos - Vector2.right * LARGE_STRING + Vector2.up * 1, 0.9f* scl, StringOffset.RIGHT, game.C_ui_text_hi);
+            DrawStringSmallShadow(game.ConvertToScore(game.gems_total), pos - Vector2.right * 25.0f + Vector2.up * 1, 0.9f* scl, StringOffset.RIGHT, game.C_ui_text_hi);
 
             SlideElements4(pos.y * STORE_SPD);
         }
@@ -643,8 +643,8 @@ namespace Ralvelia
 
         public void DrawOfferwallButton(Vector2 pos)
         {
-            DrawMedBG(pos + Vector2.right * BTN_BOTTOM_SMALL, BTN_CORNER_SMALL, 170, 8);
-            DrawStringSmallShadow("FREE GEMS", pos - Vector2.up * 26, STORE_SPD, StringOffset.CENTER, game.C_ui_text2);
+            DrawMedBG(pos + Vector2.right * 60.0f, 55.0f, 170, 8);
+            DrawStringSmallShadow("FREE GEMS", pos - Vector2.up * 26, 0.6f, StringOffset.CENTER, game.C_ui_text2);
 
             SelectAndDrawIconItemSmall(23, pos + Vector2.up * 13, 1098, false, 1.0f, 0.75f);
         }
@@ -729,18 +729,18 @@ namespace Ralvelia
             }
             else
             {
-                game.DrawQuadBarHorizontal(tmpvec + Vector2.up * 11, CREDIT_WRAP, CREDIT_WRAP, STORE_WIDTH2 - 10, game.C_white, 43);
+                game.DrawQuadBarHorizontal(tmpvec + Vector2.up * 11, 48.0f, 48.0f, STORE_WIDTH2 - 10, game.C_white, 43);
 
             }
 
 
-            DrawStringSmallShadow(u_desc, tmpvec + Vector2.up * 42, STORE_SPD, StringOffset.CENTER, game.C_ui_text2);
+            DrawStringSmallShadow(u_desc, tmpvec + Vector2.up * 42, 0.6f, StringOffset.CENTER, game.C_ui_text2);
 
 
 
             if (rb)
             {
-                DrawStringSmallShadow(game.iap_manager.iap_desc2[idx], tmpvec + Vector2.up * 62, STORE_SPD, StringOffset.CENTER, game.C_ui_text2);
+                DrawStringSmallShadow(game.iap_manager.iap_desc2[idx], tmpvec + Vector2.up * 62, 0.6f, StringOffset.CENTER, game.C_ui_text2);
             }
 
 
@@ -794,9 +794,9 @@ namespace Ralvelia
             if (game.iap_manager.iap_banner[idx] != "")
             {
                 tmpvec.x = pos.x;
-                tmpvec.y = pos.y - COLOR_BOX_H;
+                tmpvec.y = pos.y - 29.0f;
                 game.DrawQuadBarHorizontal(tmpvec, 13, 13, 200, game.C_white, 52);
-                DrawStringSmallShadow(game.iap_manager.iap_banner[idx], tmpvec - Vector2.up * 1, STORE_SPD, StringOffset.CENTER, game.C_white);
+                DrawStringSmallShadow(game.iap_manager.iap_banner[idx], tmpvec - Vector2.up * 1, 0.6f, StringOffset.CENTER, game.C_white);
 
             }
 
@@ -840,8 +840,8 @@ namespace Ralvelia
             }
             else
             {
-                game.DrawTitle(display_string2, pos - Vector2.up * LARGE_STRING, 1.1f, game.C_white, true, true);
-                game.DrawTitle(display_string3, pos + Vector2.up * LARGE_STRING, 1.1f, game.C_white, true, true); 
+                game.DrawTitle(display_string2, pos - Vector2.up * 25.0f, 1.1f, game.C_white, true, true);
+                game.DrawTitle(display_string3, pos + Vector2.up * 25.0f, 1.1f, game.C_white, true, true); 
             }
 
 
@@ -875,7 +875,7 @@ namespace Ralvelia
 
 
                 case 3:
-                    pos.y += COUNTER_SPC;
+                    pos.y += 70.0f;
 
                     DrawUnlockItem2(pos, 6);
                     break;
@@ -958,11 +958,11 @@ namespace Ralvelia
                 {
                     
 
-                    DrawMiniBar(display_string3, pos + Vector2.up * LARGE_STRING, 400);
+                    DrawMiniBar(display_string3, pos + Vector2.up * 25.0f, 400);
                 }
                 else
                 {
-                    game.DrawTitle(display_string3, pos + Vector2.up * LARGE_STRING, 1.1f, game.C_white, true, true);
+                    game.DrawTitle(display_string3, pos + Vector2.up * 25.0f, 1.1f, game.C_white, true, true);
                 }
                 pos.y += 5;
             }
@@ -1012,7 +1012,7 @@ namespace Ralvelia
             SelectAndDrawNameItem("RATE IT", pos + Vector2.right*250, 1f, 0, false, 1.0f,1, 1.0f, true);
             SelectAndDrawNameItem((game.rtg_final) ? "NO THANKS" : "LATER", pos - Vector2.right*250, 1f, 1, false, 1.0f,1, 1.0f, true);
 
-            pos.y += TITLE_GAP_TOP;
+            pos.y += 40.0f;
 
             game.DrawSpriteUI(pos, 0.5f, 0.5f, game.C_white, 1.0f, 25);
             SelectAndDrawInvisRing(pos, 1999, 2.5f);

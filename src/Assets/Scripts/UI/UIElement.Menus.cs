@@ -13,7 +13,7 @@ namespace Ralvelia
 				{
 					pos.x = RGame.UI_LEFT + 105.0f;
 					SelectAndDrawIconItemLarge(74, pos, 105, RGame.RESTART1_COST > game.gems_total);
-					DrawGemPrice(pos + Vector2.up * BTN_CORNER_SMALL, RGame.RESTART1_COST);
+					DrawGemPrice(pos + Vector2.up * 55.0f, RGame.RESTART1_COST);
 					
 					pos.x = RGame.UI_LEFT + BTN_CORNER_SMALL;
 					pos.y -= 150.0f;
@@ -36,7 +36,7 @@ namespace Ralvelia
 				pos.x = RGame.UI_LEFT + 105.0f;
 				SelectAndDrawIconItemLarge(8, pos, 101,false);
 				
-				if(game.mode_challenge)	DrawLivesCounter(pos + Vector2.one * BTN_CORNER_SMALL, game.map_cur_tile);
+				if(game.mode_challenge)	DrawLivesCounter(pos + Vector2.one * 55.0f, game.map_cur_tile);
 				
 				pos.y -= 150.0f;
 				
@@ -65,7 +65,7 @@ namespace Ralvelia
 			
 				if(game.show_wlm_can_skip)
 				{	
-					DrawGemPrice(pos + Vector2.up * BTN_CORNER_SMALL, 500);			
+					DrawGemPrice(pos + Vector2.up * 55.0f, 500);			
 				}
 				
 				pos.y -= 150.0f;
@@ -102,7 +102,7 @@ namespace Ralvelia
 			{
 				lpos.y = RGame.UI_TOP + 100.0f;
 				lpos.x = RGame.UI_LEFT + 35.0f;				
-				game.DrawQuadBarHorizontal(lpos + Vector2.up * 3.0f - Vector2.right * 35.0f, 35.0f, 35.0f, COUNTER_SPC, game.C_white, 25);
+				game.DrawQuadBarHorizontal(lpos + Vector2.up * 3.0f - Vector2.right * 35.0f, 35.0f, 35.0f, 70.0f, game.C_white, 25);
 				SelectAndDrawIconItemSmallFlip(99, lpos, 106, false,1.0f,0.67f);
 				SlideElements2(1.0f,0.06f);
 			}
@@ -225,7 +225,7 @@ namespace Ralvelia
 			if(game.mode_speed_run)
 			{	
 
-				lpos.x = RGame.UI_RIGHT - COUNTER_SPC;
+				lpos.x = RGame.UI_RIGHT - 70.0f;
 				lpos.y = -180.0f;
 				DrawTimeSplits(lpos);
 				
@@ -243,7 +243,7 @@ namespace Ralvelia
 			
 			Vector2 lpos = Vector2.zero;	
 			lpos.y = RGame.UI_TOP + TITLE_GAP_TOP;
-			DrawTitle("CHOOSE A PRIZE", lpos,1.0f, UPGRADE_WIDTH2);
+			DrawTitle("CHOOSE A PRIZE", lpos,1.0f, 500.0f);
 		
 			SlideElements(1.1f,0.0f);
 		
@@ -298,7 +298,7 @@ namespace Ralvelia
 			
 			lpos.x = -100.0f;
 			SelectAndDrawIconItemLarge(8, lpos, 101, !game.LevelTilePlayable() || game.mode_rush);
-			if(game.mode_challenge)	DrawLivesCounter(lpos + Vector2.one * BTN_CORNER_SMALL,game.map_cur_tile);
+			if(game.mode_challenge)	DrawLivesCounter(lpos + Vector2.one * 55.0f,game.map_cur_tile);
 			
 			SlideElements2(-1.0f,0.08f);
 
@@ -327,7 +327,7 @@ namespace Ralvelia
 		
 		public void DrawDashRelayTotal(Vector2 pos, string s1, string s2)
 		{
-			game.DrawQuadBarHorizontal(pos + Vector2.up * 2.0f, 28.0f,28.0f, UPGRADE_WIDTH2, game.C_white, 43);
+			game.DrawQuadBarHorizontal(pos + Vector2.up * 2.0f, 28.0f,28.0f, 500.0f, game.C_white, 43);
 			DrawMiniBar(s1,pos - Vector2.right * 150.0f,200.0f,false);
 			DrawStringLargeShadow(s2, pos + Vector2.right * 100.0f + Vector2.up,0.8f,StringOffset.CENTER,game.C_ui_text_hi);
 		}
@@ -341,13 +341,13 @@ namespace Ralvelia
 				else if(amt < 10000)
 					w = 90.0f;
 				else if(amt < 100000)
-					w = BTN_BOTTOM_LARGE;
+					w = 110.0f;
 				else
 					w = 130.0f;
 			}
 			w *= scl;
 			
-			game.DrawQuadBarHorizontal(pos + Vector2.up * 2.0f, COUNTER_SIZE2 * scl, COUNTER_SIZE2 * scl, w, game.C_white, 36);
+			game.DrawQuadBarHorizontal(pos + Vector2.up * 2.0f, 18.0f * scl, 18.0f * scl, w, game.C_white, 36);
 			DrawAGem(pos + Vector2.right * (w * 0.5f - 3.0f) + Vector2.up * 1.0f,scl * 16.0f);
 			DrawStringSmallShadow(game.ConvertToScore(amt),pos + Vector2.right * (w * 0.5f - 21.0f * scl),0.8f * scl,StringOffset.RIGHT,game.C_ui_text_hi);
 		}
@@ -361,13 +361,13 @@ namespace Ralvelia
 				else if(amt < 10000)
 					w = 90.0f;
 				else if(amt < 100000)
-					w = BTN_BOTTOM_LARGE;
+					w = 110.0f;
 				else
 					w = 130.0f;
 			}
 			w *= scl;
 			
-			game.DrawQuadBarHorizontal(pos + Vector2.up * 2.0f, COUNTER_SIZE2 * scl, COUNTER_SIZE2 * scl, w, game.C_white, 36);
+			game.DrawQuadBarHorizontal(pos + Vector2.up * 2.0f, 18.0f * scl, 18.0f * scl, w, game.C_white, 36);
 			DrawAGem(pos + Vector2.right * (w * 0.5f - 3.0f) + Vector2.up * 1.0f,scl * 16.0f);
 			DrawStringSmallShadow("+" + game.ConvertToScore(amt),pos + Vector2.right * (w * 0.5f - 21.0f * scl),0.8f * scl,StringOffset.RIGHT,game.C_ui_text_hi);
 		}
@@ -400,7 +400,7 @@ namespace Ralvelia
 			w *= scl;
 			
 			game.DrawQuadBarHorizontal(pos + Vector2.up * 2.0f, 21.0f* scl, 21.0f * scl, w, game.C_white, 36);
-			DrawStringSmallShadow(game.ConvertToScore(amt),pos + Vector2.right * (w * 0.5f - STAR_SPACING5 * scl),0.8f * scl,StringOffset.RIGHT,game.C_ui_text_hi);
+			DrawStringSmallShadow(game.ConvertToScore(amt),pos + Vector2.right * (w * 0.5f - 23.0f * scl),0.8f * scl,StringOffset.RIGHT,game.C_ui_text_hi);
 			DrawAStarMini(pos + Vector2.right * (w * 0.5f - 3.0f) + Vector2.up * 1.0f,scl * 17.0f, true);
 		}
 		
@@ -409,14 +409,14 @@ namespace Ralvelia
 			if(w < 0)
 			{
 				if(s.Length < 5)
-					w = COUNTER_SPC;
+					w = 70.0f;
 				else if(s.Length < 6)
 					w = 90.0f;
 				else
-					w = BTN_BOTTOM_LARGE;
+					w = 110.0f;
 			}
 			w *= scl;
-			game.DrawQuadBarHorizontal(pos + Vector2.up * 2.0f, COUNTER_SIZE2 * scl, COUNTER_SIZE2 * scl, w, game.C_white, 36);
+			game.DrawQuadBarHorizontal(pos + Vector2.up * 2.0f, 18.0f * scl, 18.0f * scl, w, game.C_white, 36);
 			DrawStringSmallShadow(s,pos,0.8f * scl,StringOffset.CENTER,game.C_ui_text_hi);
 		}
 		
@@ -433,9 +433,9 @@ namespace Ralvelia
 			}
 			else
 			{
-				fm = STORE_SPD;
+				fm = 0.6f;
 			}
-			game.DrawQuadBarHorizontal(pos + Vector2.up * 2.0f, COUNTER_SIZE2* scl, COUNTER_SIZE2 * scl, 90.0f * scl, game.C_white, 67);
+			game.DrawQuadBarHorizontal(pos + Vector2.up * 2.0f, 18.0f* scl, 18.0f * scl, 90.0f * scl, game.C_white, 67);
 			DrawAGem(pos + Vector2.right * 42.0f + Vector2.up * 1.0f,scl * 16.0f);
 			DrawStringSmallShadow(s,pos + Vector2.right * (24.0f * scl),fm* scl,StringOffset.RIGHT,game.C_ui_text_hi);
 		}			
@@ -451,13 +451,13 @@ namespace Ralvelia
 			{
 				fm = 0.7f;	
 			}
-			game.DrawQuadBarHorizontal(pos + Vector2.up * 2.0f, COUNTER_SIZE2* scl, COUNTER_SIZE2 * scl, 90.0f * scl, game.C_white, 67);
+			game.DrawQuadBarHorizontal(pos + Vector2.up * 2.0f, 18.0f* scl, 18.0f * scl, 90.0f * scl, game.C_white, 67);
 			DrawStringSmallShadow(s,pos,fm* scl,StringOffset.CENTER,game.C_ui_text_hi);
 		}			
 	
 		public void DrawGemAll(Vector2 pos, bool all,float scl = 1.0f)
 		{
-			game.DrawQuadUI(pos + Vector2.up * 2.0f, COUNTER_SIZE2, COUNTER_SIZE2, game.C_white, 1.0f,36);
+			game.DrawQuadUI(pos + Vector2.up * 2.0f, 18.0f, 18.0f, game.C_white, 1.0f,36);
 			if(all) DrawAGem(pos + Vector2.up * 1.0f,scl * 16.0f);
 		}		
 		
@@ -475,7 +475,7 @@ namespace Ralvelia
 			{
 				game.DrawSpriteUI(pos + Vector2.up * 2.0f, scl * 1.05f, scl * 1.05f, game.C_white, 1.0f, (i == chosen)?44:43);
 				game.DrawSpriteUI(pos, scl, scl, game.C_white, 1.0f, game.chal_prize_icon[i]);			
-				DrawButtonCounter(pos + Vector2.one * UPGRADE_HEIGHT, game.chal_prize[i] * ((i == 3)?100:1), scl, alpha);
+				DrawButtonCounter(pos + Vector2.one * 33.0f, game.chal_prize[i] * ((i == 3)?100:1), scl, alpha);
 				pos.x += dfx;
 			}			
 
@@ -501,12 +501,12 @@ namespace Ralvelia
 				}
 				else if(i < 3)
 				{
-					DrawStringSmallShadow("CURRENT",pos + Vector2.up * BTN_BOTTOM_LARGE,0.6f,StringOffset.CENTER, game.C_ui_text1);
-					DrawMiniBar(game.power_manager.pows_amt[i].ToString(),pos + Vector2.up * 140.0f,EDITOR_ITEM_W4);
+					DrawStringSmallShadow("CURRENT",pos + Vector2.up * 110.0f,0.6f,StringOffset.CENTER, game.C_ui_text1);
+					DrawMiniBar(game.power_manager.pows_amt[i].ToString(),pos + Vector2.up * 140.0f,50.0f);
 				}
 				
 				int mul = (game.mode_dark)?5:3;
-				DrawButtonCounter(pos + Vector2.one * ((i == game.menu_selection)?BTN_CORNER_SMALL:BTN_CORNER_SMALL), 
+				DrawButtonCounter(pos + Vector2.one * ((i == game.menu_selection)?55.0f:55.0f), 
 					((i == 3)?mul * 100:mul), scl, a);
 				
 				pos.x += dfx;
@@ -516,14 +516,14 @@ namespace Ralvelia
 
 		public void DrawBoxBackdrop(Vector2 pos, float w, float h, float glow = 0.0f)
 		{
-			Color c1 = Color.Lerp(game.C_ui_button1 , game.C_ui_button_hi, glow * (STORE_SPD +  anim_state2 * 0.4f));
+			Color c1 = Color.Lerp(game.C_ui_button1 , game.C_ui_button_hi, glow * (0.6f +  anim_state2 * 0.4f));
 			game.DrawQuadBarHorizontal(pos, h + 3.5f, h + 3.5f, w * 2.0f, c1, 18);
 				
 			Color c2 = Color.Lerp(game.C_ui_button0 , game.C_ui_button1 ,glow);
 			c2.a = 1.0f - anim_state2 * 0.15f;
 			game.DrawQuadBarHorizontal(pos, h, h, w * 2.0f, c2, 18);
 			
-			game.DrawQuadUI(pos, w * 1.5f,h + 5.5f, c1,  STORE_SPD + anim_state2 * COUNTER_SCL3 ,57);
+			game.DrawQuadUI(pos, w * 1.5f,h + 5.5f, c1,  0.6f + anim_state2 * 0.2f ,57);
 		}
 		
 		public void DrawBoxBackdropBright(Vector2 pos, float w, float h, float glow = 0.0f)
@@ -535,7 +535,7 @@ namespace Ralvelia
 			c2.a = 1.0f - anim_state2 * 0.15f;
 			game.DrawQuadBarHorizontal(pos, h, h, w * 2.0f, c2, 18);
 			
-			game.DrawQuadUI(pos, w * 1.5f,h + 5.5f, c1,  STORE_SPD + anim_state2 * COUNTER_SCL3 ,57);
+			game.DrawQuadUI(pos, w * 1.5f,h + 5.5f, c1,  0.6f + anim_state2 * 0.2f ,57);
 		}	
 		
 		public void DrawBoxBackdropState(Vector2 pos, float w, float h, int state, bool highlight = false )
@@ -566,11 +566,11 @@ namespace Ralvelia
 		{
 
 			float w = 470.0f;
-			float h = CREDIT_WRAP;
+			float h = 48.0f;
 			
 			game.DrawQuadBarHorizontal(pos - Vector2.up * 13.0f, h, h, w, game.C_white, 43);
 			
-			DrawStringSmallShadow(game.ModeLevelString(), pos - Vector2.up * COLOR_BOX_H, STORE_SPD,StringOffset.CENTER, game.C_ui_text_hi);		
+			DrawStringSmallShadow(game.ModeLevelString(), pos - Vector2.up * 29.0f, 0.6f,StringOffset.CENTER, game.C_ui_text_hi);		
 
 			float w2 = 450.0f;
 			float h2 = 21.0f;
@@ -603,11 +603,11 @@ namespace Ralvelia
 				{
 					
 					
-					pos.y += LARGE_STRING;
+					pos.y += 25.0f;
 					pos.y += 65.0f;
 					bool rank4 = game.show_level_star4;
 					
-					game.DrawQuadBarHorizontal( pos, 52.0f, 52.0f, (rank4)?CREDIT_FADE4:225.0f, game.C_white, 32);
+					game.DrawQuadBarHorizontal( pos, 52.0f, 52.0f, (rank4)?325.0f:225.0f, game.C_white, 32);
 										
 					pos.x -= (rank4)?150.0f:100.0f;
 					Color c;
@@ -617,18 +617,18 @@ namespace Ralvelia
 					
 						if(game.mode_speed_run)
 						{
-							game.DrawQuadBarHorizontal( pos + Vector2.up * 45.0f, 13.0f, 13.0f, BTN_BOTTOM_SMALL, game.C_white, 36);
+							game.DrawQuadBarHorizontal( pos + Vector2.up * 45.0f, 13.0f, 13.0f, 60.0f, game.C_white, 36);
 							c = game.C_ui_text_hi ;
 							DrawStringSmallShadow(game.ConvertFloatTo2Dec(
 								game.dash_goal_times[3-i],false), 
-								pos + Vector2.up * 43.0f,STORE_SPD,StringOffset.CENTER,c);	
+								pos + Vector2.up * 43.0f,0.6f,StringOffset.CENTER,c);	
 						}
 						else if(game.mode_relay)
 						{
-							game.DrawQuadBarHorizontal( pos + Vector2.up * 45.0f, 13.0f, 13.0f, BTN_BOTTOM_SMALL, game.C_white, 36);
+							game.DrawQuadBarHorizontal( pos + Vector2.up * 45.0f, 13.0f, 13.0f, 60.0f, game.C_white, 36);
 							c = game.C_ui_text_hi ;
 							DrawStringSmallShadow(game.ConvertToScore(game.relay_goal_dists[i]) + "P", 
-								pos + Vector2.up * 43.0f,STORE_SPD, StringOffset.CENTER,c);	
+								pos + Vector2.up * 43.0f,0.6f, StringOffset.CENTER,c);	
 						
 						}
 					
@@ -661,7 +661,7 @@ namespace Ralvelia
 	
 		public void DrawTitle(string s, Vector2 pos, float scl = 1.0f, float w = 500.0f)
 		{
-			float h = COUNTER_SIZE * scl;
+			float h = 32.0f * scl;
 			w *= scl;
 			game.DrawQuadBarHorizontal(pos + Vector2.up * 3.0f, h, h, w, game.C_white, 43);
 			game.DrawTitle(s, pos, 1.6f * scl, game.C_white, true, false);
@@ -669,7 +669,7 @@ namespace Ralvelia
 
 		public void DrawTitle2(string s, Vector2 pos, float scl = 1.0f, float w = 500.0f)
 		{
-			float h = COUNTER_SIZE * scl;
+			float h = 32.0f * scl;
 			w *= scl;
 			game.DrawQuadBarHorizontal(pos + Vector2.up * 3.0f, h, h, w, game.C_white, 18);
 			
@@ -684,7 +684,7 @@ namespace Ralvelia
 			game.DrawQuadUI(pos ,w, h + 3.5f, game.C_ui_button1,1.0f,55);
 			game.DrawQuadUI(pos, w, h,game.C_ui_button0 ,1.0f - anim_state2 * 0.15f,55);
 			
-			game.DrawQuadUI(pos,w * 2.5f,h + 5.5f, game.C_ui_button1,0.5f + anim_state2 * COUNTER_SCL3 ,57);
+			game.DrawQuadUI(pos,w * 2.5f,h + 5.5f, game.C_ui_button1,0.5f + anim_state2 * 0.2f ,57);
 		}
 	
 		public void DrawMapButtons()
@@ -694,7 +694,7 @@ namespace Ralvelia
 			SlideStart();
 			pos.x = 0.0f;
 			pos.y = RGame.UI_TOP + TITLE_GAP_TOP;
-			DrawTitle("WORLD MAP", pos,1.0f,UPGRADE_WIDTH2);
+			DrawTitle("WORLD MAP", pos,1.0f,500.0f);
 			
 			SlideElements2(0.7f,0.0f);
 			
@@ -709,20 +709,20 @@ namespace Ralvelia
 			
 			pos.y = RGame.UI_TOP + 100.0f;
 			pos.x = RGame.UI_LEFT + 35.0f;
-			game.DrawQuadBarHorizontal(pos + Vector2.up * 3.0f - Vector2.right * 35.0f, 35.0f, 35.0f, COUNTER_SPC, game.C_white, 25);
+			game.DrawQuadBarHorizontal(pos + Vector2.up * 3.0f - Vector2.right * 35.0f, 35.0f, 35.0f, 70.0f, game.C_white, 25);
 			SelectAndDrawIconItemSmallFlip(7, pos, 494,false,1.0f,0.67f);		
 			
 			SlideElements2(0.75f,0.02f);
 			
 			pos.x = RGame.UI_RIGHT - 35.0f;
-			game.DrawQuadBarHorizontal(pos + Vector2.up * 3.0f + Vector2.right * 35.0f, 35.0f, 35.0f, COUNTER_SPC, game.C_white, 25);
+			game.DrawQuadBarHorizontal(pos + Vector2.up * 3.0f + Vector2.right * 35.0f, 35.0f, 35.0f, 70.0f, game.C_white, 25);
 			SelectAndDrawIconItemSmall(7, pos, 495,false,1.0f,0.67f);					
 			
 			SlideElements2(0.7f,0.04f);
 
-			pos.y = RGame.UI_BOTTOM - TITLE_GAP_TOP;
-			pos.x = RGame.UI_LEFT + TITLE_GAP_TOP;
-			game.DrawQuadBarHorizontal(pos + Vector2.up * 3.0f - Vector2.right * 35.0f, 35.0f, 35.0f, COUNTER_SPC, game.C_white, 25);
+			pos.y = RGame.UI_BOTTOM - 40.0f;
+			pos.x = RGame.UI_LEFT + 40.0f;
+			game.DrawQuadBarHorizontal(pos + Vector2.up * 3.0f - Vector2.right * 35.0f, 35.0f, 35.0f, 70.0f, game.C_white, 25);
 			SelectAndDrawIconItemSmall(2, pos, 499,false,1.0f,0.67f);					
 
 			

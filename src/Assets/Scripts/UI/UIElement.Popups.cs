@@ -140,7 +140,7 @@ public partial class UIElement{
 
 	    posx.y -= 120f;
     	game.DrawTitle("THIS ITEM IS AVAILABLE", posx, 1.0f, game.C_white, true, true); 
-        posx.y += TITLE_GAP_TOP;
+        posx.y += 40f;
     	game.DrawTitle("LATER IN THE GAME", posx, 1.0f, game.C_white, true, true); 
 
 	    SlideElements2(2f,0f);
@@ -284,7 +284,7 @@ public partial class UIElement{
 	    DrawTitle("OPTIONS", posx, 1f, UPGRADE_WIDTH2);
 
 	    SlideElements(1.1f,0f);
-	    float y = BTN_CORNER_SMALL;
+	    float y = 55f;
 	    posx.y = -y*2.75f;
 	    posx.x = -225f;
 	    DrawWideToggle(45, posx, "EFFECTS", 0, game.option_sfx);
@@ -317,7 +317,7 @@ public partial class UIElement{
 	    Vector2 pos3 = pos;
 	    pos3.y += 2;
     	game.DrawSpriteBarHorizontal(pos3, 0.23f, 0.23f, 1.4f, game.C_white, 25);
-	    game.DrawSpriteUI(pos3 - Vector2.right*txpos, COUNTER_SCL3, COUNTER_SCL3, game.C_white, 1f, toggle ? 66 : 60);
+	    game.DrawSpriteUI(pos3 - Vector2.right*txpos, 0.2f, 0.2f, game.C_white, 1f, toggle ? 66 : 60);
 
 	    game.DrawSpriteUI(pos3 - Vector2.right*txpos, 0.22f, 0.22f, game.C_white, 1f, tex);
         if(s2 == string.Empty) {
@@ -336,7 +336,7 @@ public partial class UIElement{
 
         anim_state = (anim_state-RGame.FRAMETIME_DRAW)%CREDIT_WRAP;  //48
         anim_state2 = anim_state*45;
-        float gap = TITLE_GAP_TOP;
+        float gap = 40f;
         anim_state3 = 1800 * 1/3f;
 
         DrawCreditTitle("BOMBCATS");
@@ -472,7 +472,7 @@ public partial class UIElement{
 	    Color cl = game.C_white;
 	    cl.a = alpha;
 	    if(alpha > 0) {
-		    game.DrawQuadBarHorizontal(posy + Vector2.up*1, LARGE_STRING, LARGE_STRING, 400f, cl, 44);
+		    game.DrawQuadBarHorizontal(posy + Vector2.up*1, 25f, 25f, 400f, cl, 44);
 		    game.DrawQuadBarHorizontal(posy + Vector2.up*1, COUNTER_SIZE2, COUNTER_SIZE2, 400f, cl, 51);
 		    cl = game.C_ui_text_hi;
     	    cl.a = alpha;
@@ -516,7 +516,7 @@ public partial class UIElement{
 
 	    SlideElements(1.05f,0.02f);
 
-	    float y = BTN_CORNER_SMALL;
+	    float y = 55f;
         posx.y = -y*2.5f;
         int itm = 0;
 		DrawMoreGamesItem(posx, itm);
@@ -557,10 +557,10 @@ public partial class UIElement{
         bool cs = false;
         SelectAndDrawNameItem1or2(game.FeaturedGameName(idx), pos - Vector2.right*wide - Vector2.up, 0.8f, idx, cs, 1f, 0.8f);
 
-        pos.x += wide-TITLE_GAP_TOP;
-        DrawStringSmallShadow(game.FeaturedGameDesc0(idx), pos - Vector2.up*LARGE_STRING, STORE_SPD, StringOffset.CENTER, game.C_ui_text_hi);
-        DrawStringSmallShadow(game.FeaturedGameDesc1(idx), pos - Vector2.up*0f, STORE_SPD, StringOffset.CENTER, game.C_ui_text_hi);
-        DrawStringSmallShadow(game.FeaturedGameDesc2(idx), pos + Vector2.up*LARGE_STRING, STORE_SPD, StringOffset.CENTER, game.C_ui_text_hi);
+        pos.x += wide-40f;
+        DrawStringSmallShadow(game.FeaturedGameDesc0(idx), pos - Vector2.up*25f, 0.6f, StringOffset.CENTER, game.C_ui_text_hi);
+        DrawStringSmallShadow(game.FeaturedGameDesc1(idx), pos - Vector2.up*0f, 0.6f, StringOffset.CENTER, game.C_ui_text_hi);
+        DrawStringSmallShadow(game.FeaturedGameDesc2(idx), pos + Vector2.up*25f, 0.6f, StringOffset.CENTER, game.C_ui_text_hi);
     }
 
 
@@ -605,16 +605,16 @@ public partial class UIElement{
 
 	    SlideElements(1.1f,0f);
 	    posx.y = -210f;
-        DrawStringSmallShadow("ONLY ADJUST THESE SETTINGS", posx, STORE_SPD, StringOffset.CENTER, game.C_ui_text_hi);
-	    posx.y += LARGE_STRING;
-        DrawStringSmallShadow("IF YOU KNOW WHAT YOU ARE DOING", posx, STORE_SPD, StringOffset.CENTER, game.C_ui_text_hi);
-	    posx.y += LARGE_STRING;
-        DrawStringSmallShadow("(AVAILABLE OPTIONS BASED ON ESTIMATED DEVICE POWER)", posx, STORE_SPD, StringOffset.CENTER, game.C_ui_text_hi);
+        DrawStringSmallShadow("ONLY ADJUST THESE SETTINGS", posx, 0.6f, StringOffset.CENTER, game.C_ui_text_hi);
+	    posx.y += 25f;
+        DrawStringSmallShadow("IF YOU KNOW WHAT YOU ARE DOING", posx, 0.6f, StringOffset.CENTER, game.C_ui_text_hi);
+	    posx.y += 25f;
+        DrawStringSmallShadow("(AVAILABLE OPTIONS BASED ON ESTIMATED DEVICE POWER)", posx, 0.6f, StringOffset.CENTER, game.C_ui_text_hi);
 
         SlideElements(1.05f,0.02f);
 
-        float y = BTN_CORNER_SMALL;
-        float tty = TITLE_GAP_TOP;
+        float y = 55f;
+        float tty = 40f;
         posx.y += 80f;
         SelectAndDrawNameItem("UI TEXTURES", posx, 2f, 0, UnityManager.TEXTURE_MIN == UnityManager.TEXTURE_MAX, 1f, 1f, 0.9f, true);
 
@@ -622,7 +622,7 @@ public partial class UIElement{
 
         if(UnityManager.TEXTURE_MIN != UnityManager.TEXTURE_MAX) {
 		    game.DrawQuadBarHorizontal(posx+ Vector2.up*tty, 15f, 15f, 100f, game.C_white, 36);
-		    DrawStringSmallShadow(bstring, posx+ Vector2.up*tty, STORE_SPD, StringOffset.CENTER, game.C_ui_text2);
+		    DrawStringSmallShadow(bstring, posx+ Vector2.up*tty, 0.6f, StringOffset.CENTER, game.C_ui_text2);
         }
 	    SlideElements(1f,0.04f);
         posx.y += y*2.25f;
@@ -632,7 +632,7 @@ public partial class UIElement{
 
         if(UnityManager.TEXTURE_MIN != UnityManager.TEXTURE_MAX) {
 		    game.DrawQuadBarHorizontal(posx+ Vector2.up*tty, 15f, 15f, 100f, game.C_white, 36);
-		    DrawStringSmallShadow(bstring, posx+ Vector2.up*tty, STORE_SPD, StringOffset.CENTER, game.C_ui_text2);
+		    DrawStringSmallShadow(bstring, posx+ Vector2.up*tty, 0.6f, StringOffset.CENTER, game.C_ui_text2);
         }
 	    SlideElements(0.98f,0.05f);
         posx.y += y*2.25f;
@@ -642,7 +642,7 @@ public partial class UIElement{
 
         if(UnityManager.PARTICLE_MIN != UnityManager.PARTICLE_MAX) {
 		    game.DrawQuadBarHorizontal(posx+ Vector2.up*tty, 15f, 15f, 100f, game.C_white, 36);
-		    DrawStringSmallShadow(bstring, posx+ Vector2.up*tty, STORE_SPD, StringOffset.CENTER, game.C_ui_text2);
+		    DrawStringSmallShadow(bstring, posx+ Vector2.up*tty, 0.6f, StringOffset.CENTER, game.C_ui_text2);
         }
 	    SlideElements(0.96f,0.06f);
 
@@ -663,7 +663,7 @@ public partial class UIElement{
 	    DrawTitle("PROFILE", posx, 1f, UPGRADE_WIDTH2);
 
 	    SlideElements(1.1f,0f);
-	    float y = BTN_CORNER_SMALL;
+	    float y = 55f;
 	    posx.y = -y*2.5f;
 	    DrawWideToggle(98, posx, "MIRROR", 5, game.option_blast_left, "BUTTONS");
 	    SlideElements(1f,0.04f);

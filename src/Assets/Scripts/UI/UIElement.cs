@@ -97,7 +97,7 @@ namespace Ralvelia
 		public bool special2;
 		public int counter1,counter2;
 		public bool no_pause_highlight;
-		public float[] button_anim = new float[MAX_POINTERS];
+		public float[] button_anim = new float[NUM_BUTTONS];
 		public float VY = -8.5f; //mission item velocity
 		public float VX = -45.5f; //mission item velocity
 		public float VS = 0.55f; //mission item velocity
@@ -170,7 +170,7 @@ namespace Ralvelia
 			rotation=0;
 			death_timer = -1;
 			open_panel = -1;
-			for(int a=0; a<MAX_POINTERS; a++) {
+			for(int a=0; a<NUM_BUTTONS; a++) {
 				button_anim[a] = 0;
 			}
 			no_pause_highlight = false;
@@ -566,7 +566,7 @@ namespace Ralvelia
 			SlideStart();
 			Vector2 lvl_center = Vector2.zero;
 			lvl_center.y = RGame.UI_TOP + TITLE_GAP_TOP;
-			DrawTitle("CREATE-A-CAT SLOTS",lvl_center,1,UPGRADE_WIDTH2);
+			DrawTitle("CREATE-A-CAT SLOTS",lvl_center,1,500f);
 
 			SlideElements(1.1f,0);
 			
@@ -601,7 +601,7 @@ namespace Ralvelia
 			shade.a=.3f;
 			float r_sz = 145;
 			float ring_thickness = 15;
-			float l_offset = LARGE_STRING;
+			float l_offset = 25f;
 
 			game.DrawArc360Inverted2(ring_loc + Vector2.up*5,r_sz,l_offset,shade,52);
 			game.DrawArc360Inverted2(ring_loc,r_sz,l_offset,game.C_white,52);
