@@ -96,39 +96,39 @@ namespace Ralvelia
 
 		public void TeleportOutEffects()
 		{
-			Vector2 zero = this.body_pos;
+			Vector2 pos = this.body_pos;
 			if (this.game.game_state == GameState.GS_MAP)
 			{
-				zero.x += this.game.scroll_map_view;
+				pos.x += this.game.scroll_map_view;
 			}
-			float num = this.body_sz;
-			float num2 = this.exp_effect_type[(int)this.type];
-			this.game.upm_back.Single(BKG.poof_big, zero, Vector2.zero, 0f, 0f, 0f, 0f, 0f, num * 1f * Vector2.one, num * 0.15f * Vector2.one, this.game.C_cat_spark3, 0.8f, 3.5f);
-			this.game.upm_back.Single(BKG.twinkle, zero, Vector2.zero, 0f, 0f, 0f, UnityEngine.Random.Range(0f, 6.28318548f), UnityEngine.Random.Range(0.1f, 0.15f), num * 0.8f * Vector2.one, num * 0.01f * Vector2.one, this.game.C_cat_spark0, 1.1f, 1f);
-			this.game.upm_back.Single(BKG.twinkle, zero, Vector2.zero, 0f, 0f, 0f, UnityEngine.Random.Range(0f, 6.28318548f), UnityEngine.Random.Range(0.2f, 0.25f), num * 0.5f * Vector2.one, num * 0.015f * Vector2.one, this.game.C_cat_spark1, 1.1f, 0.9f);
-			this.game.upm_ring.FullRingFlash(BKG.circle, zero, num * 0.55f, 0.025f * num, 0.55f * num, -0.02f * num, this.game.C_cat_spark2, 1f, this.game.C_cat_spark4, 1f, 0.5f);
-			this.game.upm_main.RadialSmoke(BKG.smoke, zero, (int)(num2 * (6 + 6 * RGame.p_explode)), num * 0.05f, num * 0.065f, -0f, -0.15f, 0.014f, num * 0.3f, num * 0.45f, 0.02f, this.game.k_color_smoke[(int)this.type], 1f, 0.6f, 0.8f);
-			this.game.upm_main.RadialSmoke(BKG.smoke, zero, (int)(num2 * (10 + 8 * RGame.p_explode)), num * 0.07f, num * 0.1f, -0f, -0.1f, 0.01f, num * 0.1f, num * 0.2f, 0.015f, this.game.k_color_smoke[(int)this.type], 1f, 0.7f, 1f);
+			float size = this.body_sz;
+			float effect_scale = this.exp_effect_type[(int)this.type];
+			this.game.upm_back.Single(BKG.poof_big, pos, Vector2.zero, 0f, 0f, 0f, 0f, 0f, size * 1f * Vector2.one, size * 0.15f * Vector2.one, this.game.C_cat_spark3, 0.8f, 3.5f);
+			this.game.upm_back.Single(BKG.twinkle, pos, Vector2.zero, 0f, 0f, 0f, UnityEngine.Random.Range(0f, 6.28318548f), UnityEngine.Random.Range(0.1f, 0.15f), size * 0.8f * Vector2.one, size * 0.01f * Vector2.one, this.game.C_cat_spark0, 1.1f, 1f);
+			this.game.upm_back.Single(BKG.twinkle, pos, Vector2.zero, 0f, 0f, 0f, UnityEngine.Random.Range(0f, 6.28318548f), UnityEngine.Random.Range(0.2f, 0.25f), size * 0.5f * Vector2.one, size * 0.015f * Vector2.one, this.game.C_cat_spark1, 1.1f, 0.9f);
+			this.game.upm_ring.FullRingFlash(BKG.circle, pos, size * 0.55f, 0.025f * size, 0.55f * size, -0.02f * size, this.game.C_cat_spark2, 1f, this.game.C_cat_spark4, 1f, 0.5f);
+			this.game.upm_main.RadialSmoke(BKG.smoke, pos, (int)(effect_scale * (6 + 6 * RGame.p_explode)), size * 0.05f, size * 0.065f, -0f, -0.15f, 0.014f, size * 0.3f, size * 0.45f, 0.02f, this.game.k_color_smoke[(int)this.type], 1f, 0.6f, 0.8f);
+			this.game.upm_main.RadialSmoke(BKG.smoke, pos, (int)(effect_scale * (10 + 8 * RGame.p_explode)), size * 0.07f, size * 0.1f, -0f, -0.1f, 0.01f, size * 0.1f, size * 0.2f, 0.015f, this.game.k_color_smoke[(int)this.type], 1f, 0.7f, 1f);
 			this.game.audio.StopSound(this.fuse_index);
 			this.game.audio.PlayCueCatUI(0, -0.1f, this.sound_x, 0.7f, false);
 			this.game.audio.PlayCueCatUI(108, 0f, this.sound_x, 0.9f, false);
-			this.game.upm_spark.RadialStreaks2(BKG.spark, zero, (int)(num2 * (10 + 10 * RGame.p_explode)), num * 0.08f, num * 0.15f, 0f, 0.008f, this.streak, Vector2.zero, this.game.C_cat_spark1, this.game.C_cat_spark3, 1f, 0.55f, 1f);
+			this.game.upm_spark.RadialStreaks2(BKG.spark, pos, (int)(effect_scale * (10 + 10 * RGame.p_explode)), size * 0.08f, size * 0.15f, 0f, 0.008f, this.streak, Vector2.zero, this.game.C_cat_spark1, this.game.C_cat_spark3, 1f, 0.55f, 1f);
 		}
 
 		public void TeleportInEffects()
 		{
-			Vector2 zero = this.body_pos;
+			Vector2 pos = this.body_pos;
 			if (this.game.game_state == GameState.GS_MAP)
 			{
-				zero.x += this.game.scroll_map_view;
+				pos.x += this.game.scroll_map_view;
 			}
-			float num = this.body_sz;
-			float num2 = this.exp_effect_type[(int)this.type];
-			this.game.upm_back.Single(BKG.poof_big, zero, Vector2.zero, 0f, 0f, 0f, 0f, 0f, num * 0.8f * Vector2.one, num * 0.13f * Vector2.one, this.game.C_cat_spark3, 0.8f, 3.5f);
-			this.game.upm_back.Single(BKG.twinkle, zero, Vector2.zero, 0f, 0f, 0f, UnityEngine.Random.Range(0f, 6.28318548f), UnityEngine.Random.Range(0.1f, 0.15f), num * 1f * Vector2.one, num * 0.01f * Vector2.one, this.game.C_cat_spark0, 1.1f, 0.8f);
-			this.game.upm_back.Single(BKG.twinkle, zero, Vector2.zero, 0f, 0f, 0f, UnityEngine.Random.Range(0f, 6.28318548f), UnityEngine.Random.Range(0.2f, 0.25f), num * 0.7f * Vector2.one, num * 0.015f * Vector2.one, this.game.C_cat_spark1, 1.1f, 0.7f);
-			this.game.upm_ring.FullRingFlash(BKG.circle, zero, num * 0.6f, 0.06f * num, 0.6f * num, -0.02f * num, this.game.C_cat_spark1, 1f, this.game.C_cat_spark3, 1f, 0.5f);
-			this.game.upm_main.RadialSmoke(BKG.smoke, zero, (int)(num2 * (6 + 6 * RGame.p_explode)), num * 0.05f, num * 0.065f, -0f, -0.15f, 0.014f, num * 0.3f, num * 0.45f, 0.02f, this.game.k_color_smoke[(int)this.type], 1f, 0.8f, 1.2f);
+			float size = this.body_sz;
+			float effect_scale = this.exp_effect_type[(int)this.type];
+			this.game.upm_back.Single(BKG.poof_big, pos, Vector2.zero, 0f, 0f, 0f, 0f, 0f, size * 0.8f * Vector2.one, size * 0.13f * Vector2.one, this.game.C_cat_spark3, 0.8f, 3.5f);
+			this.game.upm_back.Single(BKG.twinkle, pos, Vector2.zero, 0f, 0f, 0f, UnityEngine.Random.Range(0f, 6.28318548f), UnityEngine.Random.Range(0.1f, 0.15f), size * 1f * Vector2.one, size * 0.01f * Vector2.one, this.game.C_cat_spark0, 1.1f, 0.8f);
+			this.game.upm_back.Single(BKG.twinkle, pos, Vector2.zero, 0f, 0f, 0f, UnityEngine.Random.Range(0f, 6.28318548f), UnityEngine.Random.Range(0.2f, 0.25f), size * 0.7f * Vector2.one, size * 0.015f * Vector2.one, this.game.C_cat_spark1, 1.1f, 0.7f);
+			this.game.upm_ring.FullRingFlash(BKG.circle, pos, size * 0.6f, 0.06f * size, 0.6f * size, -0.02f * size, this.game.C_cat_spark1, 1f, this.game.C_cat_spark3, 1f, 0.5f);
+			this.game.upm_main.RadialSmoke(BKG.smoke, pos, (int)(effect_scale * (6 + 6 * RGame.p_explode)), size * 0.05f, size * 0.065f, -0f, -0.15f, 0.014f, size * 0.3f, size * 0.45f, 0.02f, this.game.k_color_smoke[(int)this.type], 1f, 0.8f, 1.2f);
 			this.game.audio.PlayCueCatUI(5, 0f, this.sound_x, 1f, false);
 			this.game.audio.PlayCueCatUI(109, 0f, this.sound_x, 0.5f, false);
 		}
@@ -146,20 +146,20 @@ namespace Ralvelia
 		{
 			if (this.type == CatType.FIRECAT)
 			{
-				float num = UnityEngine.Random.Range(0f, 1f);
-				if (num < 0.25f)
+				float roll = UnityEngine.Random.Range(0f, 1f);
+				if (roll < 0.25f)
 				{
 					this.game.audio.PlayCueCatUI(24, this.game.k_general_pitch[8] - 0.05f, this.sound_x, 0.8f, false);
 				}
-				else if (num < 0.4f)
+				else if (roll < 0.4f)
 				{
 					this.game.audio.PlayCueCatUI(20, this.game.k_general_pitch[8] - 0.05f, this.sound_x, 0.8f, false);
 				}
-				else if (num < 0.6f)
+				else if (roll < 0.6f)
 				{
 					this.game.audio.PlayCueCatUI(23, this.game.k_general_pitch[8] + 0.2f, this.sound_x, 0.8f, false);
 				}
-				else if (num < 0.8f)
+				else if (roll < 0.8f)
 				{
 					this.game.audio.PlayCueCatUI(25, this.game.k_general_pitch[8] + 0.15f, this.sound_x, 0.8f, false);
 				}
@@ -180,23 +180,23 @@ namespace Ralvelia
 
 		public int SoundByTypeOffset()
 		{
-			int num = 20;
+			int base_cue = 20;
 			switch (this.type)
 			{
 			case CatType.BOBCAT:
-				return 22 - num;
+				return 22 - base_cue;
 			case CatType.CHEETAH:
-				return 21 - num;
+				return 21 - base_cue;
 			case CatType.LION:
-				return 23 - num;
+				return 23 - base_cue;
 			case CatType.PANTHER:
-				return 25 - num;
+				return 25 - base_cue;
 			case CatType.SHORTHAIR:
-				return 24 - num;
+				return 24 - base_cue;
 			case CatType.SNOW_LEOPARD:
-				return 20 - num;
+				return 20 - base_cue;
 			case CatType.TIGER:
-				return 26 - num;
+				return 26 - base_cue;
 			default:
 				return 0;
 			}
@@ -225,8 +225,8 @@ namespace Ralvelia
 			this.cy2 = (this.cy2 + this.cy2_rate * RGame.FRAMETIME_ACTUAL) % 6.28318548f;
 			this.cy1_out = Mathf.Sin(this.cy1);
 			this.cy2_out = Mathf.Sin(this.cy2);
-			BodyAnim bodyAnim = this.body_anim;
-			switch (bodyAnim)
+			BodyAnim cur_body_anim = this.body_anim;
+			switch (cur_body_anim)
 			{
 			case BodyAnim.POKE_TELEPORT:
 				this.body_s = this.body_s * 0.7f + 0.24000001f;
@@ -268,11 +268,11 @@ namespace Ralvelia
 				this.earR_r = this.earR_r * 0.8f - this.cy1_out * 0.02f * 0.2f;
 				this.legR_d = (this.legL_d = this.legR_d * 0.8f + (1f - this.cy1_out * 0.005f) * 0.2f);
 				this.cy1_rate += RGame.FRAMETIME_ACTUAL * 0.5f;
-				float num = Mathf.Clamp01(3f - this.other_anim_timer) * 0.03f;
-				this.body_r = this.body_r * 0.15f + UnityEngine.Random.Range(-num, num);
-				num *= 0.8f;
-				this.body_ox = this.body_ox * 0.1f + UnityEngine.Random.Range(-num, num);
-				this.body_oy = this.body_oy * 0.1f + UnityEngine.Random.Range(-num, num);
+				float jitter = Mathf.Clamp01(3f - this.other_anim_timer) * 0.03f;
+				this.body_r = this.body_r * 0.15f + UnityEngine.Random.Range(-jitter, jitter);
+				jitter *= 0.8f;
+				this.body_ox = this.body_ox * 0.1f + UnityEngine.Random.Range(-jitter, jitter);
+				this.body_oy = this.body_oy * 0.1f + UnityEngine.Random.Range(-jitter, jitter);
 				this.tail_len = Mathf.Clamp01(this.other_anim_timer * 0.18f) + 0.1f;
 				if (this.other_anim_timer < 0.5f)
 				{
@@ -344,13 +344,13 @@ namespace Ralvelia
 			case BodyAnim.STANDO_IDLE_STRETCH:
 				this.ew_sx = (this.ew_sy = this.ew_sx * 0.9f + 0.089999996f);
 				this.ec_sx = (this.ec_sy = (this.eb_sx = (this.eb_sy = this.ec_sx * 0.9f + 0.085f)));
-				num = Mathf.Clamp01(1f - this.other_anim_timer) * 0.05f;
-				this.armL_r = this.armL_r * 0.95f + 0.030000001f + UnityEngine.Random.Range(-num, num);
-				this.armR_r = this.armR_r * 0.95f - 0.030000001f + UnityEngine.Random.Range(-num, num);
+				jitter = Mathf.Clamp01(1f - this.other_anim_timer) * 0.05f;
+				this.armL_r = this.armL_r * 0.95f + 0.030000001f + UnityEngine.Random.Range(-jitter, jitter);
+				this.armR_r = this.armR_r * 0.95f - 0.030000001f + UnityEngine.Random.Range(-jitter, jitter);
 				this.body_oy = this.body_oy * 0.85f - 0.0045000003f;
-				num *= 0.4f;
-				this.earL_r = this.earL_r * 0.95f + 0.0050000004f + UnityEngine.Random.Range(-num, num);
-				this.earR_r = this.earR_r * 0.95f - 0.0050000004f + UnityEngine.Random.Range(-num, num);
+				jitter *= 0.4f;
+				this.earL_r = this.earL_r * 0.95f + 0.0050000004f + UnityEngine.Random.Range(-jitter, jitter);
+				this.earR_r = this.earR_r * 0.95f - 0.0050000004f + UnityEngine.Random.Range(-jitter, jitter);
 				this.legR_d = (this.legL_d = this.legR_d * 0.9f + 0.105f);
 				break;
 			case BodyAnim.STANDO_IDLE_WAVE:
@@ -379,9 +379,9 @@ namespace Ralvelia
 				this.ec_sy = this.ec_sy * 0.85f + 0.0825f;
 				this.eb_sx = this.eb_sx * 0.95f + 0.030000001f;
 				this.eb_sy = this.eb_sy * 0.95f + 0.025f;
-				num = 0.01f * Mathf.Clamp01(this.other_anim_timer);
-				this.body_ox = UnityEngine.Random.Range(-num, num);
-				this.body_oy = UnityEngine.Random.Range(-num, num);
+				jitter = 0.01f * Mathf.Clamp01(this.other_anim_timer);
+				this.body_ox = UnityEngine.Random.Range(-jitter, jitter);
+				this.body_oy = UnityEngine.Random.Range(-jitter, jitter);
 				this.armL_r = this.armL_r * 0.95f - 0.0025000002f;
 				this.armR_r = this.armR_r * 0.95f + 0.0025000002f;
 				this.earL_r = this.earL_r * 0.9f - 0.0050000004f;
@@ -393,9 +393,9 @@ namespace Ralvelia
 				break;
 			case BodyAnim.POKE_SURPRISED:
 				this.ew_sx = (this.ew_sy = (this.ec_sx = (this.ec_sy = (this.eb_sx = (this.eb_sy = this.ec_sx * 0.8f + 0.246f)))));
-				num = 0.02f;
-				this.armL_r = this.armL_r * 0.9f - 0.0050000004f + UnityEngine.Random.Range(-num, num);
-				this.armR_r = this.armR_r * 0.9f + 0.0050000004f + UnityEngine.Random.Range(-num, num);
+				jitter = 0.02f;
+				this.armL_r = this.armL_r * 0.9f - 0.0050000004f + UnityEngine.Random.Range(-jitter, jitter);
+				this.armR_r = this.armR_r * 0.9f + 0.0050000004f + UnityEngine.Random.Range(-jitter, jitter);
 				this.body_oy = this.body_oy * 0.9f - 0.003f;
 				this.body_s = this.body_s * 0.95f + 0.053f;
 				this.earL_r = this.earL_r * 0.85f;
@@ -409,14 +409,14 @@ namespace Ralvelia
 				this.ew_sx = (this.ew_sy = this.ew_sx * 0.8f + 0.23f);
 				this.ec_sx = (this.ec_sy = this.ec_sx * 0.8f + 0.21f);
 				this.eb_sx = (this.eb_sy = this.eb_sx * 0.8f + 0.17999999f);
-				num = 0.04f * Mathf.Clamp01(this.other_anim_timer);
-				this.armL_r = this.armL_r * 0.95f + 0.025f + UnityEngine.Random.Range(-num, num);
-				this.armR_r = this.armR_r * 0.95f - 0.025f + UnityEngine.Random.Range(-num, num);
+				jitter = 0.04f * Mathf.Clamp01(this.other_anim_timer);
+				this.armL_r = this.armL_r * 0.95f + 0.025f + UnityEngine.Random.Range(-jitter, jitter);
+				this.armR_r = this.armR_r * 0.95f - 0.025f + UnityEngine.Random.Range(-jitter, jitter);
 				this.body_oy = this.body_oy * 0.9f - 0.001f;
 				this.body_s = this.body_s * 0.95f + 0.051f;
-				num *= 0.5f;
-				this.earL_r = this.earL_r * 0.9f + 0.010000001f + UnityEngine.Random.Range(-num, num);
-				this.earR_r = this.earR_r * 0.9f - 0.010000001f + UnityEngine.Random.Range(-num, num);
+				jitter *= 0.5f;
+				this.earL_r = this.earL_r * 0.9f + 0.010000001f + UnityEngine.Random.Range(-jitter, jitter);
+				this.earR_r = this.earR_r * 0.9f - 0.010000001f + UnityEngine.Random.Range(-jitter, jitter);
 				this.legL_r = this.legL_r * 0.8f;
 				this.legR_r = this.legR_r * 0.8f;
 				this.earL_sy = this.earL_sy * 0.9f + 0.105f;
@@ -429,8 +429,8 @@ namespace Ralvelia
 				this.earL_r = this.earL_r * 0.95f - 0.0025000002f;
 				this.earR_r = this.earR_r * 0.95f + 0.0025000002f;
 				this.body_s = this.body_s * 0.95f + 0.0485f;
-				num = 0.02f * Mathf.Clamp01(this.other_anim_timer);
-				this.body_ox = UnityEngine.Random.Range(-num, num);
+				jitter = 0.02f * Mathf.Clamp01(this.other_anim_timer);
+				this.body_ox = UnityEngine.Random.Range(-jitter, jitter);
 				this.body_oy = this.body_oy * 0.95f + 0.0005f;
 				this.earL_sy = this.earL_sy * 0.9f + 0.095f;
 				this.earR_sy = this.earR_sy * 0.9f + 0.095f;
@@ -469,11 +469,11 @@ namespace Ralvelia
 			case BodyAnim.POKE_TICKLED:
 				this.ew_sx = (this.ew_sy = this.ew_sx * 0.8f + 0.23f);
 				this.ec_sx = (this.ec_sy = (this.eb_sx = (this.eb_sy = this.ec_sx * 0.85f + 0.1575f)));
-				num = 0.01f;
-				this.body_oy = this.body_oy * 0.7f - this.cy2_out * 0.02f * 0.3f + UnityEngine.Random.Range(-num, num);
-				this.body_ox = this.body_ox * 0.7f + UnityEngine.Random.Range(-num, num);
-				num *= 1.5f;
-				this.body_r = this.body_r * 0.7f - this.cy1_out * 0.04f * 0.3f + UnityEngine.Random.Range(-num, num);
+				jitter = 0.01f;
+				this.body_oy = this.body_oy * 0.7f - this.cy2_out * 0.02f * 0.3f + UnityEngine.Random.Range(-jitter, jitter);
+				this.body_ox = this.body_ox * 0.7f + UnityEngine.Random.Range(-jitter, jitter);
+				jitter *= 1.5f;
+				this.body_r = this.body_r * 0.7f - this.cy1_out * 0.04f * 0.3f + UnityEngine.Random.Range(-jitter, jitter);
 				this.body_s = this.body_s * 0.95f + 0.0505f;
 				this.armL_r = this.armL_r * 0.8f + (0.2f + this.cy2_out * 0.1f) * 0.2f;
 				this.armR_r = this.armR_r * 0.8f - (0.2f + this.cy2_out * 0.1f) * 0.2f;
@@ -512,8 +512,8 @@ namespace Ralvelia
 				this.ew_sx = (this.ew_sy = this.ew_sx * 0.8f + 0.23f);
 				this.ec_sx = (this.ec_sy = this.ec_sx * 0.85f + 0.18f);
 				this.eb_sx = (this.eb_sy = this.eb_sx * 0.9f + 0.14f);
-				num = 0.04f * Mathf.Clamp01(this.other_anim_timer);
-				this.body_r = this.body_r * 0.8f + UnityEngine.Random.Range(-num, num);
+				jitter = 0.04f * Mathf.Clamp01(this.other_anim_timer);
+				this.body_r = this.body_r * 0.8f + UnityEngine.Random.Range(-jitter, jitter);
 				this.body_oy = this.body_oy * 0.7f - (0.01f + this.cy2_out * 0.05f) * 0.3f;
 				this.body_s = this.body_s * 0.7f + (1.02f + this.cy1_out * 0.02f) * 0.3f;
 				this.armL_r = this.armL_r * 0.8f + (0.3f + this.cy2_out * 0.15f) * 0.2f;
@@ -612,52 +612,52 @@ namespace Ralvelia
 				if (this.idle_timer <= 0f)
 				{
 					this.idle_timer = UnityEngine.Random.Range(5f, 8f);
-					float num2 = UnityEngine.Random.Range(0f, 1f);
-					if (Mathf.Abs(num2 - this.prev_idle_anim) < 0.13f)
+					float roll = UnityEngine.Random.Range(0f, 1f);
+					if (Mathf.Abs(roll - this.prev_idle_anim) < 0.13f)
 					{
-						num2 = (num2 + 0.3f) % 1f;
+						roll = (roll + 0.3f) % 1f;
 					}
 					if (this.game.game_state == GameState.GS_RATE)
 					{
 						this.idle_timer = UnityEngine.Random.Range(3f, 5f);
-						if (num2 < 0.1f)
+						if (roll < 0.1f)
 						{
 							this.StartAnim(BodyAnim.STANDO_TELEPORT_OUT, 5f);
 						}
-						else if (num2 < 0.2f)
+						else if (roll < 0.2f)
 						{
 							this.StartAnim(BodyAnim.STANDO_IDLE_WAVE, UnityEngine.Random.Range(1.2f, 1.4f));
 						}
-						else if (num2 < 0.3f)
+						else if (roll < 0.3f)
 						{
 							this.StartAnim(BodyAnim.STANDO_IDLE_STRETCH, UnityEngine.Random.Range(1.2f, 1.4f));
 						}
-						else if (num2 < 0.5f)
+						else if (roll < 0.5f)
 						{
 							this.StartAnim(BodyAnim.STAND0_IDLE_DANCE1, UnityEngine.Random.Range(8.5f, 9.5f));
 							this.idle_timer += 8f;
 						}
-						else if (num2 < 0.6f)
+						else if (roll < 0.6f)
 						{
 							this.StartAnim(BodyAnim.STAND0_IDLE_DANCE2, UnityEngine.Random.Range(5.5f, 6.5f));
 							this.idle_timer += 5f;
 						}
-						else if (num2 < 0.8f)
+						else if (roll < 0.8f)
 						{
 							this.StartAnim(BodyAnim.STAND0_IDLE_DANCE3, UnityEngine.Random.Range(8.5f, 9.5f));
 							this.idle_timer += 8f;
 						}
-						else if (num2 < 0.84f)
+						else if (roll < 0.84f)
 						{
 							this.StartFaceAnim(FaceAnim.BLINK_BOTH, UnityEngine.Random.Range(0.65f, 0.75f));
 							this.idle_timer -= 1f;
 						}
-						else if (num2 < 0.92f)
+						else if (roll < 0.92f)
 						{
 							this.StartFaceAnim(FaceAnim.SLEEP, UnityEngine.Random.Range(11f, 12f));
 							this.idle_timer += 11f;
 						}
-						else if (num2 < 0.96f)
+						else if (roll < 0.96f)
 						{
 							this.StartFaceAnim(FaceAnim.QUICK_GLANCE, UnityEngine.Random.Range(1f, 1.2f));
 							this.idle_timer -= 1f;
@@ -668,47 +668,47 @@ namespace Ralvelia
 							this.idle_timer -= 1f;
 						}
 					}
-					else if (num2 < 0.1f)
+					else if (roll < 0.1f)
 					{
 						if (this.game.game_state != GameState.GS_UPGRADES)
 						{
 							this.StartAnim(BodyAnim.STANDO_TELEPORT_OUT, 5f);
 						}
 					}
-					else if (num2 < 0.2f)
+					else if (roll < 0.2f)
 					{
 						this.StartAnim(BodyAnim.STANDO_IDLE_WAVE, UnityEngine.Random.Range(1.2f, 1.4f));
 					}
-					else if (num2 < 0.3f)
+					else if (roll < 0.3f)
 					{
 						this.StartAnim(BodyAnim.STANDO_IDLE_STRETCH, UnityEngine.Random.Range(1.2f, 1.4f));
 					}
-					else if (num2 < 0.42f)
+					else if (roll < 0.42f)
 					{
 						this.StartAnim(BodyAnim.STAND0_IDLE_DANCE1, UnityEngine.Random.Range(5.5f, 6.5f));
 						this.idle_timer += 5f;
 					}
-					else if (num2 < 0.52f)
+					else if (roll < 0.52f)
 					{
 						this.StartAnim(BodyAnim.STAND0_IDLE_DANCE2, UnityEngine.Random.Range(5.5f, 6.5f));
 						this.idle_timer += 5f;
 					}
-					else if (num2 < 0.64f)
+					else if (roll < 0.64f)
 					{
 						this.StartAnim(BodyAnim.STAND0_IDLE_DANCE3, UnityEngine.Random.Range(5.5f, 6.5f));
 						this.idle_timer += 5f;
 					}
-					else if (num2 < 0.71f)
+					else if (roll < 0.71f)
 					{
 						this.StartFaceAnim(FaceAnim.BLINK_BOTH, UnityEngine.Random.Range(0.65f, 0.75f));
 						this.idle_timer -= 2f;
 					}
-					else if (num2 < 0.82f)
+					else if (roll < 0.82f)
 					{
 						this.StartFaceAnim(FaceAnim.SLEEP, UnityEngine.Random.Range(11f, 12f));
 						this.idle_timer += 10f;
 					}
-					else if (num2 < 0.9f)
+					else if (roll < 0.9f)
 					{
 						this.StartFaceAnim(FaceAnim.QUICK_GLANCE, UnityEngine.Random.Range(1f, 1.2f));
 						this.idle_timer -= 1f;
@@ -718,7 +718,7 @@ namespace Ralvelia
 						this.StartFaceAnim(FaceAnim.EAR_TWITCH, UnityEngine.Random.Range(1f, 1.2f));
 						this.idle_timer -= 1f;
 					}
-					this.prev_idle_anim = num2;
+					this.prev_idle_anim = roll;
 				}
 			}
 			else
@@ -756,52 +756,52 @@ namespace Ralvelia
 			{
 				this.game.achieve_manager.AchieveAdd(41);
 				this.poke_anim_ok = false;
-				float num = UnityEngine.Random.Range(0f, 1f);
-				if (Mathf.Abs(num - this.prev_poke_anim) < 0.15f)
+				float roll = UnityEngine.Random.Range(0f, 1f);
+				if (Mathf.Abs(roll - this.prev_poke_anim) < 0.15f)
 				{
-					num = (num + 0.31f) % 1f;
+					roll = (roll + 0.31f) % 1f;
 				}
-				if (num < 0.04f)
+				if (roll < 0.04f)
 				{
 					this.StartAnim(BodyAnim.POKE_TELEPORT, 0.1f);
 				}
-				else if (num < 0.13f)
+				else if (roll < 0.13f)
 				{
 					this.StartAnim(BodyAnim.POKE_ANGRY, UnityEngine.Random.Range(1.1f, 1.3f));
 				}
-				else if (num < 0.21f)
+				else if (roll < 0.21f)
 				{
 					this.StartAnim(BodyAnim.POKE_SURPRISED, UnityEngine.Random.Range(0.8f, 1f));
 				}
-				else if (num < 0.31f)
+				else if (roll < 0.31f)
 				{
 					this.StartAnim(BodyAnim.POKE_SAD, UnityEngine.Random.Range(1.7f, 1.9f));
 				}
-				else if (num < 0.39f)
+				else if (roll < 0.39f)
 				{
 					this.StartAnim(BodyAnim.POKE_NOT_IMPRESSED, UnityEngine.Random.Range(1.3f, 1.5f));
 				}
-				else if (num < 0.47f)
+				else if (roll < 0.47f)
 				{
 					this.StartAnim(BodyAnim.POKE_TICKLED, UnityEngine.Random.Range(1.3f, 1.5f));
 				}
-				else if (num < 0.55f)
+				else if (roll < 0.55f)
 				{
 					this.StartAnim(BodyAnim.POKE_ANGRY2, UnityEngine.Random.Range(1.3f, 1.4f));
 				}
-				else if (num < 0.63f)
+				else if (roll < 0.63f)
 				{
 					this.StartAnim(BodyAnim.POKE_SURPRISED2, UnityEngine.Random.Range(0.8f, 1f));
 				}
-				else if (num < 0.72f)
+				else if (roll < 0.72f)
 				{
 					this.StartAnim(BodyAnim.POKE_TICKLED2, UnityEngine.Random.Range(0.8f, 1f));
 				}
-				else if (num < 0.81f)
+				else if (roll < 0.81f)
 				{
 					this.StartAnim(BodyAnim.POKE_GIGGLE2, UnityEngine.Random.Range(1.1f, 1.3f));
 				}
-				else if (num < 0.9f)
+				else if (roll < 0.9f)
 				{
 					this.StartAnim(BodyAnim.POKE_MEOW, UnityEngine.Random.Range(1f, 1.1f));
 				}
@@ -809,7 +809,7 @@ namespace Ralvelia
 				{
 					this.StartAnim(BodyAnim.POKE_GIGGLE, UnityEngine.Random.Range(1.7f, 2f));
 				}
-				this.prev_poke_anim = num;
+				this.prev_poke_anim = roll;
 				if (this.game.game_state == GameState.GS_RATE)
 				{
 					this.idle_timer = Mathf.Min(this.idle_timer + 2f, UnityEngine.Random.Range(3f, 5f));
