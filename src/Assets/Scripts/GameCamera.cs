@@ -374,8 +374,8 @@ public class GameCamera
 				return v;
 	
 			default:
-				v.x = current_strength * Random.Range(-DEFAULT_STRENGTH,DEFAULT_STRENGTH) * DEFAULT_STRENGTH;
-				v.y = current_strength * Random.Range(-DEFAULT_STRENGTH,DEFAULT_STRENGTH) * DEFAULT_STRENGTH;
+				v.x = current_strength * Random.Range(-1f,1f) * DEFAULT_STRENGTH;
+				v.y = current_strength * Random.Range(-1f,1f) * DEFAULT_STRENGTH;
 				return v;
 		}
 	}

@@ -158,7 +158,7 @@ namespace Ralvelia
 						game.pm_back.Single(     57, position, Vector2.zero, 0,0,0,0, 0, star_csz,  Vector2.zero,   game.C_white, 0.9f, 0.8f);
 						game.pm_spark.Single2(41, position, Vector2.zero, 0,0,0,0, 0, star_csz,   0.003f*star_csz,  game.C_white, game.C_gem3[sub_type], 1.0f, 0.8f);
 						
-						game.pm_back.Single(31, position, Vector2.zero, 0,0,0,UnityEngine.Random.Range(0, Mathf.PI*2), UnityEngine.Random.Range(0.03f, 0.06f), streak*(gem_sz*2),  streak*0.1f, game.C_gem3[sub_type], 0.8f, KITTEN_SIZE);
+						game.pm_back.Single(31, position, Vector2.zero, 0,0,0,UnityEngine.Random.Range(0, Mathf.PI*2), UnityEngine.Random.Range(0.03f, 0.06f), streak*(gem_sz*2),  streak*0.1f, game.C_gem3[sub_type], 0.8f, 1.5f);
 				        game.pm_back.Single(30, position, Vector2.zero, 0,0,0,UnityEngine.Random.Range(0, Mathf.PI*2), UnityEngine.Random.Range(-0.06f,-0.03f), streak*gem_sz,     streak*0.2f, game.C_gem2[sub_type], 0.7f, 1.3f);
 						game.pm_spark.RadialSmoke2(56, position, 3+RGame.p_explode*6,  0.06f,0.26f, 0,  0.01f, 0.0025f, 0.6f,0.75f,  0.002f, game.C_gem[sub_type],game.C_gem3[sub_type], 1.0f, 0.5f, 1.0f);
 				        game.pm_spark.RadialStreaks2(110, position, 10+RGame.p_explode*7, 0.2f,0.5f, 0,  0.002f, streak*0.75f, Vector2.zero, game.C_gem[sub_type],game.C_gem3[sub_type], 1.1f, 0.7f, 1.1f);
@@ -174,7 +174,7 @@ namespace Ralvelia
 						
 						float blast_scl = (no_rotation) ? 1.15f : 1;
 						
-						game.pm_ring.FullRingFlash( 52, position, KITTEN_SIZE, 0.5f *blast_scl, KITTEN_SIZE, -0.02f,  game.C_cat_spark_lo, 1,game.C_cat_spark1, 1, 0.9f);
+						game.pm_ring.FullRingFlash( 52, position, 1.5f, 0.5f *blast_scl, 1.5f, -0.02f,  game.C_cat_spark_lo, 1,game.C_cat_spark1, 1, 0.9f);
 						game.pm_ring.FullRingFlash( 9, position, 1.0f, 0.2f*blast_scl, 0.9f, -0.01f,  game.C_black_hole1, 1,game.C_black_hole3, 1, 0.7f);
 						game.pm_main.RadialSmoke(   7, position, 3+RGame.p_explode*6,  0.09f*blast_scl,0.15f*blast_scl, -0,  -0.01f, 0.003f, 1.3f,2f,  0.02f, color_smoke, 1, 0.7f, 1.0f);
 						game.pm_main.RadialSmoke(   7, position, 10+RGame.p_explode*7,0.25f*blast_scl,0.35f*blast_scl, -0,  -0.01f, 0.003f, 0.7f,1.1f,  0.01f, color_smoke, 1, 0.8f, 1.1f);
@@ -182,7 +182,7 @@ namespace Ralvelia
 						game.pm_spark.RadialSmoke2(47, position, 8+RGame.p_explode*6,  0.35f,0.4f, 0,  0, 0.0013f, 0.25f*blast_scl,0.35f*blast_scl,   0.001f, game.C_black_hole1,game.C_black_hole3, 1.0f, 0.5f, 0.9f);
 						game.pm_back.Single(      4, position, Vector2.zero, 0,0,0,0, 0, blast_scl*4*Vector2.one,       blast_scl*0.1f*Vector2.one, game.C_cat_spark1, 1.2f, 4);	
 						
-						game.ExplodeObjects(position, 45, 50, 0.25f, PROX_DIST_SQ, false);
+						game.ExplodeObjects(position, 45, 50, 0.25f, 100f, false);
 						game.GetNearbyGems(position, 10);
 						game.camera.PlayShake(CameraShakeType.POWER_3, 1.1f,false);
 						
@@ -242,7 +242,7 @@ namespace Ralvelia
 						
 						game.camera.PlayShake(CameraShakeType.STEEP_1, 0.9f, false);
 						game.ExplodeActiveCat(position, 25, 10, 0.2f);
-						game.ExplodeObjects(position, 25, 10, 0.2f, PROX_DIST_SQ, false);
+						game.ExplodeObjects(position, 25, 10, 0.2f, 100f, false);
 						game.achieve_manager.AchieveAdd(4);
 						
 						game.mission_manager.m_detonate_bomb += 1;
@@ -256,7 +256,7 @@ namespace Ralvelia
 						
 						game.GetNearbyGems(position, 1);
 						
-						game.ExplodeObjects(position, 25, 25, 0.2f, PROX_DIST_SQ, false);
+						game.ExplodeObjects(position, 25, 25, 0.2f, 100f, false);
 						
 						break;
 					case ItemType.KITTEN:
@@ -278,7 +278,7 @@ namespace Ralvelia
 							game.camera.PlayShake(CameraShakeType.STEEP_2, 0.8f,false);
 							
 							game.ExplodeActiveCat(position, 20, 25,0.2f);
-							game.ExplodeObjects(position, 25, 25, 0.2f, PROX_DIST_SQ, true);
+							game.ExplodeObjects(position, 25, 25, 0.2f, 100f, true);
 							game.GetNearbyGems(position, 6.5f);
 							game.cat_manager.AllCatsCheer();
 						
@@ -350,7 +350,7 @@ namespace Ralvelia
 			exp_push = 1;
 			impulse=Vector2.zero;
 			
-			hit_points = PROX_DIST_SQ;
+			hit_points = 100f;
 			rotation = rot;
 			
 			body_pos = position;
@@ -402,9 +402,9 @@ namespace Ralvelia
 				friction_standing = 0.5f;
 				angular_damping = 0.3f;
 				
-				hit_points = PROX_DIST_SQ;
+				hit_points = 100f;
 				damage_die_delay = UnityEngine.Random.Range(4.3f, 4.5f);
-				reset_tolerance = KITTEN_SIZE;
+				reset_tolerance = 1.5f;
 				
 				death_delay_mod = 1;
 				
@@ -473,7 +473,7 @@ namespace Ralvelia
 				
 				invulnerable = true;
 				bounce = 0.3f;
-				exp_push = KITTEN_SIZE;
+				exp_push = 1.5f;
 				friction = 0.05f;
 				friction_standing = 0.35f;
 				angular_damping = 0.3f;
@@ -482,7 +482,7 @@ namespace Ralvelia
 				timer_default = timer;
 				death_delay_mod = 0.4f;
 				
-				density = KITTEN_SIZE;
+				density = 1.5f;
 				damage_die_delay = UnityEngine.Random.Range(0.5f, 1.0f);
 				explodeable = false;
 				toss_push = 0.9f;
@@ -507,7 +507,7 @@ namespace Ralvelia
 				toss_push = 0.8f;
 				tail_offset = Vector2.zero;
 				
-				timer = UnityEngine.Random.Range(KITTEN_SIZE, 10);
+				timer = UnityEngine.Random.Range(1.5f, 10);
 				tex_mouth = 1;
 				break;
 			case ItemType.CAT_FOCUS:
@@ -1096,7 +1096,7 @@ namespace Ralvelia
 					Color temp_c = Color.Lerp(game.C_wind1[game.world_num], game.C_wind2[game.world_num], UnityEngine.Random.Range(0.0f,1.0f));
 					game.pm_back.RadialSmoke2(56, eff_pos, RGame.p_tail1,  0.01f,0.02f, 0,  0.0f, 0.001f, 0.35f,0.5f,  -0.01f, temp_c,temp_c, 0, -1.5f, -1.0f);
 					
-					eff_pos = game.RotateVector(Vector2.up, rotation)*UnityEngine.Random.Range(KITTEN_SIZE,2.5f) + eff_pos;
+					eff_pos = game.RotateVector(Vector2.up, rotation)*UnityEngine.Random.Range(1.5f,2.5f) + eff_pos;
 					look_dir.x = UnityEngine.Random.Range(0.2f,0.3f);
 					look_dir.y = look_dir.x*UnityEngine.Random.Range(3.0f, 5.0f);
 					game.pm_back.DirectionalStreaks(56, eff_pos, 1, rotation, look_dir, look_dir*UnityEngine.Random.Range(-0.02f,-0.0125f), 0.25f,0.45f, 0,0.004f, temp_c,  0.1f, -2.0f, -1.2f);
@@ -1108,7 +1108,7 @@ namespace Ralvelia
 
 				timer *= 0.935f;
 				
-				tail_angle_pulse = (tail_angle_pulse + RGame.FRAMETIME_ACTUAL*KITTEN_SIZE)%(Mathf.PI*2);
+				tail_angle_pulse = (tail_angle_pulse + RGame.FRAMETIME_ACTUAL*1.5f)%(Mathf.PI*2);
 				tail_angle_wiggle = Mathf.Sin(tail_angle_pulse);
 				
 			break;
@@ -1116,7 +1116,7 @@ namespace Ralvelia
 				
 				timer *= 0.94f;
 				
-				tail_angle_pulse = (tail_angle_pulse + RGame.FRAMETIME_ACTUAL*KITTEN_SIZE)%(Mathf.PI*2);
+				tail_angle_pulse = (tail_angle_pulse + RGame.FRAMETIME_ACTUAL*1.5f)%(Mathf.PI*2);
 				tail_angle_wiggle = Mathf.Sin(tail_angle_pulse);
 				
 			break;
@@ -1173,7 +1173,7 @@ namespace Ralvelia
 				timer -= RGame.FRAMETIME_ACTUAL;
 				if(timer < 0)
 				{
-					game.pm_score.Create("HELP!", position-Vector2.up, game.C_white, KITTEN_SIZE);
+					game.pm_score.Create("HELP!", position-Vector2.up, game.C_white, 1.5f);
 					timer = UnityEngine.Random.Range(5f,25f); 
 				}
 			
@@ -1310,13 +1310,13 @@ namespace Ralvelia
 			case ItemType.BUZZ_SAW:
 				timer *= 0.9f;
 				
-				tail_angle_pulse = (tail_angle_pulse + RGame.FRAMETIME_ACTUAL*KITTEN_SIZE)%(Mathf.PI*2);
+				tail_angle_pulse = (tail_angle_pulse + RGame.FRAMETIME_ACTUAL*1.5f)%(Mathf.PI*2);
 				tail_angle_wiggle = Mathf.Sin(tail_angle_pulse);
 				break;
 			case ItemType.GEM:
 			case ItemType.STAR:
 			case ItemType.PEG:
-				tail_angle_pulse = (tail_angle_pulse + RGame.FRAMETIME_ACTUAL*KITTEN_SIZE)%(Mathf.PI*2);
+				tail_angle_pulse = (tail_angle_pulse + RGame.FRAMETIME_ACTUAL*1.5f)%(Mathf.PI*2);
 				tail_angle_wiggle = Mathf.Sin(tail_angle_pulse);
 				break;
 			case ItemType.BOMB_SMALL:

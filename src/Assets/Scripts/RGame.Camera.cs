@@ -94,7 +94,7 @@ namespace Ralvelia
 						if(world_num == 0 && level_num == 0 && map_cur_tile.level_type == LevelType.DAY)
 						{
 							KillTutorialOverlay();
-							MaybeShowTutorialOverlay(TutorialOverlay.T1_1_RELEASE_TO_JUMP, STAND_PUSH, -1);							
+							MaybeShowTutorialOverlay(TutorialOverlay.T1_1_RELEASE_TO_JUMP, .15f, -1);							
 						}
 						
 						show_pusher = true;
@@ -145,7 +145,7 @@ namespace Ralvelia
 							else
 							if(world_num == 0 && level_num == 11)
 							{
-								MaybeShowTutorialOverlay(TutorialOverlay.T1_12_BOOM_BUTTON, .5f, SCROLL_BUFFER);								
+								MaybeShowTutorialOverlay(TutorialOverlay.T1_12_BOOM_BUTTON, .5f, 10f);								
 							}
 							else
 							if(world_num == 0 && level_num == 10)
@@ -234,7 +234,7 @@ namespace Ralvelia
 					
 					if(active_cat > -1 && cat_manager.cat[active_cat].blasts > 0)
 					{
-						camera_follow = Mathf.Max(SCROLL_FADE, camera_follow - FRAMETIME_ACTUAL*.1f);
+						camera_follow = Mathf.Max(.92f, camera_follow - FRAMETIME_ACTUAL*.1f);
 						CameraChaseActiveCat();
 						
 						if(now_button)
@@ -418,7 +418,7 @@ namespace Ralvelia
 			{
 				if(Application.isEditor && ! UnityManager.TOUCH && Input.GetKeyDown(KeyCode.Mouse1) )
 				{
-					ExplodeObjects(mouse_position_level, 25f, FRAMETIME_RATIO_MAXIMUM, .2f, 0f, false);
+					ExplodeObjects(mouse_position_level, 25f, 20f, .2f, 0f, false);
 				}
 				
 				if(! TouchZoom() )
@@ -470,7 +470,7 @@ namespace Ralvelia
 							{								
 								scroll_by_player = true;
 								Vector2 sub = mouse_position_level-scroll_offset;
-								last_scroll = sub*MOUTH_Y + last_scroll*.7f;
+								last_scroll = sub*.3f + last_scroll*.7f;
 								camera.screen_center -= sub;
 								scroll_offset = mouse_position_level-sub;
 								
@@ -579,7 +579,7 @@ namespace Ralvelia
 			if(Input.touchCount == 2)
 			{
 				float new_dist = (Input.touches[0].position - Input.touches[1].position).magnitude;
-				new_dist = Mathf.Max(new_dist, SCROLL_BUFFER);
+				new_dist = Mathf.Max(new_dist, 10f);
 				if(touch_zoom)
 				{
 					scale = new_dist/touch_zoom_dist;
@@ -598,7 +598,7 @@ namespace Ralvelia
 				touch_zoom = false;
 			
 			zoom_smoothed_goal = zoom_smoothed_goal*.5f+scale*.5f;
-			zoom_smoothed = zoom_smoothed*TAIL_CORNER_MIN_SQ+zoom_smoothed_goal*.2f;
+			zoom_smoothed = zoom_smoothed*.8f+zoom_smoothed_goal*.2f;
 			camera.scale *= zoom_smoothed;		
 		
 			return touch_zoom;
@@ -615,8 +615,8 @@ namespace Ralvelia
 			follow_vel.y = .9f*follow_vel.y + .1f*vel.y;
 			
 			Vector2 pos = cat_manager.cat[active_cat].position-Vector2.up*5f;
-			follow_pos.x = .7f*follow_pos.x + MOUTH_Y*pos.x;
-			follow_pos.y = .7f*follow_pos.y + MOUTH_Y*pos.y;
+			follow_pos.x = .7f*follow_pos.x + .3f*pos.x;
+			follow_pos.y = .7f*follow_pos.y + .3f*pos.y;
 		
 			Vector2 goal = follow_pos + follow_vel;
 			float mini = camera_follow;
@@ -675,7 +675,7 @@ namespace Ralvelia
 			if(track_num < 10)
 			{
 				Prop prop = prop_manager.prop[i];
-				if(prop.body.LinearVelocity.LengthSquared() > MOUTH2_Y)
+				if(prop.body.LinearVelocity.LengthSquared() > .25f)
 				{
 					track_pos[track_num] = prop.position;
 					track_num++;

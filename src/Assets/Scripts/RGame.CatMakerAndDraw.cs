@@ -417,8 +417,8 @@ namespace Ralvelia
 					}
 					break;
 				case 3:
-					if (state_timer > MOUTH2_Y) {
-						cat_anim_ui[8].StartTeleportIn(0.1f, STAND_PUSH);
+					if (state_timer > 0.25f) {
+						cat_anim_ui[8].StartTeleportIn(0.1f, 0.15f);
 						LoadCatMakerSlot(cm_slot_active);
 						UpdateCatMakerData();
 						sub_state = 1;
@@ -438,7 +438,7 @@ namespace Ralvelia
 			if (v < 10) { return v; }
 			if (v < 50) { return (v/5)*5; }
 			if (v < 200) { return (v/10)*10; }
-			if (v < MAX_TRACERS) { return (v/25)*25; }
+			if (v < 1000) { return (v/25)*25; }
 
 			// rounding in this range, potential troll-level, return even number of hundreds.
 			if (v < 10000) { return (v/100)*100; }
@@ -458,7 +458,7 @@ namespace Ralvelia
 
 		public int HighestStarlockIndex() {
 			int ret = 0;
-			for (int i = 0; i < GEM_RUSH_BONUS; i++) {
+			for (int i = 0; i < MapManager.MAX_TILES; i++) {
 				if (map_manager.tile[i].alive &&  map_manager.tile[i].unlocked) {
 					if (map_manager.tile[i].type == TileType.STARLOCK) {
 						ret = Mathf.Max(ret, map_manager.tile[i].index + 2);
@@ -489,27 +489,27 @@ namespace Ralvelia
 						break;
 					case 3:
 					case 6:
-						url[i].X_QUADS_MIN = ARC360_SEGMENTS2;
-						url[i].X_QUADS_STEP = ARC360_SEGMENTS2;
+						url[i].X_QUADS_MIN = 64;
+						url[i].X_QUADS_STEP = 64;
 						url[i].X_STEPS = 8;
 						break;
 					case 4:
 					case 5:
-						url[i].X_QUADS_MIN = ARC360_SEGMENTS2;
-						url[i].X_QUADS_STEP = ARC360_SEGMENTS2;
+						url[i].X_QUADS_MIN = 64;
+						url[i].X_QUADS_STEP = 64;
 						url[i].X_STEPS = 16;
 						break;
 					case 7:
 						url[i].X_QUADS_MIN = 128;
 						url[i].X_QUADS_STEP = 128;
-						url[i].X_STEPS = ARROW_DOTS_MAX;
+						url[i].X_STEPS = 40;
 						url[i].atlas_index = 0;
 						break;
 					case 8:
 					case 10:
 						url[i].X_QUADS_MIN = 128;
 						url[i].X_QUADS_STEP = 128;
-						url[i].X_STEPS = ARC360_SEGMENTS;
+						url[i].X_STEPS = 32;
 						url[i].SetOverlayLayer();
 						url[i].atlas_index = 1;
 						url[i].ui_layer = true;
@@ -594,10 +594,10 @@ namespace Ralvelia
 				bg_uv[0].y = 0.85f;
 
 				bg_uv[1].x = 0f;
-				bg_uv[1].y = STAND_PUSH;
+				bg_uv[1].y = 0.15f;
 
 				bg_uv[2].x = 1f;
-				bg_uv[2].y = STAND_PUSH;
+				bg_uv[2].y = 0.15f;
 
 				bg_uv[3].x = 1f;
 				bg_uv[3].y = 0.85f;
@@ -753,15 +753,15 @@ namespace Ralvelia
 				if (save_fade > 0f) {
 					Color save_color = C_white;
 					save_color.a = save_fade * overbrighten;
-					DrawStringShadowed2("SAVING", Vector2.up * (UI_BOTTOM - FRAMETIME_RATIO_MAXIMUM), 13f, save_color);
+					DrawStringShadowed2("SAVING", Vector2.up * (UI_BOTTOM - 20f), 13f, save_color);
 					save_fade -= FRAMETIME_DRAW;
 				}
 			}
 			
 			if (store_connecting) {
 				Color store_con_color = C_black;
-				store_con_color.a = TAIL_CORNER_MIN_SQ;
-				DrawQuadBarHorizontal(Vector2.zero, SCROLL_UI_DIST, SCROLL_UI_DIST, 250f, store_con_color, 7);
+				store_con_color.a = 0.8f;
+				DrawQuadBarHorizontal(Vector2.zero, 30f, 30f, 250f, store_con_color, 7);
 				DrawStringShadowed2("CONNECTING...", Vector2.up * 3f, 16f, C_white);
 			}
 
@@ -869,7 +869,7 @@ namespace Ralvelia
 
 			float bg_uvrel_x = 2.5f * bg_rel_pos_x;
 			if (scrolling_hack_on) {
-				scrolling_hack2 = (scrolling_hack2 - FRAMETIME_DRAW * FRAMETIME_TOO_SLOW) % 1f;
+				scrolling_hack2 = (scrolling_hack2 - FRAMETIME_DRAW * 0.025f) % 1f;
 				bg_uvrel_x = scrolling_hack2;
 			}
 
@@ -903,7 +903,7 @@ namespace Ralvelia
 			bool show_level_star4 = this.show_level_star4;
 			Decorator dec;
 			Color deco_color = mode_dark ? C_night1[world_num] : C_white;
-			for (int i = 0; i < 20; i++) {
+			for (int i = 0; i < LevelFG.MAX_DECORATORS; i++) {
 				if (level_fg.bg_dec[i].alive) {
 					if (level_fg.bg_dec[i].hide_4th && !show_level_star4 && game_state != GameState.GS_EDITOR_LEVEL) { continue; }
 					dec = level_fg.bg_dec[i];
@@ -936,7 +936,7 @@ namespace Ralvelia
 			}
 			DrawRenderGeometry(Vector2.zero, 0f, g_editor.geometry);
 
-			Color debug_color = HSBColor.ConvertToColor(0f, 0.9f, 0.9f, TAIL_CORNER_MIN_SQ);
+			Color debug_color = HSBColor.ConvertToColor(0f, 0.9f, 0.9f, 0.8f);
 			if (g_editor.coll_outline) {
 				DrawPolyOutlinePairs(g_editor.coll_verts, debug_color, 0.1f / camera.scale);
 			} else {
@@ -947,7 +947,7 @@ namespace Ralvelia
 				case EditorLevelMode.GEOM:
 					// draw drag start indicator
 					if (bg_active_layer == 1 && last_point != Vector2.zero) {
-						DrawQuadUI(last_point, 0.5f / camera.scale, 0.5f / camera.scale, C_orange, TAIL_CORNER_MIN_SQ, 7);
+						DrawQuadUI(last_point, 0.5f / camera.scale, 0.5f / camera.scale, C_orange, 0.8f, 7);
 					}
 					DrawCameraLimits();
 					break;

@@ -30,11 +30,11 @@ public partial class RGame
 								cat_draw_size = cat.size;
 								if(cat_scroll_border_fade > 0.0f)
 								{
-										float border_thickness2 = STAND_PUSH / camera.scale;
+										float border_thickness2 = 0.15f / camera.scale;
 										float cat_draw_size2 = CAT_REALLY_ACTIVE_DIST * (1.5f - cat_scroll_border_fade * 0.5f);
 
 										Color colora = C_black;
-										colora.a = MOUTH_Y * cat_scroll_border_fade;
+										colora.a = 0.3f * cat_scroll_border_fade;
 										DrawArc360Inverted2(cat.position + Vector2.up * 0.2f / camera.scale, cat_draw_size2, border_thickness2, colora, 9);
 
 										colora = C_scroll_ring;
@@ -114,7 +114,7 @@ public partial class RGame
 
 				if(!is_actual_pusher)
 				{
-						pusher_width = Mathf.Max(0.0f, pusher_width - FRAMETIME_DRAW * SCROLL_BUFFER);
+						pusher_width = Mathf.Max(0.0f, pusher_width - FRAMETIME_DRAW * 10.0f);
 				}
 
 				if(draw_pusher_blocked || bomb_button)
@@ -138,7 +138,7 @@ public partial class RGame
 						float burst_thickness = Mathfx.Sinerp(0.02f, 1.2f, burst_pulse_out);
 						Color shadowC = C_black;
 						shadowC.a = burst_width * 0.4f;
-						DrawArc360Inverted(burst_pos + Vector2.up * MOUTH2_Y / camera.scale, cat_draw_size, burst_thickness, shadowC, 59);
+						DrawArc360Inverted(burst_pos + Vector2.up * 0.25f / camera.scale, cat_draw_size, burst_thickness, shadowC, 59);
 
 						Color colora = C_white;
 						colora.a = burst_width;
@@ -654,8 +654,8 @@ public partial class RGame
 				Vector2 pos;
 				if (costume_manager.glasses_tex > -1)
 				{
-						pos.x = body_pos.x - sin * size * -0.5f;
-						pos.y = body_pos.y + cos * size * -0.5f;
+						pos.x = body_pos.x - sin * size * GLASSES_Y;
+						pos.y = body_pos.y + cos * size * GLASSES_Y;
 						DrawQuadUIRotated(pos, cs_glasses.x * size, cs_glasses.y * size, body_rot, C_white, 1.0f, costume_manager.glasses_tex);
 				}
 				if (costume_manager.hat_tex > -1)
@@ -738,7 +738,7 @@ public partial class RGame
 								ks_blink = !ks_blink;
 								if (ks_blink)
 								{
-										ks_blink_timer = Random.Range(0.1f, STAND_PUSH);
+										ks_blink_timer = Random.Range(0.1f, 0.15f);
 								}
 								else
 								{
@@ -760,7 +760,7 @@ public partial class RGame
 				if(kp_anim_state == 0)
 				{
 						float r = Random.Range(0.0f, 1.0f);
-						if(r < MOUTH_Y)
+						if(r < 0.3f)
 						{
 								audio.PlayCueCatUI(34, 0.4f);
 								kp_anim_state = 2;

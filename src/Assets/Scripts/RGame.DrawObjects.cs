@@ -5,7 +5,7 @@ using UnityEngine;
 namespace Ralvelia {
 	public partial class RGame {
 		void DrawKeyframes() {
-			for ( int i=0 ; i < 5 ; i++ ) {
+			for ( int i=0 ; i < KeyframeManager.MAX_KEYFRAMES ; i++ ) {
 				if ( !keyframe_manager.enabled[i] ) {
 					continue;
 				}
@@ -46,16 +46,16 @@ namespace Ralvelia {
 		void DrawCollisionLines() {
 			Line l;
 
-			for ( int i=0 ; i < MAX_TRACERS ; i++ ) {
+			for ( int i=0 ; i < LineManager.MAX_LINES ; i++ ) {
 				if ( !line_manager.line[i].alive ) {
 					continue;
 				}
 				l = line_manager.line[i];
 				if ( line_manager.highlighted == i ) {
-					DrawQuadLine( l.p1, l.p2, MOUTH_Y/camera.scale, C_red, 0 );
+					DrawQuadLine( l.p1, l.p2, 0.3f/camera.scale, C_red, 0 );
 				}
 				if ( l.active ) {
-					DrawQuadLine( l.p1, l.p2, STAND_PUSH/camera.scale, C_black, 0 );
+					DrawQuadLine( l.p1, l.p2, 0.15f/camera.scale, C_black, 0 );
 				} else {
 					DrawQuadLine( l.p1, l.p2, 0.1f/camera.scale, C_gray_light, 0 );
 				}
@@ -82,14 +82,14 @@ namespace Ralvelia {
 
 			if ( g_editor.use_quad ) {
 				Quad q = g_editor.ge_quad;
-				Color c = HSBColor.ConvertToColor( 0.5f, 1.0f, 1.0f, MOUTH2_Y );
+				Color c = HSBColor.ConvertToColor( 0.5f, 1.0f, 1.0f, 0.25f );
 				DrawQuadRotated( q.pos, q.scl, q.rot, c, 0, q.flip );
 				DrawQuadRotated( q.pos, q.scl, q.rot, q.color, q.tex_index, q.flip );
 			} else {
 				DrawRenderGeometry( Vector2.zero, 0.0f, g_editor.geometry );
 			}
 
-			Color cc = HSBColor.ConvertToColor( 0.0f, 0.9f, 0.9f, TAIL_CORNER_MIN_SQ );
+			Color cc = HSBColor.ConvertToColor( 0.0f, 0.9f, 0.9f, 0.8f );
 			DrawPolyOutlineLoop( g_editor.coll_verts, cc, 0.1f/camera.scale, 0 );
 		}
 
@@ -269,7 +269,7 @@ namespace Ralvelia {
 
 				obj = item_manager.item[i];
 
-				if ( !OnScreen( obj.position, SCROLL_BUFFER ) && game_state != GameState.GS_EDITOR_LEVEL ) {
+				if ( !OnScreen( obj.position, 10.0f ) && game_state != GameState.GS_EDITOR_LEVEL ) {
 					continue;
 				}
 
@@ -279,12 +279,12 @@ namespace Ralvelia {
 				case ItemType.BOMB_LARGE:
 					offs = AngleToVector( obj.rotation ) * (obj.size*0.93f);
 					c = Color.Lerp( C_orange, C_yellow, pulse_out );
-					DrawQuadUIRotated( obj.body_pos+offs, obj.size*0.2f, obj.size*STAND_PUSH, obj.rotation, c, 1.0f, 47 );
+					DrawQuadUIRotated( obj.body_pos+offs, obj.size*0.2f, obj.size*0.15f, obj.rotation, c, 1.0f, 47 );
 					c = Color.Lerp( C_bomb, C_yellow, obj.damage_flash );
 					DrawQuadUIRotated( obj.body_pos, obj.size, obj.size, obj.rotation, c, 1.0f, 35 );
 					Color C = Color.Lerp( C_bomb_highlight, C_white, obj.damage_flash );
 					DrawQuadUIRotated( obj.body_pos, obj.size*0.96f, obj.size*0.96f, 0.0f, C, 0.6f, 81 );
-					DrawQuadUIRotated( obj.body_pos+offs*1.05f, obj.size*0.4f, obj.size*0.35f, 0.0f, C_red, MOUTH_Y+pulse_out*MOUTH_Y, 5 );
+					DrawQuadUIRotated( obj.body_pos+offs*1.05f, obj.size*0.4f, obj.size*0.35f, 0.0f, C_red, 0.3f+pulse_out*0.3f, 5 );
 					break;
 				case ItemType.PROX_BOMB:
 					c = Color.Lerp( C_bomb, C_yellow, obj.damage_flash );
@@ -293,11 +293,11 @@ namespace Ralvelia {
 					DrawQuadUIRotated( obj.body_pos, obj.size*0.95f, obj.size*0.95f, 0.0f, C2, 0.6f, 80 );
 					DrawQuadUIRotated( obj.body_pos, obj.size*PROX_SZ1, obj.size*PROX_SZ1, obj.rotation, c, 1.0f, 34 );
 					if ( obj.bomb_active ) {
-						DrawQuadUIRotated( obj.body_pos, obj.size*PROX_SZ2, obj.size*PROX_SZ2, obj.rotation, C_bomb_sparks2, UnityEngine.Random.Range( MOUTH2_Y, 0.75f ), 33 );
-						DrawQuadUIRotated( obj.body_pos, obj.size*PROX_SZ3, obj.size*PROX_SZ3, obj.rotation, C_bomb_sparks2, UnityEngine.Random.Range( 0.5f, 1.0f ), ARC360_SEGMENTS );
+						DrawQuadUIRotated( obj.body_pos, obj.size*PROX_SZ2, obj.size*PROX_SZ2, obj.rotation, C_bomb_sparks2, UnityEngine.Random.Range( 0.25f, 0.75f ), 33 );
+						DrawQuadUIRotated( obj.body_pos, obj.size*PROX_SZ3, obj.size*PROX_SZ3, obj.rotation, C_bomb_sparks2, UnityEngine.Random.Range( 0.5f, 1.0f ), 32 );
 					} else {
-						DrawQuadUIRotated( obj.body_pos, obj.size*PROX_SZ2, obj.size*PROX_SZ2, obj.rotation, C_bomb_sparks1, MOUTH2_Y+pulse_out*0.75f, 33 );
-						DrawQuadUIRotated( obj.body_pos, obj.size*PROX_SZ3, obj.size*PROX_SZ3, obj.rotation, C_bomb_sparks1, 0.5f-pulse_out*MOUTH2_Y, ARC360_SEGMENTS );
+						DrawQuadUIRotated( obj.body_pos, obj.size*PROX_SZ2, obj.size*PROX_SZ2, obj.rotation, C_bomb_sparks1, 0.25f+pulse_out*0.75f, 33 );
+						DrawQuadUIRotated( obj.body_pos, obj.size*PROX_SZ3, obj.size*PROX_SZ3, obj.rotation, C_bomb_sparks1, 0.5f-pulse_out*0.25f, 32 );
 					}
 					break;
 				case ItemType.CAT_WARP:
@@ -305,18 +305,18 @@ namespace Ralvelia {
 					break;
 				case ItemType.BUZZ_SAW:
 					float r;
-					r = obj.size*(SCROLL_FADE+pulse*0.07f);
+					r = obj.size*(0.92f+pulse*0.07f);
 					DrawQuadUIRotated( obj.position, r, r, 0.0f, C_buzz1, 0.45f*(1.0f-pulse_out)*(1.0f-pulse_out), 1 );
-					r = obj.size*(0.99f+pulse_out*NOSE_Y+obj.timer*0.2f);
+					r = obj.size*(0.99f+pulse_out*0.03f+obj.timer*0.2f);
 					DrawQuadUIRotated( obj.position, r, r, 0.0f, C_buzz0, 1.0f, 7 );
-					DrawQuadUIRotated( obj.position, r*0.95f, r*0.95f, obj.tail_angle_pulse*3.0f, C_buzz1, TAIL_CORNER_MIN_SQ, 83 );
-					DrawQuadUIRotated( obj.position, r*TAIL_CORNER_MIN_SQ, r*TAIL_CORNER_MIN_SQ, pulse*2.0f, C_buzz2, TAIL_CORNER_MIN_SQ, 83 );
-					DrawQuadUIRotated( obj.position, r*0.65f, r*0.65f, obj.tail_angle_pulse*2.0f, C_buzz1, TAIL_CORNER_MIN_SQ, 83 );
-					DrawQuadUIRotated( obj.position, r*0.5f, r*0.5f, pulse*1.0f, C_buzz2, TAIL_CORNER_MIN_SQ, 83 );
-					DrawQuadUIRotated( obj.position, r*0.35f, r*0.35f, obj.tail_angle_pulse*1.0f, C_buzz1, TAIL_CORNER_MIN_SQ, 83 );
+					DrawQuadUIRotated( obj.position, r*0.95f, r*0.95f, obj.tail_angle_pulse*3.0f, C_buzz1, 0.8f, 83 );
+					DrawQuadUIRotated( obj.position, r*0.8f, r*0.8f, pulse*2.0f, C_buzz2, 0.8f, 83 );
+					DrawQuadUIRotated( obj.position, r*0.65f, r*0.65f, obj.tail_angle_pulse*2.0f, C_buzz1, 0.8f, 83 );
+					DrawQuadUIRotated( obj.position, r*0.5f, r*0.5f, pulse*1.0f, C_buzz2, 0.8f, 83 );
+					DrawQuadUIRotated( obj.position, r*0.35f, r*0.35f, obj.tail_angle_pulse*1.0f, C_buzz1, 0.8f, 83 );
 					DrawQuadUIRotated( obj.position, r, r, 0.0f, C_yellow, 0.5f, 81 );
-					r = obj.size*(1.2f-pulse_out*0.05f+obj.timer*MOUTH_Y);
-					DrawQuadUIRotated( obj.position, r, r, 0.0f, C_buzz3, UnityEngine.Random.Range( TAIL_CORNER_MIN_SQ, 0.9f ) + obj.timer*MOUTH_Y, 5 );
+					r = obj.size*(1.2f-pulse_out*0.05f+obj.timer*0.3f);
+					DrawQuadUIRotated( obj.position, r, r, 0.0f, C_buzz3, UnityEngine.Random.Range( 0.8f, 0.9f ) + obj.timer*0.3f, 5 );
 					break;
 				case ItemType.GEM:
 				case ItemType.STAR:
@@ -329,15 +329,15 @@ namespace Ralvelia {
 						float ss = 0.01f+pulse*0.004f;
 						DrawSpriteUIRotated( pos, ss, ss, 0.0f, c, 0.6f*(1.0f-pulse_out)*(1.0f-pulse_out), 1 );
 						c = Color.Lerp( C_gem2[j], C_gem[j], UnityEngine.Random.Range( 0.0f, 1.0f ) );
-						DrawSpriteUIRotated( pos, FRAMETIME_TOO_SLOW, FRAMETIME_TOO_SLOW, 0.0f, C_white, 1.0f-pulse_out*0.05f, 38 );
+						DrawSpriteUIRotated( pos, 0.025f, 0.025f, 0.0f, C_white, 1.0f-pulse_out*0.05f, 38 );
 						DrawSpriteUIRotated( pos, 0.027f, 0.027f, 0.0f, C_white, 0.4f+pulse_out*0.6f, 41 );
-						DrawQuadUIRotated( pos, 2.0f, 2.0f, 0.0f, C_gem2[j], 0.7f-pulse_out*MOUTH_Y, 5 );
+						DrawQuadUIRotated( pos, 2.0f, 2.0f, 0.0f, C_gem2[j], 0.7f-pulse_out*0.3f, 5 );
 					} else {
 						c = C_gem3[j];
-						DrawQuadUIRotated( pos, 3.5f, 1.5f, 0.0f, C_gem[j], UnityEngine.Random.Range( 0.4f, 0.5f )-pulse_out*MOUTH_Y, 4 );
-						DrawQuadUIRotated( pos, 6.0f, 0.5f, 0.0f, C_gem2[j], UnityEngine.Random.Range( MOUTH_Y, 0.4f )+pulse_out*MOUTH_Y, 4 );
-						DrawSpriteUIRotated( pos, FRAMETIME_TOO_SLOW, FRAMETIME_TOO_SLOW, 0.0f, C_white, 1.0f-pulse_out*0.05f, 36+j );
-						DrawSpriteUIRotated( pos, 0.026f, 0.026f, 0.0f, C_white, MOUTH_Y+pulse_out*0.7f, 39+j );
+						DrawQuadUIRotated( pos, 3.5f, 1.5f, 0.0f, C_gem[j], UnityEngine.Random.Range( 0.4f, 0.5f )-pulse_out*0.3f, 4 );
+						DrawQuadUIRotated( pos, 6.0f, 0.5f, 0.0f, C_gem2[j], UnityEngine.Random.Range( 0.3f, 0.4f )+pulse_out*0.3f, 4 );
+						DrawSpriteUIRotated( pos, 0.025f, 0.025f, 0.0f, C_white, 1.0f-pulse_out*0.05f, 36+j );
+						DrawSpriteUIRotated( pos, 0.026f, 0.026f, 0.0f, C_white, 0.3f+pulse_out*0.7f, 39+j );
 					}
 					break;
 				case ItemType.YARN:
@@ -350,15 +350,15 @@ namespace Ralvelia {
 					break;
 				case ItemType.CAGE:
 					float decay = obj.hit_points / Item.CAGE_HITPOINTS;
-					float inv = LEG_DIST - decay;
+					float inv = 1.02f - decay;
 					float r2 = UnityEngine.Random.Range( 0.0f, inv );
 					float h1al = 0.5f;
-					float h1ah = PROX_SZ3;			
+					float h1ah = 0.52f;			
 					float h2 = 0.55f;
 					float h2b = 0.57f;
-					c = HSBColor.ConvertToColor( UnityEngine.Random.Range( h2-inv*0.125f, h2b+inv*0.125f ), TAIL_CORNER_MIN_SQ, 1.0f );
+					c = HSBColor.ConvertToColor( UnityEngine.Random.Range( h2-inv*0.125f, h2b+inv*0.125f ), 0.8f, 1.0f );
 					DrawQuadUIRotated( obj.position, obj.size*0.75f, obj.size*1.7f, obj.body_sz_pulse*0.5f, c, 1.0f, 30 );
-					c = HSBColor.ConvertToColor( UnityEngine.Random.Range( h1al-inv*STAND_PUSH, h1ah+inv*STAND_PUSH ), 0.9f, 1.0f );
+					c = HSBColor.ConvertToColor( UnityEngine.Random.Range( h1al-inv*0.15f, h1ah+inv*0.15f ), 0.9f, 1.0f );
 					DrawQuadUIRotated( obj.position, obj.size*0.5f, obj.size*2.0f, obj.tail_angle_pulse*0.5f, c, 0.5f, 30 );
 					float a3 = 1.0f * obj.size + pulse * 0.4f;
 					DrawQuadUIRotated( obj.position, a3, a3, 0.0f, c, 0.6f-pulse*0.1f, 1 );
@@ -367,17 +367,17 @@ namespace Ralvelia {
 					Vector2 pos2 = obj.position;
 					pos2.x += UnityEngine.Random.Range( -0.02f, 0.02f );
 					pos2.y += UnityEngine.Random.Range( -0.02f, 0.02f );
-					c = HSBColor.ConvertToColor( UnityEngine.Random.Range( h1ah-inv*0.1f, h2b+inv*0.1f ), 1.0f, TAIL_CORNER_MIN_SQ );
-					DrawQuadUIRotated( pos2, a*LEG_DIST, a*LEG_DIST, 0.3926991f + UnityEngine.Random.Range( -0.01f, 0.01f ), c, 1.0f-r2*MOUTH2_Y, 29 );
+					c = HSBColor.ConvertToColor( UnityEngine.Random.Range( h1ah-inv*0.1f, h2b+inv*0.1f ), 1.0f, 0.8f );
+					DrawQuadUIRotated( pos2, a*1.02f, a*1.02f, 0.3926991f + UnityEngine.Random.Range( -0.01f, 0.01f ), c, 1.0f-r2*0.25f, 29 );
 					c = HSBColor.ConvertToColor( UnityEngine.Random.Range( h1al-inv*0.1f, h2+inv*0.1f ), 0.6f, 1.0f );
 					c = Color.Lerp( c, C_white, obj.damage_flash );	
-					DrawQuadUIRotated( pos2, a, a, 0.3926991f + UnityEngine.Random.Range( -0.01f, 0.01f ), c, UnityEngine.Random.Range( 0.75f, 0.9f ) + r2*MOUTH2_Y, 84 );
-					a = obj.size*UnityEngine.Random.Range( 1.06f-inv*0.04f, EAR_DIST+inv*0.04f );
+					DrawQuadUIRotated( pos2, a, a, 0.3926991f + UnityEngine.Random.Range( -0.01f, 0.01f ), c, UnityEngine.Random.Range( 0.75f, 0.9f ) + r2*0.25f, 84 );
+					a = obj.size*UnityEngine.Random.Range( 1.06f-inv*0.04f, 1.08f+inv*0.04f );
 					c = HSBColor.ConvertToColor( UnityEngine.Random.Range( h2-inv*0.1f, h2b+inv*0.1f ), 0.9f, 1.0f );
 					c = Color.Lerp( c, C_white, obj.damage_flash );
-					DrawQuadUIRotated( obj.position, a, a, 0.0f, c, UnityEngine.Random.Range( 0.7f, TAIL_CORNER_MIN_SQ ), 1 );
+					DrawQuadUIRotated( obj.position, a, a, 0.0f, c, UnityEngine.Random.Range( 0.7f, 0.8f ), 1 );
 					c = HSBColor.ConvertToColor( UnityEngine.Random.Range( h1al-inv*0.1f, h1ah+inv*0.1f ), 0.7f, 1.0f );
-					DrawQuadUIRotated( obj.position, a, a, 0.0f, c, TAIL_CORNER_MIN_SQ-r2*0.2f, 81 );
+					DrawQuadUIRotated( obj.position, a, a, 0.0f, c, 0.8f-r2*0.2f, 81 );
 					
 					float dq = pulse > DEGREES_90 ? 1.0f : Mathf.Sin( pulse );
 					float cq = Mathf.Max( 0.0f, DEGREES_120 - pulse ) * 0.5f;
@@ -391,7 +391,7 @@ namespace Ralvelia {
 					}
 					break;
 				case ItemType.PEG:
-					a = obj.size*(1.0f-obj.tail_angle_wiggle*FRAMETIME_TOO_SLOW);
+					a = obj.size*(1.0f-obj.tail_angle_wiggle*0.025f);
 					DrawQuadUIRotated( obj.position, a, a, 0.0f, C_white, 1.0f, 79 );
 					DrawQuadUIRotated( obj.position, a*0.7f, a*0.7f, 0.0f, C_yellow, 0.1f+obj.tail_angle_wiggle*0.45f, 4 );
 					break;
@@ -399,8 +399,8 @@ namespace Ralvelia {
 					dim = obj.size*(1.0f+obj.timer*0.6f);
 					DrawQuadUIRotated( obj.position, dim*1.03f, dim*1.03f, 0.0f, C_bump_bg[obj.sub_type], 1.0f, 7 );
 					DrawQuadUIRotated( obj.position, dim*0.95f, dim*0.95f, 0.0f, C_bump_fg[obj.sub_type], 1.0f-obj.tail_angle_wiggle*0.4f, 1 );
-					DrawQuadUIRotated( obj.position, dim, dim, 0.0f, C_bump_shine[obj.sub_type], 0.5f+obj.tail_angle_wiggle*STAND_PUSH, 80 );
-					DrawQuadUIRotated( obj.position, dim*(0.9f+obj.timer*TAIL_CORNER_MIN_SQ), dim*(0.9f+obj.timer*TAIL_CORNER_MIN_SQ), DEGREES_180, C_bump_center[obj.sub_type], TAIL_CORNER_MIN_SQ-obj.tail_angle_wiggle*0.4f+obj.timer, 4 );
+					DrawQuadUIRotated( obj.position, dim, dim, 0.0f, C_bump_shine[obj.sub_type], 0.5f+obj.tail_angle_wiggle*0.15f, 80 );
+					DrawQuadUIRotated( obj.position, dim*(0.9f+obj.timer*0.8f), dim*(0.9f+obj.timer*0.8f), DEGREES_180, C_bump_center[obj.sub_type], 0.8f-obj.tail_angle_wiggle*0.4f+obj.timer, 4 );
 					break;
 				case ItemType.FLAT_BUMP:
 					DrawQuadUIRotated( obj.position, obj.size*1.035f, obj.size*0.235f, obj.rotation, C_bump_bg[obj.sub_type], 1.0f, 43 );
@@ -409,14 +409,14 @@ namespace Ralvelia {
 					float dim2 = obj.size*(0.2f+obj.timer*0.1f);
 					DrawQuadUIRotated( obj.position+offs, dim, dim2, obj.rotation, C_bump_bg[obj.sub_type], 1.0f, 42 );
 					DrawQuadUIRotated( obj.position+offs, dim, dim2, obj.rotation, C_bump_fg[obj.sub_type], 1.0f-obj.tail_angle_wiggle*0.4f, 50 );
-					DrawQuadUIRotated( obj.position+offs, dim, dim2, obj.rotation, C_bump_shine[obj.sub_type], 0.6f+obj.tail_angle_wiggle*STAND_PUSH, 49 );
-					DrawQuadUIRotated( obj.position+offs, dim*(1.3f+obj.timer*0.5f), dim2*(1.0f+obj.timer*0.4f), obj.rotation, C_bump_center[obj.sub_type], TAIL_CORNER_MIN_SQ-obj.tail_angle_wiggle*0.4f+obj.timer, 4 );
+					DrawQuadUIRotated( obj.position+offs, dim, dim2, obj.rotation, C_bump_shine[obj.sub_type], 0.6f+obj.tail_angle_wiggle*0.15f, 49 );
+					DrawQuadUIRotated( obj.position+offs, dim*(1.3f+obj.timer*0.5f), dim2*(1.0f+obj.timer*0.4f), obj.rotation, C_bump_center[obj.sub_type], 0.8f-obj.tail_angle_wiggle*0.4f+obj.timer, 4 );
 					break;
 				case ItemType.BOOST:
 					DrawQuadUIRotated( obj.position, obj.size*1.1f, obj.size*1.1f, obj.rotation, C_wind1[world_num], UnityEngine.Random.Range( 0.5f, 0.9f )*UnityEngine.Random.Range( 0.5f, 0.9f ), 8 );
 					c = Color.Lerp( C_wind1[world_num], C_wind2[world_num], UnityEngine.Random.Range( 0.0f, 0.6f ) );
 					Vector2 offs2 = obj.position+AngleToVector( obj.rotation )*( ((pulse>DEGREES_180) ? (pulse-DEGREES_360) : pulse) *2.5f );
-					DrawQuadUIRotated( offs2, obj.size*1.3f, obj.size*STAND_PUSH, obj.rotation, c, 0.35f*pulse_out, 4 );					
+					DrawQuadUIRotated( offs2, obj.size*1.3f, obj.size*0.15f, obj.rotation, c, 0.35f*pulse_out, 4 );					
 					break;
 				case ItemType.EFFECT_SMOKE:														
 					break;
@@ -426,10 +426,10 @@ namespace Ralvelia {
 			
 					dim *= 12.0f;
 			
-					DrawQuadUIRotated( obj.position, dim, dim, obj.rotation, c, UnityEngine.Random.Range( 0.6f, TAIL_CORNER_MIN_SQ ), 5 );
+					DrawQuadUIRotated( obj.position, dim, dim, obj.rotation, c, UnityEngine.Random.Range( 0.6f, 0.8f ), 5 );
 					c = Color.Lerp( C_cat_spark_lo, C_cat_spark1, UnityEngine.Random.Range( 0.0f, 1.0f ) );
 					dim = (dim*0.333f);
-					DrawQuadUIRotated( obj.position, dim, dim, obj.rotation, c, UnityEngine.Random.Range( TAIL_CORNER_MIN_SQ, 1.0f ), 4 );
+					DrawQuadUIRotated( obj.position, dim, dim, obj.rotation, c, UnityEngine.Random.Range( 0.8f, 1.0f ), 4 );
 					break;
 				}
 			}
@@ -439,7 +439,7 @@ namespace Ralvelia {
 		void DrawDecoratorInfo() {
 			bool selected = false;
 
-			for ( int i=0 ; i < 20 ; i++ ) {
+			for ( int i=0 ; i < LevelFG.MAX_DECORATORS ; i++ ) {
 				if ( !level_fg.bg_dec[i].alive ) {
 					continue;
 				}
@@ -451,7 +451,7 @@ namespace Ralvelia {
 				DrawStringShadowed( pps, level_fg.bg_dec[i].pos+Vector2.up*2.0f, 1.0f, C_yellow );
 			}
 
-			for ( int i=0 ; i < 20 ; i++ ) {
+			for ( int i=0 ; i < LevelFG.MAX_DECORATORS ; i++ ) {
 				if ( !level_fg.fg_dec[i].alive ) {
 					continue;
 				}
@@ -482,15 +482,15 @@ namespace Ralvelia {
 					DrawStringShadowed( "PROP"+i.ToString(), p.position, 1.0f, selected?C_aqua:C_aqua_dark );
 					
 					if ( p.stuck ) {
-						DrawStringShadowed( "STUCK: "+((int)(p.stuck_points)).ToString(), p.position+Vector2.up*2.0f, TAIL_CORNER_MIN_SQ, selected?C_aqua:C_aqua_dark );
+						DrawStringShadowed( "STUCK: "+((int)(p.stuck_points)).ToString(), p.position+Vector2.up*2.0f, 0.8f, selected?C_aqua:C_aqua_dark );
 					}
 
 					s = ((p.invulnerable)?"INV ":"") + ((p.stationary)?"STAT":"") + ((p.anim_rotation!=0f) ? " / "+p.anim_rotation.ToString() : "");
 					if ( s != "" ) {
-						DrawStringShadowed( s, p.position+Vector2.up*3.5f, TAIL_CORNER_MIN_SQ, selected?C_aqua:C_aqua_dark );
+						DrawStringShadowed( s, p.position+Vector2.up*3.5f, 0.8f, selected?C_aqua:C_aqua_dark );
 					}
 					s = ConvertFloatTo2Dec( p.size )+" / "+ConvertFloatTo2Dec( p.body.Mass );
-					DrawStringShadowed( s, p.position-Vector2.up*2.0f, TAIL_CORNER_MIN_SQ, selected?C_aqua:C_aqua_dark );
+					DrawStringShadowed( s, p.position-Vector2.up*2.0f, 0.8f, selected?C_aqua:C_aqua_dark );
 				}
 			
 				// ITEMS //
@@ -523,7 +523,7 @@ namespace Ralvelia {
 							}
 							
 							d = (item_manager.item[j].position - o.position).sqrMagnitude;
-							if ( d < ( mode_relay ? 300.0f : SCROLL_FRAME_DEFAULT) ) {
+							if ( d < ( mode_relay ? 300.0f : 150.0f) ) {
 								DrawQuadLine( o.position, item_manager.item[j].position, 0.2f, C_aqua_dark, 0 );
 								pp = (o.position+item_manager.item[j].position)*0.5f;
 								ppp = Mathf.Sqrt( d );
@@ -572,7 +572,7 @@ namespace Ralvelia {
 			Vector2 dif = p2 - p1;
 
 			for ( int i=0 ; i < 11 ; i++ ) {
-				DrawQuadUI( p1 + dif*(i/SCROLL_BUFFER), thick, thick, C_white, 1.0f, 7 );
+				DrawQuadUI( p1 + dif*(i/10.0f), thick, thick, C_white, 1.0f, 7 );
 			}
 		}
 

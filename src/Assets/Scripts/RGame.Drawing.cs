@@ -260,9 +260,9 @@ namespace Ralvelia
 		private void DrawDebug()
 		{
 			Color c = C_yellow;
-			DrawStringShadowed(debug_text1, SCREEN_CENTER + Vector2.up * 250.0f, SCROLL_BUFFER, c);
-			DrawStringShadowed(debug_text2, SCREEN_CENTER + Vector2.up * 280.0f, SCROLL_BUFFER, c);
-			DrawStringShadowed(debug_text3, SCREEN_CENTER + Vector2.up * 310.0f, SCROLL_BUFFER, c);
+			DrawStringShadowed(debug_text1, SCREEN_CENTER + Vector2.up * 250.0f, 10.0f, c);
+			DrawStringShadowed(debug_text2, SCREEN_CENTER + Vector2.up * 280.0f, 10.0f, c);
+			DrawStringShadowed(debug_text3, SCREEN_CENTER + Vector2.up * 310.0f, 10.0f, c);
 			if (slow_frametime)
 			{
 				DrawQuadUI(new Vector2(UI_LEFT, UI_BOTTOM), 8.0f, 8.0f, C_orange, 1.0f, (int) AtlasIndex1.STAR1);
@@ -392,7 +392,7 @@ namespace Ralvelia
 				char c = (char) i;
 				if (c == '-')
 				{
-					f.text_offset[i].y -= MOUTH2_Y;
+					f.text_offset[i].y -= 0.25f;
 				}
 				else if (c == '"')
 				{
@@ -507,7 +507,7 @@ namespace Ralvelia
 					}
 					else if (c_num >= 0x30 && c_num <= 0x39)
 					{
-						c_num = c_num - TA_NUM;  // 0x30 0  ~ 0x39 9
+						c_num = c_num - 48;  // 0x30 0  ~ 0x39 9
 					}
 					else
 					{
@@ -559,7 +559,7 @@ namespace Ralvelia
 			}
 			if (centered)
 			{
-				PreviousQuadsOffset(org_quad_index, ((position - start_position + Vector2.right * (scale * MOUTH2_Y))) * 0.5f);
+				PreviousQuadsOffset(org_quad_index, ((position - start_position + Vector2.right * (scale * 0.25f))) * 0.5f);
 			}
 		}
 		public void DrawStringAlignLeft(string s, Vector2 position, float scale, Color c)

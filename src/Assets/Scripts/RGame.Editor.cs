@@ -645,7 +645,7 @@ namespace Ralvelia
 			Vector2 mouse_pos = mouse_position_level - mouse_down_level;
 			
 			if (Input.GetKey( KeyCode.LeftAlt)  )	//mouth2
-					mouse_pos *= MOUTH2_Y;
+					mouse_pos *= 0.25f;
 					
 			bool result = false;
 			
@@ -825,26 +825,26 @@ namespace Ralvelia
 			Vector2 mouse_pos = mouse_position_level - mouse_down_level;
 			
 			if (Input.GetKey( KeyCode.LeftShift)  )
-					mouse_pos *= MOUTH2_Y;
+					mouse_pos *= 0.25f;
 			
 			HSBColor hsb = HSBColor.FromColor( level_bg.color );
 			if ( Input.GetKey( KeyCode.Q ) ) //hue
 			{
-				hsb.h = Mathf.Clamp( hsb.h + mouse_pos.x*NOSE_Y, 0.0f, 0.995f );
+				hsb.h = Mathf.Clamp( hsb.h + mouse_pos.x*0.03f, 0.0f, 0.995f );
 				level_bg.color = hsb.ToColor();
 				mouse_down_level = mouse_position_level;
 				return true;
 			}
 			else if ( Input.GetKey( KeyCode.W ) ) //saturation
 			{
-				hsb.s = Mathf.Clamp( hsb.s + mouse_pos.x*NOSE_Y, 0.0f, 1.0f);
+				hsb.s = Mathf.Clamp( hsb.s + mouse_pos.x*0.03f, 0.0f, 1.0f);
 				level_bg.color = hsb.ToColor();
 				mouse_down_level = mouse_position_level;
 				return true;
 			}
 			else if ( Input.GetKey( KeyCode.E ) ) //brightness
 			{
-				hsb.b = Mathf.Clamp( hsb.b + mouse_pos.x*NOSE_Y, 0.0f, 1.0f );
+				hsb.b = Mathf.Clamp( hsb.b + mouse_pos.x*0.03f, 0.0f, 1.0f );
 				level_bg.color = hsb.ToColor();
 				mouse_down_level = mouse_position_level;
 				return true;

@@ -147,7 +147,7 @@ namespace Ralvelia {
 				case 2: //FIRST CAT TRACE
 				
 					if (NotCatIntro() && !skip_intro || first_speed_run) {
-						ui_manager[1].CreateUIElement(SCREEN_CENTER, MAX_TRACERS, UIElementType.CAT_MINI);
+						ui_manager[1].CreateUIElement(SCREEN_CENTER, 1000, UIElementType.CAT_MINI);
 						cannot_ff_intro = false;
 					} else {
 						cannot_ff_intro = true;
@@ -270,10 +270,10 @@ namespace Ralvelia {
 							MaybeShowTutorialOverlay(TutorialOverlay.T1_11_ACTIVATE_POWER);
 					
 						} else if (world_num == 0 && level_num == 9) { //1-10
-							MaybeShowTutorialOverlay(TutorialOverlay.T1_10_MID_AIR, 0f, RGame.FRAMETIME_RATIO_MAXIMUM);
+							MaybeShowTutorialOverlay(TutorialOverlay.T1_10_MID_AIR, 0f, 20f);
 					
 						} else if (world_num == 0 && level_num == 12) { //1-13
-							MaybeShowTutorialOverlay(TutorialOverlay.T1_13_BOMB_BLAST, 0f, RGame.FRAMETIME_RATIO_MAXIMUM);
+							MaybeShowTutorialOverlay(TutorialOverlay.T1_13_BOMB_BLAST, 0f, 20f);
 					
 						}
 					
@@ -803,7 +803,7 @@ namespace Ralvelia {
 			
 			if (!item_manager.BombMoving() && !item_manager.BlackHoleGems() && !prop_manager.SomethingHeavyMoving() && !item_manager.CageMoving()) {
 				stop_waiting_timer += FRAMETIME_ACTUAL;
-				if (stop_waiting_timer > MOUTH2_Y) {
+				if (stop_waiting_timer > 0.25f) {
 					return true;
 				}
 			}
@@ -908,7 +908,7 @@ namespace Ralvelia {
 			}
 				
 			Vector2 pos = cat_manager.cat[cat_a].position - Vector2.up * 5;
-			camera.limit_zoom_out = MOUTH2_Y;
+			camera.limit_zoom_out = 0.25f;
 			if (mode_speed_run) {
 				skip_intro = true;
 				keyframe_manager.camera_limiting = true;

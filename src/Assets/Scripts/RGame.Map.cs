@@ -72,7 +72,7 @@ public partial class RGame
 
                     cat_anim_ui[ccc].PlayPokeAnim();
                 }
-                else if(InputPressComplete(499) && menu_selection > -1 && menu_selection < MAX_TRACERS)
+                else if(InputPressComplete(499) && menu_selection > -1 && menu_selection < 1000)
                 {
                     switch(menu_selection)
                     {
@@ -512,7 +512,7 @@ public partial class RGame
 
                 PopupMouseSelectUpdate();
 
-                if(InputPressComplete(MAX_TRACERS))
+                if(InputPressComplete(1000))
                 {
                     switch(menu_selection)
                     {
@@ -692,7 +692,7 @@ public partial class RGame
 
             case 31:
 
-                if(state_timer > MOUTH_Y)
+                if(state_timer > 0.3f)
                 {
                     sub_state = 30;
                     store_back_to_popup = false;
@@ -1064,7 +1064,7 @@ public partial class RGame
 
         daily_gems = Mathf.Min(days_in_a_row - 1, 5) * 50;
 
-        for(int i = 0; i < GEM_RUSH_BONUS; i++)
+        for(int i = 0; i < MapManager.MAX_TILES; i++)
         {
             MapTile mt = map_manager.tile[i];
             

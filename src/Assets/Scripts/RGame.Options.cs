@@ -669,7 +669,7 @@ namespace Ralvelia
 		public void ShowSimpleMessageBottom(string s, int w, float timer)
 		{
 			Vector2 ui_pos = Vector2.zero;
-			ui_pos.y = UI_BOTTOM - SCROLL_UI_DIST;
+			ui_pos.y = UI_BOTTOM - 30.0f;
 			ui_manager[1].DestroyType(UIElementType.BASIC_MESSAGE);
 
 			int ui = ui_manager[1].CreateUIElement(ui_pos, 10999, UIElementType.BASIC_MESSAGE, s, string.Empty, w);
@@ -694,7 +694,7 @@ namespace Ralvelia
 					paused = false;
 					ui_credit = ui_manager[1].CreateUIElement(ui_pos, 4000, UIElementType.CREDITS_MENU);
 					sub_state = 1;
-					achieve_manager.AchieveAdd(ARROW_DOTS_MAX);
+					achieve_manager.AchieveAdd(40);
 				} break;
 
 				case 1:
@@ -983,7 +983,7 @@ namespace Ralvelia
 		{
 			if(!map_cur_tile.tutorial_complete && map_cur_tile.level_type == LevelType.DAY)
 			{
-				int ui = ui_manager[0].CreateUIElement(SCREEN_CENTER, MAX_TRACERS, UIElementType.TUTORIAL_OVERLAY, string.Empty, string.Empty, (int)to);
+				int ui = ui_manager[0].CreateUIElement(SCREEN_CENTER, 1000, UIElementType.TUTORIAL_OVERLAY, string.Empty, string.Empty, (int)to);
 				ui_manager[0].ui_element[ui].anim_state4 = delay;
 				ui_manager[0].ui_element[ui].death_timer = death_timer;
 			}
@@ -993,7 +993,7 @@ namespace Ralvelia
 		{
 			if(!map_cur_tile.tutorial_complete && map_cur_tile.level_type == LevelType.DASH)
 			{
-				int ui = ui_manager[0].CreateUIElement(SCREEN_CENTER, MAX_TRACERS, UIElementType.TUTORIAL_OVERLAY, string.Empty, string.Empty, (int)to);
+				int ui = ui_manager[0].CreateUIElement(SCREEN_CENTER, 1000, UIElementType.TUTORIAL_OVERLAY, string.Empty, string.Empty, (int)to);
 				ui_manager[0].ui_element[ui].anim_state4 = delay;
 				ui_manager[0].ui_element[ui].death_timer = death_timer;
 			}
@@ -1003,7 +1003,7 @@ namespace Ralvelia
 		{
 			if(!map_cur_tile.tutorial_complete && map_cur_tile.level_type == LevelType.CHALLENGE)
 			{
-				int ui = ui_manager[0].CreateUIElement(SCREEN_CENTER, MAX_TRACERS, UIElementType.TUTORIAL_OVERLAY, string.Empty, string.Empty, (int)to);
+				int ui = ui_manager[0].CreateUIElement(SCREEN_CENTER, 1000, UIElementType.TUTORIAL_OVERLAY, string.Empty, string.Empty, (int)to);
 				ui_manager[0].ui_element[ui].anim_state4 = delay;
 				ui_manager[0].ui_element[ui].death_timer = death_timer;
 			}
@@ -1013,7 +1013,7 @@ namespace Ralvelia
 		{
 			if(!map_cur_tile.tutorial_complete && map_cur_tile.level_type == LevelType.RELAY)
 			{
-				int ui = ui_manager[0].CreateUIElement(SCREEN_CENTER, MAX_TRACERS, UIElementType.TUTORIAL_OVERLAY, string.Empty, string.Empty, (int)to);
+				int ui = ui_manager[0].CreateUIElement(SCREEN_CENTER, 1000, UIElementType.TUTORIAL_OVERLAY, string.Empty, string.Empty, (int)to);
 				ui_manager[0].ui_element[ui].anim_state4 = delay;
 				ui_manager[0].ui_element[ui].death_timer = death_timer;
 			}
@@ -1023,7 +1023,7 @@ namespace Ralvelia
 		{
 			if(!map_cur_tile.tutorial_complete && map_cur_tile.level_type == LevelType.RUSH)
 			{
-				int ui = ui_manager[0].CreateUIElement(SCREEN_CENTER, MAX_TRACERS, UIElementType.TUTORIAL_OVERLAY, string.Empty, string.Empty, (int)to);
+				int ui = ui_manager[0].CreateUIElement(SCREEN_CENTER, 1000, UIElementType.TUTORIAL_OVERLAY, string.Empty, string.Empty, (int)to);
 				ui_manager[0].ui_element[ui].anim_state4 = delay;
 				ui_manager[0].ui_element[ui].death_timer = death_timer;
 			}

@@ -123,7 +123,7 @@ public partial class RGame
 
    show_wlm_store = true;
 
-   for (int i = 0; i < GEM_RUSH_BONUS; i++)
+   for (int i = 0; i < MapManager.MAX_TILES; i++)
    {
     map_manager.tile[i].ProcessFlags(LocalGetInt("Z" + i + "F", map_manager.tile[i].GetFlags()));
     map_manager.tile[i].stars = LocalGetInt("Z" + i + "S", map_manager.tile[i].stars);
@@ -390,7 +390,7 @@ public partial class RGame
   LocalSetBool("WLM_R", show_wlm_replay);
   LocalSetBool("WLM_S", show_wlm_store);
 
-  for (int i = 0; i < GEM_RUSH_BONUS; i++)
+  for (int i = 0; i < MapManager.MAX_TILES; i++)
   {
    LocalSetInt("Z" + i + "F", map_manager.tile[i].GetFlags());
    LocalSetInt("Z" + i + "S", map_manager.tile[i].stars);

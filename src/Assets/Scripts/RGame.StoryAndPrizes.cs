@@ -198,7 +198,7 @@ namespace Ralvelia
                             t = map_cur_tile != null ? map_cur_tile.index.ToString() : t;
                             FlurryLogEvent("RATE_GAME", "rated", "NO", "level", t);
                             break;
-                        case MAX_TRACERS + 999:
+                        case 1999:
                             cat_anim_ui[tutorial_cat].PlayPokeAnim();
                             FlurryLogEvent("POKE_CAT", "cat", GetCatName(tutorial_cat), "where", "RATE_GAME");
                             break;
@@ -330,7 +330,7 @@ namespace Ralvelia
                 if (InputPressComplete(-1))
                 {
                     int spin_mouse = menu_selection;
-                    if (spin_mouse == MAX_TRACERS)
+                    if (spin_mouse == 1000)
                     {
                         int s_idx = spinner_next;
                         spinner_next++;
@@ -599,13 +599,13 @@ namespace Ralvelia
                 {
                     if (menu_selection != 1099)
                     {
-                        int idx = menu_selection - MAX_TRACERS;
+                        int idx = menu_selection - 1000;
                         FlurryLogEvent("STORE_MENU", "sub_event", "PURCHASE" + idx.ToString());
                         FlurryLogEvent("STORE_START_PURCHASE", "type", ((IAPType)idx).ToString(), "where", "STORE");
                         
                         if (TryToBuySomething(idx))
                         {
-                            store_state = ARROW_DOTS_MAX;
+                            store_state = 40;
                         }
                         audio.PlayCue(124, 1f, 0, false);
                     }
@@ -677,7 +677,7 @@ namespace Ralvelia
                     screen_can_scroll = old_scroll;
                 }
             }//end 2
-            else if (store_state == ARROW_DOTS_MAX)
+            else if (store_state == 40)
             {
                 if (WaitForTransaction())
                 {

@@ -1048,7 +1048,7 @@ namespace Ralvelia
 			int closest_dist= 999;
 			if(!hack_all)
 			{
-				for (int i = 0; i < 250; i++)
+				for (int i = 0; i < MapManager.MAX_TILES; i++)
 				{
 					if (map_manager.tile[i].alive && map_manager.tile[i].type == TileType.STARLOCK)
 					{
@@ -1065,7 +1065,7 @@ namespace Ralvelia
 			if(closest < 0)
 			{
 				closest_dist		= 0;
-				for (int i = 0; i < 250; i++)
+				for (int i = 0; i < MapManager.MAX_TILES; i++)
 				{
 					if (map_manager.tile[i].alive)
 					{
@@ -1085,7 +1085,7 @@ namespace Ralvelia
 		{
 			int closest		= -1;
 			int closest_dist= 0;
-			for (int i = 0; i < 250; i++)
+			for (int i = 0; i < MapManager.MAX_TILES; i++)
 			{
 				if (map_manager.tile[i].alive && map_manager.tile[i].unlocked)
 				{

@@ -55,7 +55,7 @@ namespace Ralvelia
                                 case 1:
                                     if (this.costume_manager.bought[item])
                                     {
-                                        this.audio.PlayCue(124, TAIL_CORNER_MIN_SQ, 0f, false);
+                                        this.audio.PlayCue(124, 0.8f, 0f, false);
                                         this.audio.PlayCue(136, 1f, 0f, false);
                                         this.costume_manager.EnableItem(item, false);
                                         this.save_priority_total++;
@@ -285,7 +285,7 @@ namespace Ralvelia
                             if (this.active_column != 3)
                             {
                                 this.audio.PlayCue(124, 1f, 0f, false);
-                                this.audio.PlayCue(154, 0.9f, STAND_PUSH, false);
+                                this.audio.PlayCue(154, 0.9f, 0.15f, false);
                                 this.ui_manager[1].CreateUIElement(Vector2.zero, 7500, UIElementType.POPUP_NOT_YET, "NOT YET AVAILABLE", string.Empty, this.active_column);
                                 this.sub_state = 60;
                                 this.state_timer = 0f;
@@ -294,7 +294,7 @@ namespace Ralvelia
                         else if (this.menu_selection >= 100)
                         {
                             this.audio.PlayCue(124, 1f, 0f, false);
-                            this.audio.PlayCue(154, 0.9f, STAND_PUSH, false);
+                            this.audio.PlayCue(154, 0.9f, 0.15f, false);
                             this.active_column = this.menu_selection - 100;
                             this.HideAllColumns();
                             this.sub_state = 10;
@@ -405,14 +405,14 @@ namespace Ralvelia
                     if (this.AllColumnsGone())
                     {
                         this.ShowThisColumn(this.active_column);
-                        this.audio.PlayCue(155, 0.9f, STAND_PUSH, false);
+                        this.audio.PlayCue(155, 0.9f, 0.15f, false);
                         this.sub_state = 1;
                     }
                     break;
 
                 case 20:
                     this.PopupMouseSelectUpdate();
-                    if (this.InputPressComplete(MAX_TRACERS))
+                    if (this.InputPressComplete(1000))
                     {
                         switch (this.menu_selection)
                         {
@@ -503,7 +503,7 @@ namespace Ralvelia
 
                 case 60:
                     this.PopupMouseSelectUpdate();
-                    if ((this.InputPressComplete(MAX_TRACERS) && (this.menu_selection == MAX_TRACERS)))
+                    if ((this.InputPressComplete(1000) && (this.menu_selection == 1000)))
                     {
                         this.audio.PlayCue(124, 1f, 0f, false);
                         this.audio.PlayCue(156, 1f, 0f, false);

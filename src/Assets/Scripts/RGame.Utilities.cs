@@ -882,7 +882,7 @@ namespace Ralvelia
                                 if (item.type != ItemType.PEG)
                                 {
                                     item.body.LinearVelocity *= (1 - over * f);
-                                    item.SendFlying((v2 + v2_side), RGame.MOUTH2_Y * draw_force, false);//no smash, should not be entered anyway
+                                    item.SendFlying((v2 + v2_side), 0.25f * draw_force, false);//no smash, should not be entered anyway
                                 }
                                 if (damage > 0.0f)
                                 {
@@ -933,7 +933,7 @@ namespace Ralvelia
                         v2_side.x *= side_force;
                         v2_side.y *= side_force;
                         prop.body.LinearVelocity *= (1 - over * f);
-                        prop.SendFlying((v2 + v2_side), RGame.MOUTH2_Y * draw_force);//no smash, should not be entered anyway
+                        prop.SendFlying((v2 + v2_side), 0.25f * draw_force);//no smash, should not be entered anyway
                         if (damage > 0.0f)
                         {
                             prop.ApplyDamage(f * f * damage, f * f, v2);
