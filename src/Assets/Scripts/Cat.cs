@@ -1467,24 +1467,24 @@ namespace Ralvelia
 		
 		public int SoundByTypeOffset()
 		{
-			const int Max = 20;
+			const int BASE_CUE = 20;
 			
 			switch(type)
 			{
 			case CatType.BOBCAT:
-				return (22-Max);
+				return (22-BASE_CUE);
 			case CatType.CHEETAH:
-				return (21-Max);
+				return (21-BASE_CUE);
 			case CatType.LION:
-				return (23-Max);
+				return (23-BASE_CUE);
 			case CatType.PANTHER:
-				return (25-Max);
+				return (25-BASE_CUE);
 			case CatType.SHORTHAIR:
-				return (24-Max);
+				return (24-BASE_CUE);
 			case CatType.SNOW_LEOPARD:
-				return (20-Max);
+				return (20-BASE_CUE);
 			case CatType.TIGER:
-				return (26-Max);
+				return (26-BASE_CUE);
 			}
 			
 			return 0;

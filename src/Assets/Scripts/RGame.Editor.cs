@@ -644,7 +644,7 @@ namespace Ralvelia
 						
 			Vector2 mouse_pos = mouse_position_level - mouse_down_level;
 			
-			if (Input.GetKey( KeyCode.LeftAlt)  )	//mouth2
+			if (Input.GetKey( KeyCode.LeftAlt)  )	//fine movement
 					mouse_pos *= 0.25f;
 					
 			bool result = false;

@@ -380,34 +380,34 @@ public partial class RGame
                     
                     if((mouse_up == true || touch_up == true))
                     {
-                        float fff = 0.0f;
+                        float fling = 0.0f;
 
                         if(last_diff2 + last_diff3 + last_diff4 + last_diff5 < 0)
                         {
                             if(UnityManager.fps30)
                             {
-                                fff = .5f * Mathf.Min(last_diff3, last_diff5);
+                                fling = .5f * Mathf.Min(last_diff3, last_diff5);
                             }
                             else
                             {
-                                fff = Mathf.Min(last_diff2, last_diff3, last_diff4, last_diff5);
+                                fling = Mathf.Min(last_diff2, last_diff3, last_diff4, last_diff5);
                             }
                         }
                         else
                         {
                             if(UnityManager.fps30)
                             {
-                                fff = .5f * Mathf.Max(last_diff3, last_diff5);
+                                fling = .5f * Mathf.Max(last_diff3, last_diff5);
                             }
                             else
                             {
-                                fff = Mathf.Max(last_diff2, last_diff3, last_diff4, last_diff5);
+                                fling = Mathf.Max(last_diff2, last_diff3, last_diff4, last_diff5);
                             }
                         }
 
-                        SCROLL_FRAME_MAX = Mathf.Max(15, Mathf.Abs(fff));  
+                        SCROLL_FRAME_MAX = Mathf.Max(15, Mathf.Abs(fling));  
                       
-                        float throw_scroll = fff * Mathf.Min(Mathf.Max(2, Mathf.Abs(fff * .5f)), SCROLL_UI_DIST);
+                        float throw_scroll = fling * Mathf.Min(Mathf.Max(2, Mathf.Abs(fling * .5f)), SCROLL_UI_DIST);
             
                         float scroll_map_goal2 = scroll_map_offset + throw_scroll;
 

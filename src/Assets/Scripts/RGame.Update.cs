@@ -1083,21 +1083,21 @@ namespace Ralvelia
 
 		public float FurthestUnlockedTileX()
 		{
-			int closest		= -1;
-			int closest_dist= 0;
+			int furthest		= -1;
+			int furthest_x= 0;
 			for (int i = 0; i < MapManager.MAX_TILES; i++)
 			{
 				if (map_manager.tile[i].alive && map_manager.tile[i].unlocked)
 				{
 					MapTile mt = map_manager.tile[i];
-					if(mt.pos_x > closest_dist)
+					if(mt.pos_x > furthest_x)
 					{
-						closest_dist = mt.pos_x;
-						closest = i;
+						furthest_x = mt.pos_x;
+						furthest = i;
 					}
 				}
 			}
-			return MapPosXToUI(closest_dist);
+			return MapPosXToUI(furthest_x);
 		}
 
 		public float MapPosXToUI(int posx)

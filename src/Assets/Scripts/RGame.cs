@@ -508,7 +508,7 @@ namespace Ralvelia {
 		public int story_page = 0;
 		public float story_timer = 0.0f;
 
-		public int sleep_timer = 0;	//if not zero, turn on the "Skip Intro" button
+		public int sleep_timer = 0;	//the device's sleep timeout, put back when a story ends
 	
 		public const int SAVE_TOLERANCE = 10;
 

@@ -122,7 +122,7 @@ namespace Ralvelia
 					SlideElements (0.97f, 0.06f);
 					
 					pos.y += dy;
-					SelectAndDrawNameItem (DIST_NAME, pos, 0.5f, 15, false, 1f, 0.5f, 1f);
+					SelectAndDrawNameItem ("PAWS", pos, 0.5f, 15, false, 1f, 0.5f, 1f);
 					SlideElements (0.95f, 0.07f);
 					break;
 				case 1:

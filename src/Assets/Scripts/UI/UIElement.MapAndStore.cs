@@ -14,8 +14,8 @@ namespace Ralvelia
             scrll_pos.x -= MAP_DEFAULT_X_OFFSET + game.scroll_map_view;
             scrll_pos.y -= 191;
 
-            float fuck_off= 50.0f;
-            float hellno = 54;
+            float dot_dist= 50.0f;
+            float dot_dist2 = 54;
 
             float dot_scl= 0.19f;
             float dot_scl2 = 0.23f;
@@ -42,12 +42,12 @@ namespace Ralvelia
                     {
                         if (!m.passed)
                         {
-                            game.DrawSpriteUIRotated(tmppos - Vector2.up * fuck_off - Vector2.up, dot_scl, dot_scl, 0, game.C_white, 1.0f, dot_depth);
+                            game.DrawSpriteUIRotated(tmppos - Vector2.up * dot_dist - Vector2.up, dot_scl, dot_scl, 0, game.C_white, 1.0f, dot_depth);
                         }
                         else
                         {
-                            game.DrawSpriteUIRotated(tmppos - Vector2.up * hellno + Vector2.up, dot_scl2, dot_scl2, 0, game.C_black, 0.4f, dot_depth2);
-                            game.DrawSpriteUIRotated(tmppos - Vector2.up * hellno - Vector2.up, dot_scl2, dot_scl2, 0, game.C_white, 1.0f, dot_depth2);
+                            game.DrawSpriteUIRotated(tmppos - Vector2.up * dot_dist2 + Vector2.up, dot_scl2, dot_scl2, 0, game.C_black, 0.4f, dot_depth2);
+                            game.DrawSpriteUIRotated(tmppos - Vector2.up * dot_dist2 - Vector2.up, dot_scl2, dot_scl2, 0, game.C_white, 1.0f, dot_depth2);
                         }
                     }
                 }
@@ -59,13 +59,13 @@ namespace Ralvelia
                     {
                         if (!m.passed)
                         {
-                            game.DrawSpriteUIRotated(tmppos + Vector2.up * fuck_off + Vector2.up, dot_scl, dot_scl, Mathf.PI, game.C_black, 0.4f, dot_depth);
-                            game.DrawSpriteUIRotated(tmppos + Vector2.up * fuck_off - Vector2.up, dot_scl, dot_scl, Mathf.PI, game.C_white, 1.0f, dot_depth);
+                            game.DrawSpriteUIRotated(tmppos + Vector2.up * dot_dist + Vector2.up, dot_scl, dot_scl, Mathf.PI, game.C_black, 0.4f, dot_depth);
+                            game.DrawSpriteUIRotated(tmppos + Vector2.up * dot_dist - Vector2.up, dot_scl, dot_scl, Mathf.PI, game.C_white, 1.0f, dot_depth);
                         }
                         else
                         {
-                            game.DrawSpriteUIRotated(tmppos + Vector2.up * hellno + Vector2.up, dot_scl2, dot_scl2, Mathf.PI, game.C_black, 0.4f, dot_depth2);
-                            game.DrawSpriteUIRotated(tmppos + Vector2.up * hellno - Vector2.up, dot_scl2, dot_scl2, Mathf.PI, game.C_white, 1.0f, dot_depth2);
+                            game.DrawSpriteUIRotated(tmppos + Vector2.up * dot_dist2 + Vector2.up, dot_scl2, dot_scl2, Mathf.PI, game.C_black, 0.4f, dot_depth2);
+                            game.DrawSpriteUIRotated(tmppos + Vector2.up * dot_dist2 - Vector2.up, dot_scl2, dot_scl2, Mathf.PI, game.C_white, 1.0f, dot_depth2);
                         }
                     }
                 }
@@ -77,13 +77,13 @@ namespace Ralvelia
                     {
                         if (!m.passed)
                         {
-                            game.DrawSpriteUIRotated(tmppos - Vector2.right * fuck_off + Vector2.up, dot_scl, dot_scl, 3 * Mathf.PI / 2.0f, game.C_black, 0.4f, dot_depth);
-                            game.DrawSpriteUIRotated(tmppos - Vector2.right * fuck_off - Vector2.up, dot_scl, dot_scl, 3 * Mathf.PI / 2.0f, game.C_white, 1.0f, dot_depth);
+                            game.DrawSpriteUIRotated(tmppos - Vector2.right * dot_dist + Vector2.up, dot_scl, dot_scl, 3 * Mathf.PI / 2.0f, game.C_black, 0.4f, dot_depth);
+                            game.DrawSpriteUIRotated(tmppos - Vector2.right * dot_dist - Vector2.up, dot_scl, dot_scl, 3 * Mathf.PI / 2.0f, game.C_white, 1.0f, dot_depth);
                         }
                         else
                         {
-                            game.DrawSpriteUIRotated(tmppos - Vector2.right * hellno + Vector2.up, dot_scl2, dot_scl2, 3 * Mathf.PI / 2.0f, game.C_black, 0.4f, dot_depth2);
-                            game.DrawSpriteUIRotated(tmppos - Vector2.right * hellno - Vector2.up, dot_scl2, dot_scl2, 3 * Mathf.PI / 2.0f, game.C_white, 1.0f, dot_depth2);
+                            game.DrawSpriteUIRotated(tmppos - Vector2.right * dot_dist2 + Vector2.up, dot_scl2, dot_scl2, 3 * Mathf.PI / 2.0f, game.C_black, 0.4f, dot_depth2);
+                            game.DrawSpriteUIRotated(tmppos - Vector2.right * dot_dist2 - Vector2.up, dot_scl2, dot_scl2, 3 * Mathf.PI / 2.0f, game.C_white, 1.0f, dot_depth2);
                         }
                     }
                 }
@@ -95,13 +95,13 @@ namespace Ralvelia
                     {
                         if (!m.passed)
                         {
-                            game.DrawSpriteUIRotated(tmppos + Vector2.right * fuck_off + Vector2.up, dot_scl, dot_scl, Mathf.PI / 2.0f, game.C_black, 0.4f, dot_depth);
-                            game.DrawSpriteUIRotated(tmppos + Vector2.right * fuck_off - Vector2.up, dot_scl, dot_scl, Mathf.PI / 2.0f, game.C_white, 1.0f, dot_depth);
+                            game.DrawSpriteUIRotated(tmppos + Vector2.right * dot_dist + Vector2.up, dot_scl, dot_scl, Mathf.PI / 2.0f, game.C_black, 0.4f, dot_depth);
+                            game.DrawSpriteUIRotated(tmppos + Vector2.right * dot_dist - Vector2.up, dot_scl, dot_scl, Mathf.PI / 2.0f, game.C_white, 1.0f, dot_depth);
                         }
                         else
                         {
-                            game.DrawSpriteUIRotated(tmppos + Vector2.right * hellno + Vector2.up, dot_scl2, dot_scl2, Mathf.PI / 2.0f, game.C_black, 0.4f, dot_depth2);
-                            game.DrawSpriteUIRotated(tmppos + Vector2.right * hellno - Vector2.up, dot_scl2, dot_scl2, Mathf.PI / 2.0f, game.C_white, 1.0f, dot_depth2);
+                            game.DrawSpriteUIRotated(tmppos + Vector2.right * dot_dist2 + Vector2.up, dot_scl2, dot_scl2, Mathf.PI / 2.0f, game.C_black, 0.4f, dot_depth2);
+                            game.DrawSpriteUIRotated(tmppos + Vector2.right * dot_dist2 - Vector2.up, dot_scl2, dot_scl2, Mathf.PI / 2.0f, game.C_white, 1.0f, dot_depth2);
                         }
                     }
                 }
